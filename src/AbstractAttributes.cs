@@ -16,7 +16,7 @@ public abstract class AbstractAttributes : MonoBehaviour {
 
 	protected Transform healthBar;
 
-	protected TeltariaObject objectParameter;
+	protected NaitoObject objectParameter;
 
 	protected SpriteController spriteController;
 
@@ -113,7 +113,7 @@ public abstract class AbstractAttributes : MonoBehaviour {
 		}
 	}
 
-	public TeltariaObject ObjectParameter {
+	public NaitoObject ObjectParameter {
 		get {
 			return this.objectParameter;
 		}

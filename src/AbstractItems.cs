@@ -65,7 +65,7 @@ public abstract class AbstractItems : MonoBehaviour, IAttackable
 	
 	public void Attack(Transform targetBody)
 	{
-		ZenvirixTeltariaManager.Instance.eventManager.AudioScript.playSound(LaunchItemFx);
+		ZenvirixNaitoManager.Instance.eventManager.AudioScript.playSound(LaunchItemFx);
 		
 		this.gameObject.SetActive(true);
 		gameObject.GetComponent<Collider2D>().enabled = true;
@@ -143,7 +143,7 @@ public abstract class AbstractItems : MonoBehaviour, IAttackable
 		{
 			if (collision2d.gameObject.tag == "Ground" || collision2d.gameObject.tag == "Body")
 			{
-				ZenvirixTeltariaManager.Instance.eventManager.AudioScript.playSound(HitItemFx);
+				ZenvirixNaitoManager.Instance.eventManager.AudioScript.playSound(HitItemFx);
 				
 				// Animated items are left for the clip-complete handler to destroy, so they can
 				// keep hitting until the clip ends.
@@ -171,7 +171,7 @@ public abstract class AbstractItems : MonoBehaviour, IAttackable
 		
 		float xPosition = 0;
 		
-		if (data.Direction == DirectionType.LEFT)
+		if (data.Direction == Directions.LEFT)
 		{
 			if (WeaponSprite != null)
 			{
@@ -355,7 +355,7 @@ public abstract class AbstractItems : MonoBehaviour, IAttackable
 					ParticleSystem effectC = objSpawn.GetComponent<ParticleSystem>();
 					effectC.Play();
 					
-					ZenvirixTeltariaManager.Instance.eventManager.AudioScript.playSound(HitItemFx);
+					ZenvirixNaitoManager.Instance.eventManager.AudioScript.playSound(HitItemFx);
 				}
 				
 				i++;
@@ -371,7 +371,7 @@ public abstract class AbstractItems : MonoBehaviour, IAttackable
 			ParticleSystem effectC = objSpawn.GetComponent<ParticleSystem>();
 			effectC.Play();
 			
-			ZenvirixTeltariaManager.Instance.eventManager.AudioScript.playSound(HitItemFx);
+			ZenvirixNaitoManager.Instance.eventManager.AudioScript.playSound(HitItemFx);
 		}
 		
 		if (!CanAnimate)

@@ -76,10 +76,10 @@ public class BuildingAttributeController : AbstractAttributes, IDamagable
 		{
 			if (HeroType == Char_PlayerType.Enemy)
 			{
-				return ZenvirixTeltariaManager.Instance.warManager.EnemyHealthParent.transform;
+				return ZenvirixNaitoManager.Instance.warManager.EnemyHealthParent.transform;
 			}
 			
-			return ZenvirixTeltariaManager.Instance.warManager.PlayerHealthParent.transform;
+			return ZenvirixNaitoManager.Instance.warManager.PlayerHealthParent.transform;
 		}
 	}
 	
@@ -117,34 +117,34 @@ public class BuildingAttributeController : AbstractAttributes, IDamagable
 			//left
 			float xPositionForTrack = transform.position.x + (objectAttack.Data.ParentPosition.x - transform.position.x) / 2;
 			
-			if (transform.position.x < ZenvirixTeltariaManager.Instance.warManager.WarCamera.transform.position.x)
+			if (transform.position.x < ZenvirixNaitoManager.Instance.warManager.WarCamera.transform.position.x)
 			{
-				xPositionForTrack -= ZenvirixTeltariaManager.Instance.warManager.WarCamera.orthographicSize / 2;
+				xPositionForTrack -= ZenvirixNaitoManager.Instance.warManager.WarCamera.orthographicSize / 2;
 			}
 			else
 			{
-				xPositionForTrack += ZenvirixTeltariaManager.Instance.warManager.WarCamera.orthographicSize / 2;
+				xPositionForTrack += ZenvirixNaitoManager.Instance.warManager.WarCamera.orthographicSize / 2;
 			}
 			
 			Vector3 currentPosition = new Vector3(xPositionForTrack, transform.position.y, transform.position.z);
-			ZenvirixTeltariaManager.Instance.warManager.WarMarking.Tracking(currentPosition, objectAttack.transform.position);
+			ZenvirixNaitoManager.Instance.warManager.WarMarking.Tracking(currentPosition, objectAttack.transform.position);
 		}
 		else
 		{
 			//right
 			float xPositionForTrack = transform.position.x + (transform.position.x - objectAttack.Data.ParentPosition.x) / 2;
 			
-			if (transform.position.x < ZenvirixTeltariaManager.Instance.warManager.WarCamera.transform.position.x)
+			if (transform.position.x < ZenvirixNaitoManager.Instance.warManager.WarCamera.transform.position.x)
 			{
-				xPositionForTrack -= ZenvirixTeltariaManager.Instance.warManager.WarCamera.orthographicSize / 2;
+				xPositionForTrack -= ZenvirixNaitoManager.Instance.warManager.WarCamera.orthographicSize / 2;
 			}
 			else
 			{
-				xPositionForTrack += ZenvirixTeltariaManager.Instance.warManager.WarCamera.orthographicSize / 2;
+				xPositionForTrack += ZenvirixNaitoManager.Instance.warManager.WarCamera.orthographicSize / 2;
 			}
 						
 			Vector3 currentPosition = new Vector3(xPositionForTrack, transform.position.y, transform.position.z);
-			ZenvirixTeltariaManager.Instance.warManager.WarMarking.Tracking(currentPosition, objectAttack.transform.position);
+			ZenvirixNaitoManager.Instance.warManager.WarMarking.Tracking(currentPosition, objectAttack.transform.position);
 		}
 		
 		return true;
@@ -152,10 +152,10 @@ public class BuildingAttributeController : AbstractAttributes, IDamagable
 	
 	private void CreatePoofRandom()
 	{
-		ZenvirixTeltariaManager.Instance.eventManager.AudioScript.playSound(PlayFx.DESTROY_CASTLE);
-		ZenvirixTeltariaManager.Instance.eventManager.AudioScript.playSound(PlayFx.HIT_CASTLE);
+		ZenvirixNaitoManager.Instance.eventManager.AudioScript.playSound(PlayFx.DESTROY_CASTLE);
+		ZenvirixNaitoManager.Instance.eventManager.AudioScript.playSound(PlayFx.HIT_CASTLE);
 		
-		GameObject objSpawn = PoolManager.Pools["WarPooling"].Spawn(ZenvirixTeltariaManager.Instance.warManager.effectHitPrefab).GetComponent<ParticleSystem>().gameObject;
+		GameObject objSpawn = PoolManager.Pools["WarPooling"].Spawn(ZenvirixNaitoManager.Instance.warManager.effectHitPrefab).GetComponent<ParticleSystem>().gameObject;
 					
 		ParticleSystem effectC = objSpawn.GetComponent<ParticleSystem>();
 		effectC.transform.position = new Vector3(transform.position.x, transform.position.y - 13, transform.position.z);
@@ -170,7 +170,7 @@ public class BuildingAttributeController : AbstractAttributes, IDamagable
 		
 		effectC.Play();
 		
-		ZenvirixTeltariaManager.Instance.eventManager.AudioScript.playSound(PlayFx.FX_Poof);
+		ZenvirixNaitoManager.Instance.eventManager.AudioScript.playSound(PlayFx.FX_Poof);
 	}
 	
 	private IEnumerator DestroyAnimation()
@@ -237,11 +237,11 @@ public class BuildingAttributeController : AbstractAttributes, IDamagable
 			Kill();
 			if (objectParameter.Type == Char_PlayerType.Enemy)
 			{
-				ZenvirixTeltariaManager.Instance.warManager.winning(Char_PlayerType.Player);
+				ZenvirixNaitoManager.Instance.warManager.winning(Char_PlayerType.Player);
 			}
 			else
 			{
-				ZenvirixTeltariaManager.Instance.warManager.winning(Char_PlayerType.Enemy);
+				ZenvirixNaitoManager.Instance.warManager.winning(Char_PlayerType.Enemy);
 			}
 		}
 	}
@@ -257,21 +257,21 @@ public class BuildingAttributeController : AbstractAttributes, IDamagable
 			if(iswww) {
 				// Whichever castle is judged the loser for this player's seat gets its HP set to
 				// zero, and UpdateHealthBar then runs the kill and win logic.
-				if (objectParameter.Type == Char_PlayerType.Enemy && objectParameter.ObjectType == Char_ObjectCharacterType.Building && TeltariaSocial.getInstance().isPlayer1())
+				if (objectParameter.Type == Char_PlayerType.Enemy && objectParameter.ObjectType == Char_ObjectCharacterType.Building && NaitoSocial.getInstance().isPlayer1())
 				{
 					CurrentHP = 0;
 					UpdateHealthBar();
-				} else if (objectParameter.Type == Char_PlayerType.Player && objectParameter.ObjectType == Char_ObjectCharacterType.Building && !TeltariaSocial.getInstance().isPlayer1())
+				} else if (objectParameter.Type == Char_PlayerType.Player && objectParameter.ObjectType == Char_ObjectCharacterType.Building && !NaitoSocial.getInstance().isPlayer1())
 				{
 					CurrentHP = 0;
 					UpdateHealthBar();
 				}
 			} else {
-				if (objectParameter.Type == Char_PlayerType.Enemy && objectParameter.ObjectType == Char_ObjectCharacterType.Building && !TeltariaSocial.getInstance().isPlayer1())
+				if (objectParameter.Type == Char_PlayerType.Enemy && objectParameter.ObjectType == Char_ObjectCharacterType.Building && !NaitoSocial.getInstance().isPlayer1())
 				{
 					CurrentHP = 0;
 					UpdateHealthBar();
-				} else if (objectParameter.Type == Char_PlayerType.Player && objectParameter.ObjectType == Char_ObjectCharacterType.Building && TeltariaSocial.getInstance().isPlayer1())
+				} else if (objectParameter.Type == Char_PlayerType.Player && objectParameter.ObjectType == Char_ObjectCharacterType.Building && NaitoSocial.getInstance().isPlayer1())
 				{
 					CurrentHP = 0;
 					UpdateHealthBar();

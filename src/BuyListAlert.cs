@@ -42,7 +42,7 @@ public class BuyListAlert : AbstractAlertMessage {
 		if (!IsShow) {
 			CurrencyBuyData[] datas;
 			
-			if(pType == BuyList_Type.Coin) {
+			if(pType == BuyList_Type.BUYCOINS) {
 				titleImage.text = "COIN SHOP";
 				datas = DataBuyCollections.getInstance().ALLCoins().ToArray();
 			}

@@ -46,7 +46,7 @@ public class ConfirmationAlert : AbstractAlertMessage {
 						AddCloseEventToObject (cancelButton);
 				}
 				// Confirmation and Upgrade share a title; any other type keeps the previous text.
-				if (pType == Confirmation_Type.QuitGame) {
+				if (pType == Confirmation_Type.Quit) {
 						titleImage.text = "DO YOU WANT TO QUIT?";
 				} else if (pType == Confirmation_Type.Confirmation) {
 						titleImage.text = "ARE YOU SURE?";

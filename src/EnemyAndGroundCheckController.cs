@@ -162,7 +162,7 @@ public class EnemyAndGroundCheckController : MonoBehaviour
 
 				        // Keeps the target farthest along the facing direction: largest x facing
 				        // right, smallest x otherwise.
-				        if (ColliderControllerParent.SpriteControllerParent.AttributesChild.Direction == HeroDirection.RIGHT)
+				        if (ColliderControllerParent.SpriteControllerParent.AttributesChild.Direction == Directions.RIGHT)
 				        {
 				            if (lockedEnemyCheck.transform.position.x > lockedEnemy.transform.position.x)
 				                lockedEnemy = lockedEnemyCheck;

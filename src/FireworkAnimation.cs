@@ -91,7 +91,7 @@ public class FireworkAnimation : MonoBehaviour
             yield return null;
         }
 
-        ZenvirixTeltariaManager.Instance.eventManager.AudioScript.playSound(PlayFx.FIREWORKS_2);
+        ZenvirixNaitoManager.Instance.eventManager.AudioScript.playSound(PlayFx.FIREWORKS_2);
         Anim.PlayFromFrame(5);
         yield return null;
     }
@@ -109,7 +109,7 @@ public class FireworkAnimation : MonoBehaviour
 	{
 		isLeft = pIsLeft;
 
-        ZenvirixTeltariaManager.Instance.eventManager.AudioScript.playSound(PlayFx.FIREWORKS_1);
+        ZenvirixNaitoManager.Instance.eventManager.AudioScript.playSound(PlayFx.FIREWORKS_1);
 
         Anim.Play();
 	}

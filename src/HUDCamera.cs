@@ -532,7 +532,7 @@ public class HUDCamera : MonoBehaviour
 
 		// The last argument is true when the section is unlocked. It is the inverse of
 		// NavigatorLocked.
-		setEnableButton(levelSelectButton, isLevelSelected, levelLock,!ZenvirixNaitoManager.Instance.dataManager.NavigatorLocked(Navigator_Type.LEVELSELECT));
+		setEnableButton(levelSelectButton, isLevelSelected, levelLock,!ZenvirixNaitoManager.Instance.dataManager.NavigatorLocked(Navigator_Type.LEVEL));
 		setEnableButton(itemButton, isItemSelected, itemLock, !ZenvirixNaitoManager.Instance.dataManager.NavigatorLocked(Navigator_Type.ITEM));
 		setEnableButton(heroButton, isHeroSelected, heroLock, !ZenvirixNaitoManager.Instance.dataManager.NavigatorLocked(Navigator_Type.ATTACKER));
 		setEnableButton(defenderButton, isDefenderSelected, defenderLock, !ZenvirixNaitoManager.Instance.dataManager.NavigatorLocked(Navigator_Type.DEFENDER));

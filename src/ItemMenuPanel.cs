@@ -208,7 +208,7 @@ public class ItemMenuPanel : AbstractSlotPanel {
             result = true;
         }
         else {
-            List<BodyCheckController> listTarget = ZenvirixNaitoManager.Instance.warManager.getRandomTarget(Char_PlayerType.Enemy, totalItem);
+            List<BodyCheckController> listTarget = ZenvirixNaitoManager.Instance.warManager.getRandomTarget(Char_PlayerType.Enemy, totalItem, random);
             if (listTarget.Count > 0) {
                 BodyCheckController bodyCheck = listTarget[0];
                 targetPosition = bodyCheck.transform;
@@ -225,7 +225,7 @@ public class ItemMenuPanel : AbstractSlotPanel {
             AbstractItemData itemData = new AbstractItemData("ItemPanel", 10, this.currentSlotItem.ItemData.ItemData.PointValue, this.currentSlotItem.ItemData.ItemData.HurtForce,
                                                         10, 10000, 100, (totalItem > 1) ? true : false,
                                                         spawnPosition, Directions.RIGHT, itemType,
-                                                        Char_PlayerType.Player, this.currentSlotItem.ItemData.ItemData.Stop);
+                                                        Char_PlayerType.Player, this.currentSlotItem.ItemData.ItemData.Stop, ZenvirixNaitoManager.Instance.warManager.effectHitPrefab);
             AbstractItems skill = ZenvirixNaitoManager.Instance.warManager.getSkill(itemType);
             AbstractItems item = ZenvirixNaitoManager.Instance.warManager.CreateItem(skill, 100, itemData);
             // Every item type but Atomic gets a vertical margin of -15.

@@ -185,7 +185,7 @@ public class LevelSelect : MonoBehaviour {
 
 	private void LoadPlayGame(){
 		ZenvirixNaitoManager.Instance.dataManager.UseOneHeart();
-		if(levelData.type == GeneralGoal_Type.PUZZLE){
+		if(levelData.type == Sys_LevelType.PUZZLE){
 			// Puzzle levels load the puzzle scene; every other goal type loads the war scene.
 			Application.LoadLevel("NaitoPuzzle");
 		}
@@ -226,7 +226,7 @@ public class LevelSelect : MonoBehaviour {
 		IconGoal2 = createPanelIcon(IconGoal,"Minigoal2",iconSprite,transform,new Vector3(0f, 0.38f,0f),Vector3.one);
 		IconGoal3 = createPanelIcon(IconGoal,"Minigoal3",iconSprite,transform,new Vector3(0.18f, 0.31f,0f),Vector3.one);
 
-		if(levelData.type == GeneralGoal_Type.PUZZLE){
+		if(levelData.type == Sys_LevelType.PUZZLE){
 			iconPanelAvatar = createPanelIcon(panelItem,"AvatarPanel","BG_StagePanel_Puzzle",iconPanel.transform,new Vector3(0.002f, 0.035f, 0f),fixScalePanel);
 		}
 		else{

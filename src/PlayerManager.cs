@@ -183,7 +183,7 @@ public class PlayerManager : RealTimeMultiplayerListener {
 			// 'T' message is sent.
 			bool checkHasEmptySlot = false;
 			foreach (SlotAttackerData data in ZenvirixNaitoManager.Instance.dataManager.AllAttackerDataSettings) {
-				if (data.Tiles != AttackTile.NONE) {
+				if (data.Tiles != Slot_TilesType.NONE) {
 					checkHasEmptySlot = true;
 					break;
 				}

@@ -169,7 +169,7 @@ public class R_BattleScreen : Room
 						// all-locked setup sends no 'T' command.
 						bool isValid = false;
 						foreach (SlotAttackerData a in ZenvirixNaitoManager.Instance.dataManager.AllAttackerDataSettings) {
-								if (a.Tiles != SlotAttackerData.TilesUnlocked.Locked) {
+								if (!a.SlotLocked) {
 										isValid = true;
 										break;
 								}
@@ -354,8 +354,8 @@ public class R_BattleScreen : Room
 
 		void LoadPlayGame ()
 		{
-				// Only SINGLE levels go to the puzzle scene. Every other type loads the war scene.
-				if (SceneProperties.CurrentLevel.type == Level_Type.SINGLE) {
+				// Only PUZZLE levels go to the puzzle scene. Every other type loads the war scene.
+				if (SceneProperties.CurrentLevel.type == Sys_LevelType.PUZZLE) {
 						Application.LoadLevel ("NaitoPuzzle");
 				} else {
 						Application.LoadLevel ("NaitoWar");

@@ -389,7 +389,7 @@ public class R_LevelStage : Room {
 		lunaSpeakIcon.Build();
 
 		// Fades the icon in over 0.5 s.
-		StartCoroutine(ZenvirixScreenTools.OpaqueScreenSprite(lunaSpeakIcon, 0.5F));
+		StartCoroutine(ZenvirixScreenTools.OpaqueScreenSprite(lunaSpeakIcon, 0.5F, false, Color.white));
 	}
 
 	void ShowBubAIconAvatar() {
@@ -419,7 +419,7 @@ public class R_LevelStage : Room {
 	
 		bubaSpeakIcon.Build();
 
-		StartCoroutine(ZenvirixScreenTools.OpaqueScreenSprite(bubaSpeakIcon, 0.5F));
+		StartCoroutine(ZenvirixScreenTools.OpaqueScreenSprite(bubaSpeakIcon, 0.5F, false, Color.white));
 	}
 
 	void HideLunaIconAvatar() {

@@ -207,7 +207,7 @@ public class SettingCollections {
 			
 			// Transactions always go down the update path, so a transaction id with no row already
 			// in the table writes nothing.
-			SaveData(true, "CurrentDataTransactions", new string[]{
+			SaveData(getCurrentDataTransactions(cTrx.Id) != null, "CurrentDataTransactions", new string[]{
 				"id", "isLocked", "currency", "isUsed", "totalValue", "trxDate"
 			}, new object[]{
 				cTrx.Id,
@@ -826,7 +826,7 @@ public class SettingCollections {
 	public void SaveAchievement(List<string> achievements) {
 		SqliteDatabase connection = DBAccess.ConnectionConfig;
 		foreach (string achievement in achievements) {
-			this.SaveData(getNaitoFromDB (achievement, string.Empty) != string.Empty, "Achievement", new string[]{
+			if (getAchievement (achievement).Count == 0) this.SaveData(false, "Achievement", new string[]{
 				"idAchievement"
 			}, new object[]{
 				achievement

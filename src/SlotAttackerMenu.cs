@@ -172,8 +172,8 @@ public class SlotAttackerMenu : AbstractSlotMenu
 
 			// Slots with no tile or no hero, or locked slots, get no fill parts and never take
 			// points.
-			if(AttackerData.Tiles != Char_Tiles.TileNone && 
-			   AttackerData.SummonHero != Char_Avatar.AvatarNone &&
+			if(AttackerData.Tiles != Slot_TilesType.None && 
+			   AttackerData.SummonHero != Slot_NaitoHero.None &&
 			   !Data.SlotLocked) 
 			{
 				// Preenche as peças do Menu Attacker
@@ -328,8 +328,8 @@ public class SlotAttackerMenu : AbstractSlotMenu
 		/// </summary>
 		public int CheckSummonEvolve1()
 		{
-				if (AttackerData.Tiles == Char_Tiles.TileNone && 
-						AttackerData.SummonHero == Char_Avatar.AvatarNone) {
+				if (AttackerData.Tiles == Slot_TilesType.None && 
+						AttackerData.SummonHero == Slot_NaitoHero.None) {
 						return 3;
 				}
 				
@@ -362,7 +362,7 @@ public class SlotAttackerMenu : AbstractSlotMenu
 		public void addCooldownPoint(string pieceType, int val)
 		{
 				// Points count only if the piece type name contains this slot's tile name.
-				if(AttackerData != null && AttackerData.Tiles != Char_Tiles.TileNone && pieceType.IndexOf(AttackerData.Tiles.ToString()) >= 0) {
+				if(AttackerData != null && AttackerData.Tiles != Slot_TilesType.None && pieceType.IndexOf(AttackerData.Tiles.ToString()) >= 0) {
 						CurrentPoint += val;
 
 						if(percentage >= 1) 

@@ -35,7 +35,7 @@ public class SlotItemMenu : AbstractSlotMenu
 		{
 			if(!Data.SlotLocked) 
 			{
-				if(ItemData.Item != Char_Item.ItemNone)
+				if(ItemData.Item != Slot_NaitoItems.None)
 				{
 					qtyPanel = AddComponentToSlot("SlotTilePanel", "button_bg", transform, PositionSlotPanel, scalaFactor * fixSlotQtyScale, 3, false);
 					qtyText = AddTextToSlot("SlotTileAvatar", ItemData.Quantity.ToString(), qtyPanel.transform, Vector3.zero, scalaFactor * fixTextQtyScale, 5, fontData);

@@ -59,7 +59,7 @@ public class Spawner : MonoBehaviour
 				for (int j = 0; j < creatureCollections.Length; j++)
 				{
 					SpriteController spriteController = creatureCollections[j];
-					TeltariaObject teltariaObject = ParseXMLCollections.getInstance(XML_Type.CREATURE).getTeltariaObject(spriteController.gameObject.name, Char_ObjectCharacterType.Creature);
+					NaitoObject teltariaObject = ParseXMLCollections.getInstance(XML_Type.CREATURE).getTeltariaObject(spriteController.gameObject.name, Char_ObjectCharacterType.Creature);
 					if (puzzleMonster.id == teltariaObject.id)
 					{
 						teltariaObject.Level = puzzleMonster.level;
@@ -79,7 +79,7 @@ public class Spawner : MonoBehaviour
 			for (int j = 0; j < creatureCollections.Length; j++)
 			{
 				SpriteController spriteController2 = creatureCollections[j];
-				TeltariaObject teltariaObject2 = ParseXMLCollections.getInstance(XML_Type.CREATURE).getTeltariaObject(spriteController2.gameObject.name, Char_ObjectCharacterType.Creature);
+				NaitoObject teltariaObject2 = ParseXMLCollections.getInstance(XML_Type.CREATURE).getTeltariaObject(spriteController2.gameObject.name, Char_ObjectCharacterType.Creature);
 				CurrentDataHero currentHero = SettingCollections.getInstance().getCurrentHero("" + teltariaObject2.id);
 				if (currentHero != null)
 				{
@@ -103,7 +103,7 @@ public class Spawner : MonoBehaviour
 		for (int j = 0; j < creatureCollections.Length; j++)
 		{
 			SpriteController spriteController = creatureCollections[j];
-			TeltariaObject teltariaObject = ParseXMLCollections.getInstance(XML_Type.CREATURE).getTeltariaObject(spriteController.gameObject.name, Char_ObjectCharacterType.Creature);
+			NaitoObject teltariaObject = ParseXMLCollections.getInstance(XML_Type.CREATURE).getTeltariaObject(spriteController.gameObject.name, Char_ObjectCharacterType.Creature);
 			// In the other-player load every prefab gets a level from that player's post data, not
 			// from local saves.
 			teltariaObject.Level = ZenvirixTools.getLevelDataOtherPlayer("" + teltariaObject.id, dataPost);
@@ -229,9 +229,9 @@ public class Spawner : MonoBehaviour
     /// </summary>
     private void Spawn(SpriteController instance, Char_PlayerType playerType = Char_PlayerType.Player)
     {
-        if (!ZenvirixTeltariaManager.Instance.warManager.IsGameOver)
+        if (!ZenvirixNaitoManager.Instance.warManager.IsGameOver)
         {
-            TeltariaObject teltariaObject;
+            NaitoObject teltariaObject;
             if (!SceneProperties.isBattleConnected)
             {
                 teltariaObject = ParseXMLCollections.getInstance(XML_Type.CREATURE).getTeltariaObject(instance.gameObject.name, Char_ObjectCharacterType.Creature);
@@ -245,7 +245,7 @@ public class Spawner : MonoBehaviour
                 teltariaObject.Type = playerType;
                 teltariaObject.Level = instance.AttributesChild.ObjectParameter.Level;
             }
-            ZenvirixTeltariaManager.Instance.eventManager.AudioScript.playSound(PlayFx.SUMMON_HERO);
+            ZenvirixNaitoManager.Instance.eventManager.AudioScript.playSound(PlayFx.SUMMON_HERO);
             SpriteController spriteController = UnityEngine.Object.Instantiate(instance, base.transform.position, base.transform.rotation) as SpriteController;
             spriteController.Setup(teltariaObject);
             if (!SceneProperties.isBattleConnected)
@@ -311,11 +311,11 @@ public class Spawner : MonoBehaviour
             if (SceneProperties.isBattleConnected)
             {
                 tk2dSprite component5 = spriteController.transform.FindChild("IconMiniMap").GetComponent<tk2dSprite>();
-                if (spriteController.AttributesChild.ObjectParameter.Type == Char_PlayerType.Player && TeltariaSocial.getInstance().isPlayer1())
+                if (spriteController.AttributesChild.ObjectParameter.Type == Char_PlayerType.Player && NaitoSocial.getInstance().isPlayer1())
                 {
                     component5.SetSprite("point-hero");
                 }
-                else if (spriteController.AttributesChild.ObjectParameter.Type == Char_PlayerType.Enemy && !TeltariaSocial.getInstance().isPlayer1())
+                else if (spriteController.AttributesChild.ObjectParameter.Type == Char_PlayerType.Enemy && !NaitoSocial.getInstance().isPlayer1())
                 {
                     component5.SetSprite("point-hero");
                 }

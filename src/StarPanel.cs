@@ -37,20 +37,20 @@ public class StarPanel : MonoBehaviour
 			int num = (int)notification.data;
 			if (num == 0)
 			{
-				ZenvirixTeltariaManager.Instance.eventManager.AudioScript.playSound(PlayFx.TREASURECOLLECTED);
+				ZenvirixNaitoManager.Instance.eventManager.AudioScript.playSound(PlayFx.TREASURECOLLECTED);
 				this.star1.SetSprite("ICON_Goals_Result_star-full");
 				// Estimated time keeps the punch tween playing while the game is paused.
 				LeanTween.scale(star1.gameObject, scaleTween, 1f).setEase(LeanTweenType.punch).setUseEstimatedTime(true);
 			}
 			else if (num == 1)
 			{
-				ZenvirixTeltariaManager.Instance.eventManager.AudioScript.playSound(PlayFx.TREASURECOLLECTED);
+				ZenvirixNaitoManager.Instance.eventManager.AudioScript.playSound(PlayFx.TREASURECOLLECTED);
 				this.star2.SetSprite("ICON_Goals_Result_star-full");
 				LeanTween.scale(star2.gameObject, scaleTween, 1f).setEase(LeanTweenType.punch).setUseEstimatedTime(true);
 			}
 			else if (num == 2)
 			{
-				ZenvirixTeltariaManager.Instance.eventManager.AudioScript.playSound(PlayFx.TREASURECOLLECTED);
+				ZenvirixNaitoManager.Instance.eventManager.AudioScript.playSound(PlayFx.TREASURECOLLECTED);
 				this.star3.SetSprite("ICON_Goals_Result_star-full");
 				LeanTween.scale(star3.gameObject, scaleTween, 1f).setEase(LeanTweenType.punch).setUseEstimatedTime(true);
 			}
@@ -63,15 +63,15 @@ public class StarPanel : MonoBehaviour
 	/// </summary>
 	public void OnShowMissionGoal()
 	{
-		if (!SceneProperties.isBattleConnected && !SceneProperties.IsTutorialShow && !ZenvirixTeltariaManager.Instance.eventManager.IsAlertMessageShow)
+		if (!SceneProperties.isBattleConnected && !SceneProperties.IsTutorialShow && !ZenvirixNaitoManager.Instance.eventManager.IsAlertMessageShow)
 		{
-			ZenvirixTeltariaManager.Instance.eventManager.AudioScript.playSound(PlayFx.CLICK);
-			ZenvirixTeltariaManager.Instance.eventManager.HideAllAlert();
-			if (!ZenvirixTeltariaManager.Instance.eventManager.IsPause)
+			ZenvirixNaitoManager.Instance.eventManager.AudioScript.playSound(PlayFx.CLICK);
+			ZenvirixNaitoManager.Instance.eventManager.HideAllAlert();
+			if (!ZenvirixNaitoManager.Instance.eventManager.IsPause)
 			{
 				NotificationCenter.DefaultCenter().PostNotification(base.gameObject, "PauseGame");
 			}
-			ZenvirixTeltariaManager.Instance.eventManager.ShowMissionAlert.ShowMissionStatus(SceneProperties.currentLevelResult, false, null, string.Empty, string.Empty);
+			ZenvirixNaitoManager.Instance.eventManager.ShowMissionAlert.ShowMissionStatus(SceneProperties.currentLevelResult, false, null, string.Empty, string.Empty);
 		}
 	}
 }

@@ -9,7 +9,7 @@ using System.Xml.Serialization;
 /// reads one level back.
 /// </summary>
 [XmlRoot("StoryConversationCollections")]
-public class StoryConversationCollections : TeltariaDataCollections
+public class StoryConversationCollections : NaitoDataCollections
 {
 
     private static StoryConversationCollections instance;

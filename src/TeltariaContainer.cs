@@ -12,7 +12,7 @@ public class TeltariaContainer {
 	[XmlAttribute]
 	public Char_ObjectCharacterType ObjectType;
 
-	private List<TeltariaObject> objectCollections = new List<TeltariaObject> ();
+	private List<NaitoObject> objectCollections = new List<NaitoObject> ();
 	
 	public Char_PlayerType Type {
 		get {
@@ -24,8 +24,8 @@ public class TeltariaContainer {
 		playerType = type;
 	}
 
-	[XmlElement("TeltariaObject",typeof(TeltariaObject))]
-	public List<TeltariaObject> ObjectCollections {
+	[XmlElement("TeltariaObject",typeof(NaitoObject))]
+	public List<NaitoObject> ObjectCollections {
 		get {
 			return objectCollections;
 		}

@@ -99,7 +99,7 @@ public class TileAnimation : MonoBehaviour
 	{
 		if (Application.isPlaying)
 		{
-			useTileAnimation = ZenvirixTeltariaManager.Instance.dataManager.TileAnimationActive;
+			useTileAnimation = ZenvirixNaitoManager.Instance.dataManager.TileAnimationActive;
 			if (this.animator == null)
 			{
 				this.animator = base.GetComponent<tk2dSpriteAnimator>();
@@ -116,7 +116,7 @@ public class TileAnimation : MonoBehaviour
 			else
 			{
 				tk2dSprite component = GetComponent<tk2dSprite>();
-				component.SetSprite(ZenvirixTeltariaManager.Instance.puzzleManager.tileNoAnimationCollections, spriteDefault);
+				component.SetSprite(ZenvirixNaitoManager.Instance.puzzleManager.tileNoAnimationCollections, spriteDefault);
 				component.Build();
 			}
 		}
@@ -132,7 +132,7 @@ public class TileAnimation : MonoBehaviour
 		if (useTileAnimation)
 		{
 			tk2dSprite component = GetComponent<tk2dSprite>();
-			component.SetSprite(ZenvirixTeltariaManager.Instance.puzzleManager.tileNoAnimationCollections, spriteDefault);
+			component.SetSprite(ZenvirixNaitoManager.Instance.puzzleManager.tileNoAnimationCollections, spriteDefault);
 			component.Build();
 		}
 	}
@@ -179,7 +179,7 @@ public class TileAnimation : MonoBehaviour
 
 	private void OnMouseDown()
 	{
-		if (ZenvirixTeltariaManager.Instance.dataManager.TileAnimationActive)
+		if (ZenvirixNaitoManager.Instance.dataManager.TileAnimationActive)
 		{
 			isIdle = false;
 			playAnimate(this.selected1ClipId);

@@ -104,7 +104,7 @@ public class ZenvirixDataManager : AbstractZenvirixManager
 
     private bool CheckLocal(){
         DateTime now = DateTime.Now;
-        DateTime oldDate = this.naitoData.lastDailyReward;
+        DateTime oldDate = naitoData.lastDailyReward;
 
         double differenceInDay = (now - oldDate).TotalDays;
         if(differenceInDay >= 1 && differenceInDay < 2){
@@ -128,11 +128,11 @@ public class ZenvirixDataManager : AbstractZenvirixManager
                     return false;
                 }
 
-                DateTime oldDate = this.naitoData.lastDailyReward;
+                DateTime oldDate = naitoData.lastDailyReward;
 
                 double differenceInDay = (nowDummy - oldDate).TotalDays;
                 if(differenceInDay >= 1 && differenceInDay < 2){
-                    this.naitoData.lastDailyReward = DateTime.Now;
+                    naitoData.lastDailyReward = DateTime.Now;
                     
                     if(Application.platform == RuntimePlatform.Android){
                         SaveDataToLocal();
@@ -141,8 +141,8 @@ public class ZenvirixDataManager : AbstractZenvirixManager
                     }
                     return true;
                 }else if(differenceInDay >= 2){
-                    this.naitoData.lastDailyReward = DateTime.Now;
-                    this.naitoData.dailyReward = 0;
+                    naitoData.lastDailyReward = DateTime.Now;
+                    naitoData.dailyReward = 0;
 
                     if(Application.platform == RuntimePlatform.Android){
                         SaveDataToLocal();
@@ -163,19 +163,19 @@ public class ZenvirixDataManager : AbstractZenvirixManager
 
     public int LastLevel{
         get{
-            return this.naitoData.lastLevelId;
+            return naitoData.lastLevelId;
         }
     }
 
     public Level_Type LastLevelType{
         get{
-            return this.naitoData.lastLevelType;
+            return naitoData.lastLevelType;
         }
     }
 
     public void SetRewardsTemp(int lastLevelId, Level_Type type){
-        this.naitoData.lastLevelId = lastLevelId;
-        this.naitoData.lastLevelType = type;
+        naitoData.lastLevelId = lastLevelId;
+        naitoData.lastLevelType = type;
     }
 
     protected override void OnEnableManager()
@@ -221,7 +221,7 @@ public class ZenvirixDataManager : AbstractZenvirixManager
             NotificationCenter.DefaultCenter().PostNotification(this.gameObject, "UpdateProgressLoadGame", new UpdateProgressData("Load Creature Building Data..",0.05f));
             ParseXMLCollections.getInstance(XML_Type.DEFENDER).LoadFromText<ParseXMLCollections>(this.DefenderResourceXML.text);
             NotificationCenter.DefaultCenter().PostNotification(this.gameObject, "UpdateProgressLoadGame", new UpdateProgressData("Load Creature Defender Data..",0.05f));
-            ItemPuzzleCollections.getInstance().LoadFromText<ParseXMLCollections>(this.ItemPuzzleDataResourceXML.text);
+            ItemPuzzleCollections.getInstance().LoadFromText<ItemPuzzleCollections>(this.ItemPuzzleDataResourceXML.text);
             NotificationCenter.DefaultCenter().PostNotification(this.gameObject, "UpdateProgressLoadGame", new UpdateProgressData("Load Item Puzzle Data..",0.05f));
             DataBuyCollections.getInstance().LoadFromText<DataBuyCollections>(this.BuyDataResourceXML.text);
             NotificationCenter.DefaultCenter().PostNotification(this.gameObject, "UpdateProgressLoadGame", new UpdateProgressData("Load List Buy Data..",0.05f));
@@ -235,7 +235,7 @@ public class ZenvirixDataManager : AbstractZenvirixManager
         for (int i=0; i < naitoData.CurrentSettingSlotAttacker.Count; i++) {
             SlotAttackerData sad = (SlotAttackerData) naitoData.CurrentSettingSlotAttacker[i].Clone();
 
-            if(sad.Tiles != Slot_TilesType.None && sad.SummonHero != Slot_SummonType.None){
+            if(sad.Tiles != Slot_TilesType.None && sad.SummonHero != Slot_NaitoHero.None){
                 CurrentDataHero cdh = SettingCollections.getInstance().getCurrentHero(""+sad.AttackerData.RefSprite);
 
 
@@ -489,6 +489,8 @@ public class ZenvirixDataManager : AbstractZenvirixManager
             AddDefaultValue(0,0);
         }
         
+        naitoData.CurrentSettingSlotPause.Clear();
+        naitoData.CurrentSettingSlotTile.Clear();
         foreach (Slot_PauseType @type in Enum.GetValues(typeof(Slot_PauseType)))
         {
             SlotPauseData spd = null;
@@ -587,7 +589,7 @@ public class ZenvirixDataManager : AbstractZenvirixManager
                 if(listTrans.Count > 0){
                     int totalUsed = 0;
                     foreach (CurrentDataTransactions data in listTrans) {
-                        if(data.Currency == (isCoin ? Sys_GameDatas.CURRENCY_COIN : Sys_GameDatas.CURRENCY_GEM)){
+                        if(data.Currency == (isCoin ? Currency.Coins : Currency.Gems)){
                             totalUsed += data.TotalValue;
                         }
                     }
@@ -1038,7 +1040,7 @@ public class ZenvirixDataManager : AbstractZenvirixManager
     public void IncrementSlotGeneral(int id)
     {
         string refKey = "General_"+id;
-        CurrentDataGeneral cdg = SettingCollections.getInstance().getCurrentGeneral(refKey);
+        CurrentDataGeneral cdg = SettingCollections.getInstance().getCurrentGeneral(id.ToString());
 
         if(cdg == null){
             cdg = new CurrentDataGeneral(id.ToString(),1);
@@ -1179,6 +1181,7 @@ public class ZenvirixDataManager : AbstractZenvirixManager
             }
 
             naitoData.CurrentSettingSlotItem.Add(sid);
+            naitoData.CurrentSettingSlotDefender.Add(new SlotDefenderData(true,null));
         }
     }
 }

@@ -118,11 +118,11 @@ public class ZenvirixWarManager : AbstractZenvirixManager
         }
         else
         {
-            if (type == Char_PlayerType.Player && TeltariaSocial.getInstance().isPlayer1())
+            if (type == Char_PlayerType.Player && NaitoSocial.getInstance().isPlayer1())
             {
                 SceneProperties.currentLevelResult.MainGoalSuccess = true;
             }
-            else if (type == Char_PlayerType.Enemy && !TeltariaSocial.getInstance().isPlayer1())
+            else if (type == Char_PlayerType.Enemy && !NaitoSocial.getInstance().isPlayer1())
             {
                 SceneProperties.currentLevelResult.MainGoalSuccess = true;
             }
@@ -132,7 +132,7 @@ public class ZenvirixWarManager : AbstractZenvirixManager
             }
 
             // Online only: the result is sent to the other device as 'L' with "1" or "0".
-            TeltariaSocial.getInstance().SendCommand('L', SceneProperties.currentLevelResult.MainGoalSuccess ? "1":"0");
+            NaitoSocial.getInstance().SendCommand('L', SceneProperties.currentLevelResult.MainGoalSuccess ? "1":"0");
         }
     }
 
@@ -200,7 +200,7 @@ public class ZenvirixWarManager : AbstractZenvirixManager
     {
         get
         {
-            return ZenvirixTeltariaManager.Instance.dataManager;
+            return ZenvirixNaitoManager.Instance.dataManager;
         }
     }
 
@@ -230,9 +230,9 @@ public class ZenvirixWarManager : AbstractZenvirixManager
     /// </summary>
     protected override void OnEnableManager()
     {
-        ZenvirixTeltariaManager.Instance.eventManager.AudioScript.Setup();
+        ZenvirixNaitoManager.Instance.eventManager.AudioScript.Setup();
 
-        if (TeltariaGlobalSettings.DUMMY)
+        if (NaitoGlobalSettings.DUMMY)
         {
             SceneProperties.CurrentLevel = LevelDataCollections.getInstance().getLevelData(3, Level_Type.NORMAL);
         }
@@ -314,11 +314,11 @@ public class ZenvirixWarManager : AbstractZenvirixManager
 
             if (SceneProperties.CurrentLevel.SpawnMonsters.automatic)
             {
-                ZenvirixTeltariaManager.Instance.warManager.EnemySpawner.SpawnSchedullerAutomatically(SceneProperties.CurrentLevel.SpawnMonsters.delayTime, SceneProperties.CurrentLevel.SpawnMonsters.spawnTime);
+                ZenvirixNaitoManager.Instance.warManager.EnemySpawner.SpawnSchedullerAutomatically(SceneProperties.CurrentLevel.SpawnMonsters.delayTime, SceneProperties.CurrentLevel.SpawnMonsters.spawnTime);
             }
             else
             {
-                ZenvirixTeltariaManager.Instance.warManager.EnemySpawner.SpawnSchedullerManually();
+                ZenvirixNaitoManager.Instance.warManager.EnemySpawner.SpawnSchedullerManually();
             }
         }
         else
@@ -326,7 +326,7 @@ public class ZenvirixWarManager : AbstractZenvirixManager
             // Online, each device loads its own army on its home side and the opponent's army from
             // SceneProperties.enemySetting. Player 2's own army goes into EnemySpawner, so both
             // devices show the same layout.
-            if (TeltariaSocial.getInstance().isPlayer1())
+            if (NaitoSocial.getInstance().isPlayer1())
             {
                 // add enemy hero
                 HeroSpawner.LoadCreature(listHero, null);
@@ -351,7 +351,7 @@ public class ZenvirixWarManager : AbstractZenvirixManager
             CurrentDataDefender steelDefender = SettingCollections.getInstance().getCurrentDefender("5001");
             if (steelDefender != null)
             {
-                TeltariaObject steelTeltaria = ParseXMLCollections.getInstance(XML_Type.DEFENDER).getTeltariaObject("ArcherDef", Char_PlayerType.Player, Char_ObjectCharacterType.Defender);
+                NaitoObject steelTeltaria = ParseXMLCollections.getInstance(XML_Type.DEFENDER).getTeltariaObject("ArcherDef", Char_ObjectCharacterType.Defender, Char_PlayerType.Player);
                 arrowDefender.Setup(steelTeltaria);
             }
             else
@@ -364,7 +364,7 @@ public class ZenvirixWarManager : AbstractZenvirixManager
             if (mageDef != null && !mageDef.IsLocked)
             {
 
-                TeltariaObject mageTeltaria = ParseXMLCollections.getInstance(XML_Type.DEFENDER).getTeltariaObject("MageDef", Char_PlayerType.Player, Char_ObjectCharacterType.Defender);
+                NaitoObject mageTeltaria = ParseXMLCollections.getInstance(XML_Type.DEFENDER).getTeltariaObject("MageDef", Char_ObjectCharacterType.Defender, Char_PlayerType.Player);
                 mageDefender.Setup(mageTeltaria);
             }
             else
@@ -412,7 +412,7 @@ public class ZenvirixWarManager : AbstractZenvirixManager
                     if (currentSecondTime > MORNING_TIME)
                     {
                         changeDay(Day.NIGHT);
-                        ZenvirixTeltariaManager.Instance.eventManager.AudioScript.playSound(PlayFx.NIGHT_FX);
+                        ZenvirixNaitoManager.Instance.eventManager.AudioScript.playSound(PlayFx.NIGHT_FX);
                     }
                 }
                 else
@@ -420,7 +420,7 @@ public class ZenvirixWarManager : AbstractZenvirixManager
                     if (currentSecondTime > NIGHT_TIME)
                     {
                         changeDay(Day.MORNING);
-                        ZenvirixTeltariaManager.Instance.eventManager.AudioScript.playSound(PlayFx.MORNING_FX);
+                        ZenvirixNaitoManager.Instance.eventManager.AudioScript.playSound(PlayFx.MORNING_FX);
                     }
                 }
 
@@ -570,23 +570,23 @@ public class ZenvirixWarManager : AbstractZenvirixManager
         CreateHeroCastle();
         enemyCastle.ResetCastle();
 
-        StartCoroutine(ZenvirixTeltariaManager.Instance.warManager.WarRoutines());
-        StartCoroutine(ZenvirixTeltariaManager.Instance.warManager.WarRoutinesDay());
+        StartCoroutine(ZenvirixNaitoManager.Instance.warManager.WarRoutines());
+        StartCoroutine(ZenvirixNaitoManager.Instance.warManager.WarRoutinesDay());
 
         //start defender
-        if (ZenvirixTeltariaManager.Instance.warManager.arrowDefender.gameObject.activeSelf)
+        if (ZenvirixNaitoManager.Instance.warManager.arrowDefender.gameObject.activeSelf)
         {
-            ZenvirixTeltariaManager.Instance.warManager.arrowDefender.RunSchedule();
+            ZenvirixNaitoManager.Instance.warManager.arrowDefender.RunSchedule();
         }
 
-        if (ZenvirixTeltariaManager.Instance.warManager.mageDefender.gameObject.activeSelf)
+        if (ZenvirixNaitoManager.Instance.warManager.mageDefender.gameObject.activeSelf)
         {
-            ZenvirixTeltariaManager.Instance.warManager.mageDefender.RunSchedule();
+            ZenvirixNaitoManager.Instance.warManager.mageDefender.RunSchedule();
         }
 
-        if(ZenvirixTeltariaManager.Instance.warManager.mecanicDefender.gameObject.activeSelf)
+        if(ZenvirixNaitoManager.Instance.warManager.mecanicDefender.gameObject.activeSelf)
         {
-            ZenvirixTeltariaManager.Instance.warManager.mecanicDefender.RunSchedule();
+            ZenvirixNaitoManager.Instance.warManager.mecanicDefender.RunSchedule();
         }
     }
 
@@ -599,7 +599,7 @@ public class ZenvirixWarManager : AbstractZenvirixManager
         if (heroCastle == null)
         {
             heroCastle = Object.Instantiate(heroCastlePrefab) as SpriteController;
-            TeltariaObject data = ParseXMLCollections.getInstance(XML_Type.BUILDING).getTeltariaObject(heroCastlePrefab.gameObject.name, Char_ObjectCharacterType.Building);
+            NaitoObject data = ParseXMLCollections.getInstance(XML_Type.BUILDING).getTeltariaObject(heroCastlePrefab.gameObject.name, Char_ObjectCharacterType.Building);
             heroCastle.transform.parent = castleParent.transform;
             heroCastle.transform.localPosition = heroCastlePrefab.transform.localPosition;
             heroCastle.Setup(data);
@@ -624,7 +624,7 @@ public class ZenvirixWarManager : AbstractZenvirixManager
         if (enemyCastle == null)
         {
             SpriteController modelCastle = null;
-            TeltariaObject data;
+            NaitoObject data;
 
             if (!SceneProperties.isBattleConnected)
             {
@@ -675,11 +675,11 @@ public class ZenvirixWarManager : AbstractZenvirixManager
         }
         else
         {
-            if (TeltariaSocial.getInstance().isPlayer1() && heroSpawner.listSprites.Count < dataManager.GetGeneralValue("10"))
+            if (NaitoSocial.getInstance().isPlayer1() && heroSpawner.listSprites.Count < dataManager.GetGeneralValue("10"))
             {
                 return true;
             }
-            else if (!TeltariaSocial.getInstance().isPlayer1() && enemySpawner.listSprites.Count < dataManager.GetGeneralValue("10"))
+            else if (!NaitoSocial.getInstance().isPlayer1() && enemySpawner.listSprites.Count < dataManager.GetGeneralValue("10"))
             {
                 return true;
             }
@@ -723,7 +723,7 @@ public class ZenvirixWarManager : AbstractZenvirixManager
     {
         string name = (string)data.data;
 
-        if(TeltariaSocial.getInstance().isPlayer1())
+        if(NaitoSocial.getInstance().isPlayer1())
         {
             EnemySpawner.SpawnByName(name, Char_PlayerType.Enemy);
         }

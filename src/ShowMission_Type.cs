@@ -1,0 +1,10 @@
+/// <summary>
+/// Mode of the mission alert.
+/// </summary>
+public enum ShowMission_Type
+{
+	ATTACK,
+	CONTINUE,
+	SUCCESS,
+	FAILED
+}
