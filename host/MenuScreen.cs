@@ -125,7 +125,7 @@ public static class MenuScreen
 		m.puzzleManager = Add<ZenvirixPuzzleManager> ("PuzzleManager", root);
 		m.puzzleManager.backgroundList = new Texture2D[] { new Texture2D (1, 1), new Texture2D (1, 1), new Texture2D (1, 1), new Texture2D (1, 1), new Texture2D (1, 1) };
 		m.warManager = Add<ZenvirixWarManager> ("WarManager", root);
-		WarScene.Prefabs (m.warManager);
+		WarScene.Assets (m.warManager);
 	}
 
 	static R_TitleScreen Title ()
@@ -198,6 +198,7 @@ public static class MenuScreen
 		iconGoal.AddComponent<tk2dSprite> ();
 
 		GameObject planet = Obj ("LevelPlanet", Obj ("LevelSelectPanel"));
+		var names = new HashSet<string> ();
 		string xml = File.ReadAllText (Path.Combine (AppContext.BaseDirectory, "Resources", DataFiles.LevelData));
 		foreach (Match level in Regex.Matches (xml, "<PuzzleLevelData\\b[^>]*>")) {
 			string type = Regex.Match (level.Value, "LevelType=\"(\\w+)\"").Groups[1].Value;
@@ -205,7 +206,7 @@ public static class MenuScreen
 			if (type != "" && type != "NORMAL" && type != "HIDDEN")
 				continue;
 			string name = (type == "HIDDEN" ? "LevelHidden" : "Level") + id;
-			if (planet.transform.FindChild (name) != null)
+			if (!names.Add (name))
 				continue;
 			LevelSelect select = Add<LevelSelect> (name, planet);
 			select.levelType = type == "HIDDEN" ? Level_Type.HIDDEN : Level_Type.NORMAL;

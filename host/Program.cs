@@ -121,11 +121,14 @@ public static class Program
 			Console.WriteLine (s.TrimEnd ());
 	}
 
+	// Active in the hierarchy and not inside an alert that is hidden (hidden alerts stay active, parked off screen).
 	static bool Active (GameObject go)
 	{
-		for (Transform t = go.transform; t != null; t = t.parent)
-			if (!t.gameObject.activeSelf)
+		for (Transform t = go.transform; t != null; t = t.parent) {
+			AbstractAlertMessage alert = t.GetComponent<AbstractAlertMessage> ();
+			if (!t.gameObject.activeSelf || (alert != null && !alert.IsShow))
 				return false;
+		}
 		return true;
 	}
 
@@ -137,7 +140,7 @@ public static class Program
 		if (Fungus.Game.SayText != null)
 			Console.WriteLine ("say: " + Fungus.Game.SayText);
 		foreach (AbstractAlertMessage a in UnityEngine.Object.FindObjectsOfType<AbstractAlertMessage> ())
-			if (a.IsShow && Active (a.gameObject))
+			if (Active (a.gameObject))
 				Console.WriteLine ("alert: " + a.name);
 		foreach (string s in UnityEngine.Object.FindObjectsOfType<tk2dTextMesh> ().Where (t => Active (t.gameObject)).Select (t => "text " + EngineHost.PathOf (t.gameObject) + ": " + t.text).OrderBy (s => s, StringComparer.Ordinal))
 			Console.WriteLine (s);

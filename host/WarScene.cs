@@ -60,7 +60,7 @@ public static class WarScene
 	}
 
 	// The prefabs the war manager holds (assets: built once, kept across scenes), one per hero, monster and castle in the data.
-	public static void Prefabs (ZenvirixWarManager war)
+	public static void Assets (ZenvirixWarManager war)
 	{
 		string buy = Data (DataFiles.BuyData);
 		var heroes = new List<SpriteController> ();
@@ -74,7 +74,9 @@ public static class WarScene
 		var castles = new List<SpriteController> ();
 		foreach (Match m in Regex.Matches (Data (DataFiles.Building), "<TeltariaObject id=\"(\\d+)\"[^>]*avatar=\"(\\w+)\"")) {
 			SpriteController castle = Sprite (m.Groups[2].Value, "Building");
-			if (m.Groups[2].Value.StartsWith ("Hero"))
+			bool hero = m.Groups[2].Value.StartsWith ("Hero");
+			castle.transform.localPosition = new Vector3 (hero ? -32f : 32f, 0f, 0f);
+			if (hero)
 				war.heroCastlePrefab = castle;
 			else
 				castles.Add (castle);
@@ -108,11 +110,9 @@ public static class WarScene
 		GameObject pools = Obj ("PoolManager");
 		UnityEngine.Object.DontDestroyOnLoad (pools);
 		PathologicalGames.SpawnPool warPool = Add<PathologicalGames.SpawnPool> ("WarPooling", pools);
-		warPool.poolName = "WarPooling";
-		warPool.prefabs = new[] { Message ("NotificationText").transform, war.damageMessage.transform, war.effectHitPrefab.transform };
-		PathologicalGames.SpawnPool particles = Add<PathologicalGames.SpawnPool> ("Particles", pools);
-		particles.poolName = "Particles";
-		particles.prefabs = new[] { war.effectSummonSlot.transform };
+		warPool.AddPrefab (Message ("NotificationText").transform);
+		warPool.AddPrefab (war.damageMessage.transform);
+		Add<PathologicalGames.SpawnPool> ("Particles", pools);
 	}
 
 	static string Data (string file)
@@ -123,7 +123,7 @@ public static class WarScene
 	// A unit: SpriteController with Attributes/Creature, Attributes/Life, Colliders/BodyCheck, Colliders/EnemyAndGroundCheck and IconMiniMap.
 	static SpriteController Sprite (string name, string tag)
 	{
-		SpriteController s = Add<SpriteController> (name, Build.Prefabs);
+		SpriteController s = Add<SpriteController> (name, Prefabs);
 		GameObject g = s.gameObject;
 		g.tag = tag;
 		GameObject attributes = Obj ("Attributes", g);
@@ -154,7 +154,7 @@ public static class WarScene
 
 	static T Item<T> (string name) where T : AbstractItems
 	{
-		T item = Add<T> (name, Build.Prefabs);
+		T item = Add<T> (name, Prefabs);
 		item.gameObject.AddComponent<tk2dSprite> ();
 		item.gameObject.AddComponent<tk2dSpriteAnimator> ();
 		item.gameObject.AddComponent<BoxCollider2D> ();
@@ -171,7 +171,7 @@ public static class WarScene
 
 	static NotificationMessage Message (string name)
 	{
-		NotificationMessage m = Add<NotificationMessage> (name, Build.Prefabs);
+		NotificationMessage m = Add<NotificationMessage> (name, Prefabs);
 		m.gameObject.AddComponent<tk2dTextMesh> ();
 		return m;
 	}

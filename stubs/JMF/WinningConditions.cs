@@ -5,7 +5,8 @@ using UnityEngine;
 /// The goals of the level (SceneProperties.CurrentLevel) and its end. The main goal and the (up to
 /// three) mini goals each ask for `value` matched tiles of tile `tileId` (0: any tile); a rule that is
 /// not MAXTILE gives the limits, `value` moves and `validate` seconds (0: none). Treasure pieces on the
-/// board must be brought down, special panels on it worn away. A war level ends with its castles.
+/// board must be brought down, special panels on it worn away. A war level keeps its mini goals but
+/// ends with its castles.
 /// </summary>
 public class WinningConditions : MonoBehaviour {
 	public bool IsGameOver;
@@ -30,10 +31,12 @@ public class WinningConditions : MonoBehaviour {
 
 	void Awake() {
 		JMFUtils.wc = this;
+		PuzzleData data = SceneProperties.CurrentLevel.puzzleData;
+		for (int i = 0; i < data.miniGoals.Length && i < 3; i++)
+			SetGoal(i + 1, data.miniGoals[i]);
 		isWar = SceneProperties.CurrentLevel.type == Sys_LevelType.WAR;
 		if (isWar)
 			return;
-		PuzzleData data = SceneProperties.CurrentLevel.puzzleData;
 		foreach (PuzzleRule rule in data.rules) {
 			if (rule.Type != Sys_RuleType.MAXTILE) {
 				movesLeft = rule.value;
@@ -43,8 +46,6 @@ public class WinningConditions : MonoBehaviour {
 		IsMaxMovesGame = movesLeft > 0;
 		IsTimerGame = timeLeft > 0;
 		SetGoal(0, data.mainGoals[0]);
-		for (int i = 0; i < data.miniGoals.Length && i < 3; i++)
-			SetGoal(i + 1, data.miniGoals[i]);
 	}
 
 	void SetGoal(int i, PuzzleRule rule) {

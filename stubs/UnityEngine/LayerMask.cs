@@ -24,5 +24,8 @@ namespace UnityEngine
 		}
 
 		public static implicit operator int(LayerMask mask) { return mask.m_Mask; }
+
+		// The inspector's value: the host sets scene masks with it.
+		public static implicit operator LayerMask(int mask) { return new LayerMask { m_Mask = mask }; }
 	}
 }

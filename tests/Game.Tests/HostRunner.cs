@@ -28,4 +28,11 @@ public sealed class HostRunner
 		}
 		return output.Result + errors.Result;
 	}
+
+	/// The room that the last `show` printed.
+	public static string LastRoom (string output)
+	{
+		var rooms = output.Split ('\n').Where (l => l.StartsWith ("room: ")).ToList ();
+		return rooms.Count == 0 ? null : rooms [^1].Substring (6).Trim ();
+	}
 }
