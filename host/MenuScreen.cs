@@ -374,6 +374,14 @@ public static class MenuScreen
 		Button ("ButtonNext", bottom, naitopedia, "OnNextClick").gameObject.AddComponent<tk2dSprite> ();
 		Button ("ButtonPrev", bottom, naitopedia, "OnPrevClick").gameObject.AddComponent<tk2dSprite> ();
 		naitopedia.slotNaitopediaPrefab = Add<SlotNaitopedia> ("SlotNaitopedia", Prefabs);
+		// Naitopedia job: each slot is a button the scene sent to its own OnAvatarClick, with Avatar and Tag.
+		GameObject pediaSlot = naitopedia.slotNaitopediaPrefab.gameObject;
+		pediaSlot.AddComponent<BoxCollider2D> ();
+		tk2dUIItem pediaClick = pediaSlot.AddComponent<tk2dUIItem> ();
+		pediaClick.sendMessageTarget = pediaSlot;
+		pediaClick.SendMessageOnClickMethodName = "OnAvatarClick";
+		Add<tk2dSprite> ("Avatar", pediaSlot);
+		Text ("Tag", pediaSlot);
 
 		HelpAlert help = A<HelpAlert> ("HelpAlert");
 		help.pageImages = new tk2dSprite[0];

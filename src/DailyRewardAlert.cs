@@ -54,8 +54,8 @@ public class DailyRewardAlert : AbstractAlertMessage {
 	}
 
 	private void ShowGetReward(){
-		// counterReward indexes the panel after those enabled, so it must be less than rows *
-		// columns.
+		// counterReward indexes the panel after those enabled; past rows * columns the days start
+		// again from the first panel.
 		dailyPanels[counterReward].GetReward();
 		closeButton.gameObject.SetActive(true);
 	}
@@ -68,7 +68,7 @@ public class DailyRewardAlert : AbstractAlertMessage {
 	
 	public void ShowDailyReward() {
 		if(!IsShow) {
-			counterReward = ZenvirixNaitoManager.Instance.dataManager.CounterDailyReward;
+			counterReward = ZenvirixNaitoManager.Instance.dataManager.CounterDailyReward % dailyPanels.Count;
 			// Every day before the current reward is shown as already earned.
 			for(int i = 0; i < counterReward; i++) {
 				dailyPanels[i].EnableReward();

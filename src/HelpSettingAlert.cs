@@ -45,6 +45,10 @@ public class HelpSettingAlert : AbstractAlertMessage {
 		Invoke ("ShowGeneralSettings", 0.5f);
 	}
 
+	private void ShowGeneralSettings(){
+		ZenvirixNaitoManager.Instance.eventManager.GeneralSettingAlert.ShowSettingsWindow (base.gameObject, "CancelEvent");
+	}
+
 	/// <summary>
 	/// Set as the close method of the help pages opened from here, so closing one shows this menu
 	/// again.

@@ -205,6 +205,7 @@ public class R_TitleScreen : Room
 	private void LoadMultiplayerButton(){
 		// Data is reloaded before setting "7" is read, so the button state matches stored data.
 		ZenvirixNaitoManager.Instance.dataManager.LoadData();
+		ZenvirixNaitoManager.Instance.eventManager.HideAllAlert ();
 		LeanTween.scale(multiplayerButton,Vector3.one,2).setEase(LeanTweenType.easeOutQuart);
 		CurrentDataGeneral generalData = SettingCollections.getInstance().getCurrentGeneral("7");
 		if(generalData == null){
@@ -231,8 +232,6 @@ public class R_TitleScreen : Room
 		LeanTween.moveLocalY(titleGame, 3f, 1.5f).setEase(LeanTweenType.easeOutBounce).setUseEstimatedTime(true).setOnComplete(() => {
 			LeanTween.moveLocalY(titleGame, 3.1f, 3f).setEase(LeanTweenType.easeInCubic).setLoopPingPong();
 		});
-
-		ZenvirixNaitoManager.Instance.eventManager.HideAllAlert ();
 
 	}
 

@@ -363,7 +363,8 @@ public class ZenvirixDataManager : AbstractZenvirixManager
     }
 
     public void ClearCacheData(){
-        System.IO.Directory.Delete(Application.persistentDataPath+"/Resources/Data/",true);
+        if(System.IO.Directory.Exists(Application.persistentDataPath+"/Resources/Data/"))
+            System.IO.Directory.Delete(Application.persistentDataPath+"/Resources/Data/",true);
     }
 
     public int GetGeneralValue(string key){

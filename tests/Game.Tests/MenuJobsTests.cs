@@ -1,0 +1,175 @@
+using System.Text.RegularExpressions;
+
+namespace Game.Tests;
+
+/// The menu screen's jobs: settings and help (Job 16), tutorials (Job 24), Naitopedia (Job 15).
+public class MenuJobsTests
+{
+	internal const string Settings = "click HUDCamera/SlotBottom/SettingButton\nwait 2\n";
+	internal const string General = "click HUDCamera/AlertMessage/SettingAlert(Clone)/GeneralSettingsButton\nwait 2\n";
+	internal const string Yes = "click HUDCamera/AlertMessage/ConfirmAlert(Clone)/YesButton\nwait 2\nshow\n";
+	internal const string InfoClose = "click HUDCamera/AlertMessage/InfoAlert(Clone)/CloseButton\nwait 6\nshow\n";
+	internal const string SkipTutorial = "click HUDCamera/TutorialWindow/SkipButton\nwait 3\n";
+	internal const string PlayLevel1 = "click LevelSelectPanel/LevelPlanet/Level1/Panel\nwait 3\n"
+		+ "click HUDCamera/AlertMessage/ShowMissionAlert(Clone)/PanelButton/OkButton\nwait 6\nshow\n";
+
+	internal static string FirstRunToTitle ()
+	{
+		var script = "wait 5\n";
+		for (int i = 0; i < 11; i++)
+			script += "tap\nwait 2\n";
+		return script + "wait 6\nclick R_Story/SkipButton\nwait 4\n";
+	}
+
+	// Title Start, then the map's first dialogue; the first tutorial page is then up.
+	internal static string ToMap ()
+	{
+		return "click R_TitleScreen/StartButton\nwait 10\n" + string.Concat (Enumerable.Repeat ("tap\nwait 2\n", 4));
+	}
+
+	static string Help (string button, string title)
+	{
+		return "click HUDCamera/AlertMessage/HelpSettingAlert(Clone)/" + button + "\nwait 3\nshow\n" + title
+			+ "click HUDCamera/AlertMessage/HelpAlert(Clone)/CloseButton\nwait 2\n";
+	}
+
+	[Fact]
+	public void SettingsToggleNotificationsOffForTheNextStartAndHelpShowsItsPages ()
+	{
+		var host = new HostRunner ();
+		const string text = "click HUDCamera/AlertMessage/HelpAlert(Clone)/TextPanel/ButtonPanel/BottomButton\nwait 1\n"
+			+ "click HUDCamera/AlertMessage/HelpAlert(Clone)/TextPanel/ButtonPanel/TopButton\nwait 1\n";
+		string first = host.Run (FirstRunToTitle () + Settings + General + "show\n"
+			+ "click HUDCamera/AlertMessage/GeneralSettingAlert(Clone)/ListButton/NotificationPanel/ButtonNext\nwait 1\n"
+			+ "click HUDCamera/AlertMessage/GeneralSettingAlert(Clone)/CloseButton\nwait 2\n"
+			+ "click HUDCamera/AlertMessage/SettingAlert(Clone)/HelpButton\nwait 2\n"
+			+ Help ("HowToPlayButton", "click HUDCamera/AlertMessage/HelpAlert(Clone)/ImagePanel/ButtonPanel/RightButton\nwait 1\n"
+				+ "click HUDCamera/AlertMessage/HelpAlert(Clone)/ImagePanel/ButtonPanel/LeftButton\nwait 1\n")
+			+ Help ("FAQButton", text) + Help ("PrivacyPolicyButton", text) + Help ("TOSButton", text) + "show\nquit\n");
+		Assert.Contains ("alert: GeneralSettingAlert(Clone)", first);
+		foreach (string title in new[] { "HOW TO PLAY", "FAQ", "PRIVACY POLICY", "TERM OF SERVICE" })
+			Assert.Contains ("HelpAlert(Clone)/TitleImage: " + title + "\n", first);
+		Assert.EndsWith ("alert: HelpSettingAlert(Clone)\nquit", first.TrimEnd ());
+		Assert.DoesNotContain ("Exception", first);
+
+		// The second start reads the setting back: spending a heart schedules no notification.
+		string second = host.Run ("wait 5\n" + ToMap () + SkipTutorial + PlayLevel1 + "quit\n");
+		Assert.Contains ("HeartQty: 4", second);
+		Assert.DoesNotContain ("Notification in", second);
+	}
+
+	[Fact]
+	public void RestartProgressAndClearCacheAskThenWipeTheSaveAndRestart ()
+	{
+		var host = new HostRunner ();
+		string output = host.Run (FirstRunToTitle () + ToMap () + SkipTutorial + "click HUDCamera/TopRightAnchor/HomeButton\nwait 4\n"
+			+ Settings + General + "click HUDCamera/AlertMessage/GeneralSettingAlert(Clone)/ListButton/RestartPanel/ButtonNext\nwait 2\nshow\n"
+			+ Yes + InfoClose + ToMap () + "show\n" + SkipTutorial + "click HUDCamera/TopRightAnchor/HomeButton\nwait 4\n"
+			+ Settings + General + "click HUDCamera/AlertMessage/GeneralSettingAlert(Clone)/ListButton/ClearCachePanel/ButtonNext\nwait 2\n"
+			+ Yes + InfoClose + "quit\n");
+		var parts = output.Split ("room: ");
+		Assert.Contains ("TextMessage: Your save data will be deleted", parts[1]);
+		Assert.Contains ("TextMessage: Your data has been deleted.", parts[2]);
+		Assert.StartsWith ("R_TitleScreen", parts[3]);
+		// The deleted save starts over: the map's first dialogue and tutorial come again.
+		Assert.Contains ("Caption: Tutorial - Heart Status", parts[4]);
+		Assert.Contains ("TextMessage: Tap to restart and update data.", parts[5]);
+		Assert.StartsWith ("R_TitleScreen", parts[6]);
+		Assert.DoesNotContain ("alert:", parts[6]);
+		Assert.DoesNotContain ("Exception", output);
+	}
+
+	[Fact]
+	public void EachTutorialPageShowsOnceAndStaysSeenAfterARestart ()
+	{
+		var host = new HostRunner ();
+		string first = host.Run (FirstRunToTitle () + ToMap () + "show\nclick HUDCamera/TutorialWindow/NextButton\nwait 2\nshow\n"
+			+ SkipTutorial + "show\nquit\n");
+		var parts = first.Split ("room: ");
+		Assert.Contains ("TutorialWindow/Background/Caption: Tutorial - Heart Status", parts[1]);
+		Assert.Contains ("TutorialWindow/Background/Caption: Tutorial - Coin Status", parts[2]);
+		Assert.DoesNotContain ("TutorialWindow", parts[3]);
+
+		string second = host.Run ("wait 5\nclick R_TitleScreen/StartButton\nwait 10\nshow\nquit\n");
+		Assert.Contains ("room: R_LevelStage", second);
+		Assert.DoesNotContain ("TutorialWindow", second);
+	}
+
+	[Fact]
+	public void TheHudButtonOpensTheNaitopediaPagesOfFive ()
+	{
+		var host = new HostRunner ();
+		const string pedia = "click HUDCamera/AlertMessage/NaitopediaAlert(Clone)/";
+		string output = host.Run (FirstRunToTitle () + ToMap () + SkipTutorial + "click HUDCamera/SlotBottomLeft/NaitopediaButton\nwait 3\nshow\n"
+			+ pedia + "Panel/BottomPanel/ButtonNext\nwait 1\n" + pedia + "Panel/BottomPanel/ButtonPrev\nwait 1\n"
+			+ pedia + "Panel/BottomPanel/SlidePanel/@Panel1\nwait 1\nshow\n" + pedia + "CloseButton\nwait 2\nshow\nquit\n");
+		var parts = output.Split ("room: ");
+		Assert.Contains ("alert: NaitopediaAlert(Clone)", parts[^3]);
+		Assert.Equal (50, Regex.Matches (parts[^3], "SlidePanel/@Panel\\d+/Tag").Count);
+		// The heroes and monsters of a new save are not met yet: their slots give no detail.
+		Assert.DoesNotContain ("DetailPanel", parts[^2]);
+		Assert.DoesNotContain ("alert:", parts[^1]);
+		Assert.DoesNotContain ("Exception", output);
+	}
+}
+
+/// Jobs that hang on the wall clock: the daily reward (Job 3) and hearts (Job 20). A later day or hour is the
+/// device clock moving on: each start runs in its own time zone (TZ), read by the game's DateTime.Now. TZ is set
+/// for the host processes, so these tests run alone.
+[CollectionDefinition ("Clock", DisableParallelization = true)]
+public class ClockCollection
+{
+}
+
+[Collection ("Clock")]
+public class MenuJobsClockTests
+{
+	static string Run (HostRunner host, string timeZone, string script)
+	{
+		string old = Environment.GetEnvironmentVariable ("TZ");
+		Environment.SetEnvironmentVariable ("TZ", timeZone);
+		try {
+			return host.Run (script);
+		} finally {
+			Environment.SetEnvironmentVariable ("TZ", old);
+		}
+	}
+
+	[Fact]
+	public void ADayLaterTheTitleGrantsTheDailyRewardOnce ()
+	{
+		var host = new HostRunner ();
+		// The first start saves on the map, at UTC-12; the next ones are a day later, at UTC+14.
+		string first = Run (host, "Etc/GMT+12", MenuJobsTests.FirstRunToTitle () + MenuJobsTests.ToMap () + "quit\n");
+		Assert.DoesNotContain ("DailyRewardAlert", first);
+
+		string second = Run (host, "Etc/GMT-14", "wait 5\nshow\nclick HUDCamera/AlertMessage/DailyRewardAlert(Clone)/CloseButton\nwait 2\nshow\nquit\n");
+		var parts = second.Split ("room: ");
+		Assert.Contains ("alert: DailyRewardAlert(Clone)", parts[1]);
+		Assert.Contains ("DailyPanel(Clone)/txtDay: Day 30\n", parts[1]);
+		Assert.Contains ("CoinQty: 25\n", parts[1]);
+		Assert.DoesNotContain ("alert:", parts[2]);
+
+		string third = Run (host, "Etc/GMT-14", "wait 5\nclick R_TitleScreen/StartButton\nwait 5\nshow\nquit\n");
+		Assert.DoesNotContain ("DailyRewardAlert", third);
+		Assert.Contains ("CoinQty: 25\n", third);
+	}
+
+	[Fact]
+	public void StartingALevelSpendsAHeartThatIsBackOnTheNextStart ()
+	{
+		var host = new HostRunner ();
+		string first = Run (host, "Etc/GMT+1", MenuJobsTests.FirstRunToTitle () + MenuJobsTests.ToMap () + MenuJobsTests.SkipTutorial
+			+ MenuJobsTests.PlayLevel1 + "quit\n");
+		Assert.Contains ("Notification in ", first);
+		Assert.Contains ("Full Recover Energy", first);
+		Assert.Contains ("HeartQty: 4\n", first);
+		Assert.Matches ("HeartTimer: 00:\\d\\d\n", first);
+
+		// Two hours later: the hearts are full again, capped at 5.
+		string second = Run (host, "Etc/GMT-1", "wait 5\nclick R_TitleScreen/StartButton\nwait 5\nshow\nquit\n");
+		Assert.Contains ("Toast: Your energy is full now", second);
+		Assert.Contains ("HeartQty: 5\n", second);
+		Assert.Contains ("HeartTimer: FULL", second);
+	}
+}
