@@ -38,6 +38,15 @@ public static class MenuScreen
 		CustomRooms ();
 		Text ("Message", Obj ("Panel", Obj ("Tooltip", Room<R_LoadingScreen> ("R_LoadingScreen").gameObject)));
 		Room<R_NaitopediaCustom> ("R_NaitopediaCustom");
+
+		// Online jobs (issue 13): the Everyplay panel (set up once, then kept), and the data update that Clear Cache asks for.
+		if (SceneProperties.naitoRecording == null) {
+			NaitoEveryplay every = Add<NaitoEveryplay> ("EveryplayPanel");
+			foreach (string method in new[] { "OnEveryplayClick", "OnRecordClick", "OnResumePauseClick", "OnWatchReplayClick", "OnScreenshotClick", "OnSharingClick" })
+				Button (method.Substring (2, method.Length - 7) + "Button", every.gameObject, every, method);
+		}
+		if (SceneProperties.IsForceUpdate)
+			Add<SyncDatabase> ("SyncDatabase");
 	}
 
 	// What every scene with a HUD holds: HUDCamera, AlertMessage, AlertMasking, sound objects and a lasting NotificationCenter.
@@ -126,6 +135,10 @@ public static class MenuScreen
 		m.puzzleManager.backgroundList = new Texture2D[] { new Texture2D (1, 1), new Texture2D (1, 1), new Texture2D (1, 1), new Texture2D (1, 1), new Texture2D (1, 1) };
 		m.warManager = Add<ZenvirixWarManager> ("WarManager", root);
 		WarScene.Assets (m.warManager);
+		// Online jobs (issue 13): the ad unit ids set in the inspector.
+		m.admobManager.adUnitIdPlayScreen = "PlayScreenBanner";
+		m.admobManager.adUnitIdLoadingScreen = "LoadingScreenBanner";
+		m.admobManager.adUnitIdInterstitialScreen = "FinishGameInterstitial";
 	}
 
 	static R_TitleScreen Title ()
@@ -154,6 +167,7 @@ public static class MenuScreen
 		Button ("InboxButton", g, t, "OnClickInbox");
 		Button ("AvatarButton", g, t, "OnAvatarClick");
 		Button ("StatusText", g, t, "HideStatusText").gameObject.AddComponent<tk2dTextMesh> ();
+		Button ("FacebookButton", g, t, "SignInFacebook");   // Online jobs (issue 13): the title's Facebook login
 		t.staticNavigators = new[] { t.startButton };
 		return t;
 	}
@@ -265,6 +279,15 @@ public static class MenuScreen
 		general.generalList.scrollableArea = area;
 		general.generalList.prefabItem = row;
 		Button ("HelpButton", general.gameObject, general, "HelpButtonClick");
+
+		// Shops (issue 12): the slot bars take taps, each row has its detail button, hero and defender rows read "Upgrade".
+		hero.menuPanel.canClick = hero.menuPanel.useCollider2D = item.menuPanel.canClick = item.menuPanel.useCollider2D = true;
+		foreach (tk2dUILayout r in new[] { hero.itemList.prefabItem, item.itemList.prefabItem, defender.defenderList.prefabItem, general.generalList.prefabItem }) {
+			AbstractDataPanel panel = r.GetComponent<AbstractDataPanel> ();
+			Button ("DetailButton", r.gameObject, panel, "ShowHelp");
+			if (panel is AttackerDataPanel || panel is DefenderDataPanel)
+				panel.dataPanelType = Slot_DataPanelType.Upgrade;
+		}
 	}
 
 	static void FilterButton (string name, GameObject parent, Component target, string method)
@@ -324,7 +347,8 @@ public static class MenuScreen
 		GameObject goals = Obj ("GoalPanel", m);
 		foreach (string g in new[] { "MainGoal", "MiniGoal1", "MiniGoal2", "MiniGoal3" })
 			Add<GoalPanel> (g, goals);
-		Add<LeaderBoardPanel> ("LeaderBoard", m);
+		LeaderBoardPanel board = Add<LeaderBoardPanel> ("LeaderBoard", m);
+		Button ("GPGLeaderboard", m, board, "ShowAllScore");   // Online jobs (issue 13): the Google Play leaderboard of the level
 		Button ("CheckboxButton", Add<tk2dUIToggleControl> ("EveryplayCheckbox", m).gameObject, mission, "CheckboxTrigger");
 		GameObject every = Obj ("EveryplayPanel", m);
 		Button ("ReplayButton", every, mission, "ShowReplayEveryplay");
@@ -354,13 +378,16 @@ public static class MenuScreen
 		Button ("RetryButton", Obj ("ConnectionFailed", connection.gameObject), connection, "OnRetryClick");
 
 		BuyListAlert buyList = A<BuyListAlert> ("BuyListAlert");
-		for (int i = 1; i <= 6; i++)
-			Add<BuyList> ("BuyList" + i, buyList.gameObject);
+		// Shops (issue 12): one row per pack of a kind in buydata.xml (3 coin packs, 3 gem packs), each with its buy button.
+		for (int i = 1; i <= 3; i++) {
+			BuyList pack = Add<BuyList> ("BuyList" + i, buyList.gameObject);
+			Button ("BuyButton", pack.gameObject, pack, "OnBuyClick");
+		}
 
 		SelectSlotAlert slot = A<SelectSlotAlert> ("SelectSlotAlert");
-		Add<ItemMenuPanel> ("SlotItemPanel", slot.gameObject);
-		Add<TileMenuPanel> ("SlotTilePanel", slot.gameObject);
-		Add<AttackerMenuPanel> ("SlotAttackerPanel", slot.gameObject);
+		// Shops (issue 12): the slot picker's panels take taps.
+		foreach (AbstractSlotPanel p in new AbstractSlotPanel[] { Add<ItemMenuPanel> ("SlotItemPanel", slot.gameObject), Add<TileMenuPanel> ("SlotTilePanel", slot.gameObject), Add<AttackerMenuPanel> ("SlotAttackerPanel", slot.gameObject) })
+			p.canClick = p.useCollider2D = true;
 		slot.templateIconTile = mission.templateIconTile;
 
 		UpgradeAlert upgrade = A<UpgradeAlert> ("UpgradeAlert");

@@ -35,12 +35,24 @@ public static class WarScene
 		check.warMarking = marking;
 		check.itemPanel = items;
 		marking.selectedCamera = check.GetComponent<Camera> ();
+		// Job 7: the check camera sees the whole field, touch (640 + 20 * x, 360) is the field's x; the menu switch for the items.
+		check.GetComponent<Camera> ().orthographicSize = 18f;
+		check.transform.position = new Vector3 (0f, 2f, -10f);
+		check.GetComponent<BoxCollider2D> ().size = new Vector2 (72f, 40f);
+		if (PuzzleScene.Manager != null)
+			PuzzleScene.Manager.eventManager.menuPanel = menu.transform.FindChild ("MenuButton").GetComponent<MenuButtonCustom> ();
 
 		// The defenders stand in the scene; the lasting war manager (made in MenuScreen) gets them.
 		AttackerDefender archer = Defender<AttackerDefender> ("ArcherDefender", fore);
 		AttackerDefender mage = Defender<AttackerDefender> ("MageDefender", fore);
 		MecanicDefender mechanic = Add<MecanicDefender> ("MecanicDefender", fore);
 		mechanic.effectHit = Effect ("EffectHitMecanic");
+		// Job 7: the defenders stand by the hero castle; the mechanic's tool swings, fades and goes back to the pool.
+		archer.transform.position = new Vector3 (-28f, 3f, 0f);
+		mage.transform.position = new Vector3 (-27f, 3f, 0f);
+		mechanic.transform.position = new Vector3 (-30f, 0f, 0f);
+		mechanic.effectHit.AddComponent<tk2dSprite> ();
+		mechanic.effectHit.AddComponent<LifespanMecanic> ();
 		if (PuzzleScene.Manager != null) {
 			ZenvirixWarManager war = PuzzleScene.Manager.warManager;
 			war.arrowDefender = archer;
@@ -53,6 +65,7 @@ public static class WarScene
 	{
 		T d = Add<T> (name, parent);
 		d.gameObject.AddComponent<CircleCollider2D> ();
+		d.gameObject.AddComponent<Rigidbody2D> ();   // Job 7: the range circle meets bodies only if one side has a rigidbody
 		d.gameObject.AddComponent<tk2dSpriteAnimator> ();
 		d.effectHit = Effect ("EffectHit" + name);
 		d.currentItemData = Item<Range> ("Arrow" + name);
@@ -75,11 +88,16 @@ public static class WarScene
 		foreach (Match m in Regex.Matches (Data (DataFiles.Building), "<TeltariaObject id=\"(\\d+)\"[^>]*avatar=\"(\\w+)\"")) {
 			SpriteController castle = Sprite (m.Groups[2].Value, "Building");
 			bool hero = m.Groups[2].Value.StartsWith ("Hero");
-			castle.transform.localPosition = new Vector3 (hero ? -32f : 32f, 0f, 0f);
+			castle.transform.localPosition = new Vector3 (hero ? -32f : 32f, 15f, 0f);   // Job 7: see Sprite
 			if (hero)
 				war.heroCastlePrefab = castle;
 			else
 				castles.Add (castle);
+		}
+		// Two-player battle (issue 13): online the enemy castle is model 4 of the scene's five castle models.
+		while (castles.Count < 5) {
+			castles.Add (Sprite ("EnemyCastle" + (castles.Count + 1), "Building"));
+			castles[castles.Count - 1].transform.localPosition = castles[0].transform.localPosition;
 		}
 		war.listMonsterCastles = castles.ToArray ();
 
@@ -88,17 +106,28 @@ public static class WarScene
 			string n = t.ToString ();
 			if (t == Char_ItemType.None)
 				continue;
+			// Job 7: the item bar's gale, ice blast and lightning strike the touched spot; its big blast falls there.
 			if (t == Char_ItemType.Push || t == Char_ItemType.Punch || t == Char_ItemType.Slash)
-				skills.Add (Item<Melee> (n));
+				skills.Add (Item<Melee> (n, 4f));
+			else if (t == Char_ItemType.Wind || t == Char_ItemType.IceBlast || t == Char_ItemType.Lighting)
+				skills.Add (Item<Melee> (n, 6f));
 			else if (t == Char_ItemType.Axe || t == Char_ItemType.Shit || t == Char_ItemType.Bomb || t == Char_ItemType.Granade || t == Char_ItemType.Smoke
-				|| t == Char_ItemType.Melody || t == Char_ItemType.SoundWave || t == Char_ItemType.Ball)
-				skills.Add (Item<Launcher> (n));
+				|| t == Char_ItemType.Melody || t == Char_ItemType.SoundWave || t == Char_ItemType.Ball || t == Char_ItemType.Atomic)
+				skills.Add (Item<Launcher> (n, t == Char_ItemType.Atomic ? 8f : 3f));
 			else
 				skills.Add (Item<Range> (n));
 		}
 		war.skillEffectCollections = skills.ToArray ();
 		war.effectHitPrefab = Effect ("EffectHit");
 		war.effectSummonSlot = Effect ("EffectSummonSlot");
+		// Job 7: the units' skill and hit effects (LifespanSkill returns them to the pool), shown at a child of the unit.
+		war.effectHitPrefab.AddComponent<LifespanSkill> ();
+		foreach (SpriteController[] units in new[] { war.listHero, war.listMonsters })
+			foreach (SpriteController unit in units) {
+				SkillController skill = unit.GetComponent<SkillController> ();
+				skill.effectSkill = skill.effectHitThisSprite = war.effectHitPrefab;
+				skill.effectPositionSkill = Obj ("EffectPosition", unit.gameObject).transform;
+			}
 		war.damageMessage = Message ("DamageMessage");
 		war.generatorSprite = new GeneratorSprite[0];
 		Pools (war);
@@ -144,22 +173,49 @@ public static class WarScene
 		GameObject body = Obj ("BodyCheck", colliders);
 		body.tag = "Body";
 		body.AddComponent<BodyCheckController> ();
-		body.AddComponent<BoxCollider2D> ();
+		BoxCollider2D bodyBox = body.AddComponent<BoxCollider2D> ();
 		GameObject ground = Obj ("EnemyAndGroundCheck", colliders);
 		ground.AddComponent<EnemyAndGroundCheckController> ();
-		ground.AddComponent<BoxCollider2D> ();
+		BoxCollider2D groundBox = ground.AddComponent<BoxCollider2D> ();
+		// Job 7: bodies on layer "Body" (what units and items look for), feet on "Ground" (where thrown items land).
+		body.layer = LayerMask.NameToLayer ("Body");
+		ground.tag = "Ground";
+		ground.layer = LayerMask.NameToLayer ("Ground");
+		ground.GetComponent<EnemyAndGroundCheckController> ().whatIsEnemy = Mask ("Body");
+		if (tag == "Building") {
+			// A castle's pivot stands 15 above the field (its messages and effects show 13-15 below it): its boxes reach down.
+			bodyBox.offset = new Vector2 (0f, -13f);
+			bodyBox.size = new Vector2 (4f, 8f);
+			groundBox.offset = new Vector2 (0f, -15f);
+			groundBox.size = new Vector2 (4f, 1f);
+		}
 		Obj ("IconMiniMap", g).AddComponent<tk2dSprite> ();
 		return s;
 	}
 
-	static T Item<T> (string name) where T : AbstractItems
+	// Job 7: a skill item. Melee and thrown ones strike where their target stands and hit every body within half their width;
+	// thrown ones fall from a little above until they meet feet; shots fly to their target.
+	static T Item<T> (string name, float width = 1f) where T : AbstractItems
 	{
 		T item = Add<T> (name, Prefabs);
 		item.gameObject.AddComponent<tk2dSprite> ();
 		item.gameObject.AddComponent<tk2dSpriteAnimator> ();
-		item.gameObject.AddComponent<BoxCollider2D> ();
+		item.gameObject.AddComponent<BoxCollider2D> ().size = new Vector2 (width, width);
 		item.gameObject.AddComponent<Rigidbody2D> ();
+		item.whatIsEnemy = Mask ("Body");
+		item.PositionManual = !(item is Range);
+		if (item is Range)
+			(item as Range).moveSpeed = 2f;
+		if (item is Launcher) {
+			(item as Launcher).destroyLayer = Mask ("Ground");
+			item.yMargin = name == "Atomic" ? -10f : 3f;
+		}
 		return item;
+	}
+
+	static int Mask (string layer)
+	{
+		return 1 << LayerMask.NameToLayer (layer);
 	}
 
 	static GameObject Effect (string name)

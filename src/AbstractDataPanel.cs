@@ -100,8 +100,8 @@ public abstract class AbstractDataPanel : MonoBehaviour
         titleText.text = slotData.BuyData.Title;
         descriptionText.text = slotData.BuyData.Description;           
         unlockValuePriceText.text = slotData.BuyData.UnlockPrice.ToString();
-        // Resets to the neutral state (both buttons hidden, buy price "-"). specificRefresh then
-        // picks the real button layout.
+        // Starts from both buttons shown (buy and equip). specificRefresh then picks the real
+        // button layout.
         showButton(Buy_Type.BUTTON_BUY_PICK);
         specificRefresh();
     }
@@ -141,7 +141,7 @@ public abstract class AbstractDataPanel : MonoBehaviour
     /// </summary>
     protected void showButton(Buy_Type typeButton, string buy = "", string pick="") 
     {
-        if (typeButton == Buy_Type.BUTTON_BUY_PICK)
+        if (typeButton == Buy_Type.NONE)
         {                                 
             buyButton.gameObject.SetActive(false);
             equipButton.gameObject.SetActive(false);

@@ -91,8 +91,11 @@ public class DataBuyCollections : NaitoDataCollections {
 		return heros.FindAll(h => group == "ALL" || h.Group == group);
 	}
 
+	// The items come linked to the player's stored record (none while not owned): the item list shows their quantity.
 	public List<ItemBuyData> getListItemsByGroup(string group) {
-		return items.FindAll(i => group == "ALL" || i.Group == group);
+		List<ItemBuyData> list = items.FindAll(i => group == "ALL" || i.Group == group);
+		list.ForEach(i => i.currentData = SettingCollections.getInstance().getCurrentItem(i.Id));
+		return list;
 	}
 
 	public List<DefenderBuyData> getListDefendersByGroup(string group) {

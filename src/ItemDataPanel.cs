@@ -86,9 +86,9 @@ public class ItemDataPanel : AbstractDataPanel
 				, ((ItemBuyData)slotData.BuyData).BuyPrice
 				, DateTime.Now));
 
-		// Assumes a stored record already exists; a null here would throw on cdg.Id.
+		// With no stored record yet the count starts from 0.
 		CurrentDataItem cdg = SettingCollections.getInstance().getCurrentItem(SlotItem.ItemData.Id); 
-		cdg = new CurrentDataItem (cdg.Id, cdg.Quantity + 1);
+		cdg = new CurrentDataItem (SlotItem.ItemData.Id, (cdg == null ? 0 : cdg.Quantity) + 1);
 		cdg.IsLocked = false;
 		SettingCollections.getInstance().AddResultData<CurrentDataItem>("Item_" + SlotItem.ItemData.Id,cdg,null);
 		SlotItem.ItemData.CurrentItem = cdg;

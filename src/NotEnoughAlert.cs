@@ -163,8 +163,8 @@ public class NotEnoughAlert : AbstractAlertMessage {
 
     private void SetupPayment()
     {
-        // Payment must be initialised and free of errors; otherwise the connection check is shown
-        // again with SetupPayment as its retry.
+        // Payment must be initialised and free of errors; otherwise it is set up first and
+        // BuyGems opens the list or shows the payment error.
         if (SceneProperties.isInitPayment && !SceneProperties.isErrorPayment )
         {
             ZenvirixNaitoManager.Instance.eventManager.HideAllAlert();
@@ -172,7 +172,7 @@ public class NotEnoughAlert : AbstractAlertMessage {
         }
         else
         {
-            ZenvirixNaitoManager.Instance.eventManager.CheckConnectionAlert.ShowConnectionAlert(gameObject, "SetupPayment", null);
+            StartCoroutine(ZenvirixNaitoManager.Instance.paymentManager.SetupPayment(BuyGems));
         }
 
     }

@@ -134,6 +134,12 @@ public class R_TitleScreen : Room
 		LeanTween.cancel (titleGame);
 	}
 
+	// Sent by CheckConnectionAlert once OnClickConnect's check passes: signs in to Google Play.
+	private void signInGPlus()
+	{
+		NaitoSocial.getInstance().Authenticate((success) => ZenvirixNaitoManager.Instance.eventManager.HideAllAlert());
+	}
+
 	private void OnClickBattle2P()
 	{
 		ZenvirixNaitoManager.Instance.eventManager.AudioScript.playSound(PlayFx.CLICK);

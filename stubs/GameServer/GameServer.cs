@@ -100,6 +100,12 @@ public class GameServer
 				reply = GetScore(Arg(args, "currentLevel"));
 			else if (path.StartsWith("/plus/v1/people/"))
 				reply = Person(page);
+			else if (File.Exists(Path.Combine(AppContext.BaseDirectory, "GameServer", "pages", page)))
+			{
+				// The web pages the game shows (announcement, like page), from the server's own folder.
+				type = "text/html";
+				reply = File.ReadAllText(Path.Combine(AppContext.BaseDirectory, "GameServer", "pages", page));
+			}
 			else if (page == "picture")
 			{
 				// The stand-in players have no picture: an empty one.
@@ -241,9 +247,12 @@ public class GameServer
 		return true;
 	}
 
+	// The scores of the levels up to the player's current one: the game picks each level's own from them.
 	string GetScore(string level)
 	{
-		List<Score> scores = Scores().FindAll(s => s.levelID.ToString() == level);
+		int current;
+		int.TryParse(level, out current);
+		List<Score> scores = Scores().FindAll(s => s.levelID <= current);
 		scores.Sort((a, b) => b.score.CompareTo(a.score));
 		return JsonSerializer.Serialize(new Dictionary<string, object> { { "data", scores } });
 	}

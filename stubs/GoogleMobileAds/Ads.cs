@@ -30,10 +30,11 @@ namespace GoogleMobileAds.Api
 	{
 	}
 
-	// Loads at once and shows nothing.
+	// Loads at once and shows nothing; showing and hiding it are printed.
 	public class BannerView
 	{
 		readonly string adUnitId;
+		bool shown;
 
 		public BannerView(string adUnitId, AdSize adSize, AdPosition position)
 		{
@@ -46,11 +47,15 @@ namespace GoogleMobileAds.Api
 
 		public void Show()
 		{
+			shown = true;
 			Debug.Log("AdMob: banner " + adUnitId + " shown (nothing drawn)");
 		}
 
 		public void Hide()
 		{
+			if (shown)
+				Debug.Log("AdMob: banner " + adUnitId + " hidden");
+			shown = false;
 		}
 
 		public void Destroy()

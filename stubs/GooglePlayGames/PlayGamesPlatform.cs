@@ -76,6 +76,11 @@ namespace GooglePlayGames
 			get { return savedGames; }
 		}
 
+		internal InvitationReceivedDelegate InvitationDelegate
+		{
+			get { return config.invitationDelegate; }
+		}
+
 		internal static string PlayerName
 		{
 			get { return Setting("GAME_PLAYER_NAME", "Player"); }

@@ -59,6 +59,12 @@ namespace GooglePlayGames.BasicApi.Multiplayer
 	{
 		public string InvitationId { get; private set; }
 		public Participant Inviter { get; private set; }
+
+		internal Invitation(string invitationId, Participant inviter)
+		{
+			InvitationId = invitationId;
+			Inviter = inviter;
+		}
 	}
 }
 
@@ -66,7 +72,8 @@ namespace GooglePlayGames
 {
 	// A room of the local player and one stand-in opponent that sends every message the player sends back
 	// to the player's listener, as its own: the 2-player flow runs on one machine. Every callback comes
-	// from a coroutine of a hidden object, on the main thread.
+	// from a coroutine of a hidden object, on the main thread. When the player leaves a room the opponent is
+	// still in, the opponent invites the player to a new game a second later.
 	class MirrorRoom : IRealTimeMultiplayerClient
 	{
 		RealTimeMultiplayerListener listener;
@@ -139,11 +146,20 @@ namespace GooglePlayGames
 
 		public void LeaveRoom()
 		{
+			if (connected)
+				Runner().StartCoroutine(Invite(room));
 			room++;
 			connected = false;
 			if (listener != null)
 				Runner().StartCoroutine(Left(listener));
 			listener = null;
+		}
+
+		IEnumerator Invite(int id)
+		{
+			yield return new WaitForSeconds(1f);
+			if (PlayGamesPlatform.Instance.InvitationDelegate != null)
+				PlayGamesPlatform.Instance.InvitationDelegate(new Invitation("i_" + id, opponent), false);
 		}
 
 		IEnumerator Left(RealTimeMultiplayerListener oldListener)

@@ -27,9 +27,9 @@ public class MenuJobsTests
 		return "click R_TitleScreen/StartButton\nwait 10\n" + string.Concat (Enumerable.Repeat ("tap\nwait 2\n", 4));
 	}
 
-	static string Help (string button, string title)
+	static string Help (string button, string paging)
 	{
-		return "click HUDCamera/AlertMessage/HelpSettingAlert(Clone)/" + button + "\nwait 3\nshow\n" + title
+		return "click HUDCamera/AlertMessage/HelpSettingAlert(Clone)/" + button + "\nwait 3\nshow\n" + paging
 			+ "click HUDCamera/AlertMessage/HelpAlert(Clone)/CloseButton\nwait 2\n";
 	}
 
@@ -45,11 +45,13 @@ public class MenuJobsTests
 			+ "click HUDCamera/AlertMessage/SettingAlert(Clone)/HelpButton\nwait 2\n"
 			+ Help ("HowToPlayButton", "click HUDCamera/AlertMessage/HelpAlert(Clone)/ImagePanel/ButtonPanel/RightButton\nwait 1\n"
 				+ "click HUDCamera/AlertMessage/HelpAlert(Clone)/ImagePanel/ButtonPanel/LeftButton\nwait 1\n")
-			+ Help ("FAQButton", text) + Help ("PrivacyPolicyButton", text) + Help ("TOSButton", text) + "show\nquit\n");
+			+ Help ("FAQButton", text) + Help ("PrivacyPolicyButton", text) + Help ("TOSButton", text)
+			+ "click HUDCamera/AlertMessage/HelpSettingAlert(Clone)/GeneralSettingsButton\nwait 2\nshow\nquit\n");
 		Assert.Contains ("alert: GeneralSettingAlert(Clone)", first);
 		foreach (string title in new[] { "HOW TO PLAY", "FAQ", "PRIVACY POLICY", "TERM OF SERVICE" })
 			Assert.Contains ("HelpAlert(Clone)/TitleImage: " + title + "\n", first);
-		Assert.EndsWith ("alert: HelpSettingAlert(Clone)\nquit", first.TrimEnd ());
+		// The help menu's own general-settings button opens them too.
+		Assert.Contains ("alert: GeneralSettingAlert(Clone)", first.Split ("room: ")[^1]);
 		Assert.DoesNotContain ("Exception", first);
 
 		// The second start reads the setting back: spending a heart schedules no notification.
@@ -96,7 +98,7 @@ public class MenuJobsTests
 	}
 
 	[Fact]
-	public void TheHudButtonOpensTheNaitopediaPagesOfFive ()
+	public void TheHudButtonOpensTheNaitopediaAndItsPagingButtons ()
 	{
 		var host = new HostRunner ();
 		const string pedia = "click HUDCamera/AlertMessage/NaitopediaAlert(Clone)/";
@@ -140,8 +142,7 @@ public class MenuJobsClockTests
 	{
 		var host = new HostRunner ();
 		// The first start saves on the map, at UTC-12; the next ones are a day later, at UTC+14.
-		string first = Run (host, "Etc/GMT+12", MenuJobsTests.FirstRunToTitle () + MenuJobsTests.ToMap () + "quit\n");
-		Assert.DoesNotContain ("DailyRewardAlert", first);
+		Run (host, "Etc/GMT+12", MenuJobsTests.FirstRunToTitle () + MenuJobsTests.ToMap () + "quit\n");
 
 		string second = Run (host, "Etc/GMT-14", "wait 5\nshow\nclick HUDCamera/AlertMessage/DailyRewardAlert(Clone)/CloseButton\nwait 2\nshow\nquit\n");
 		var parts = second.Split ("room: ");

@@ -1,0 +1,160 @@
+using System.Text;
+using System.Text.RegularExpressions;
+
+namespace Game.Tests;
+
+/// Jobs 10, 11 and 14: the hero shop, the item shop, buying coins, gems and hearts; coins and gems come from
+/// won levels and the game server's vouchers.
+public class ShopJobsTests
+{
+	const string Alert = "click HUDCamera/AlertMessage/";
+	const string Heroes = "R_HeroCustom/CenterAnchor/ItemList/ScrollableArea/Content/";
+	const string Items = "R_ItemCustom/CenterAnchor/ItemList/ScrollableArea/Content/";
+	const string Skip = "click HUDCamera/TutorialWindow/SkipButton\nwait 2\n";
+	const string Taps = "tap\nwait 2\ntap\nwait 2\ntap\nwait 2\n";
+	const string Start = "wait 8\nclick R_TitleScreen/StartButton\nwait 6\n" + Taps + Skip;
+
+	// A new game: the story, the title's Start, the map's first dialogue and tutorial.
+	static string NewGame ()
+	{
+		var script = new StringBuilder ("wait 8\n");
+		for (int i = 0; i < 11; i++)
+			script.Append ("tap\nwait 3\n");
+		return script + "wait 5\nclick R_Story/SkipButton\nwait 3\nclick R_TitleScreen/StartButton\nwait 8\n" + Taps + Skip;
+	}
+
+	// Plays a puzzle level of the map by trying every neighbouring swap, pass after pass, until it is won; back on the map.
+	static string Win (int level)
+	{
+		var script = new StringBuilder ("wait 2\nclick LevelSelectPanel/LevelPlanet/Level" + level + "/Panel\nwait 2\n" + Alert
+			+ "ShowMissionAlert(Clone)/PanelButton/OkButton\nwait 10\n" + Alert + "InfoAlert(Clone)/CloseButton\nwait 3\n");
+		for (int pass = 0; pass < 40; pass++)
+			for (int y = 0; y < 7; y++)
+				for (int x = 0; x < 7; x++)
+					script.Append (x < 6 ? $"swap {x} {y} {x + 1} {y}\n" : "").Append (y < 6 ? $"swap {x} {y} {x} {y + 1}\n" : "");
+		return script + "wait 3\n" + Alert + "ShowMissionAlert(Clone)/PanelButton/CancelButton\nwait 10\n" + Taps + Skip;
+	}
+
+	// Redeems a code of the game server's vouchers in the settings and takes each of its rewards.
+	static string Voucher (string code, int rewards = 1)
+	{
+		string script = "click HUDCamera/SlotBottom/SettingButton\nwait 1\n" + Alert + "SettingAlert(Clone)/RestorePurchaseButton\nwait 1\n"
+			+ "type HUDCamera/AlertMessage/VoucherAlert(Clone)/TextInput " + code + "\n" + Alert + "VoucherAlert(Clone)/SubmitButton\nwait 3\n";
+		for (int i = 0; i < rewards; i++)
+			script += Alert + "RewardAlert(Clone)/OkButton\nwait 2\n";
+		return script + Alert + "SettingAlert(Clone)/CloseButton\nwait 1\n";
+	}
+
+	static string Room (string button)
+	{
+		return "click HUDCamera/SlotBottom/NavigatorPanel/" + button + "\nwait 3\n" + Skip;
+	}
+
+	// A HUD counter (Coin, Gems, Heart) as a show printed it.
+	static int Count (string show, string counter)
+	{
+		return int.Parse (Regex.Match (show, "StatusPanel/" + counter + "/" + counter + "Qty: ([0-9,]+)").Groups[1].Value.Replace (",", ""));
+	}
+
+	[Fact]
+	public void HeroShopUpgradesForCoinsAndEquipsTheHeroOnATileForTheNextStart ()
+	{
+		var host = new HostRunner ();
+		string first = host.Run (NewGame () + "click HUDCamera/SlotBottom/NavigatorPanel/HeroButton\nwait 2\nshow\n" + Win (1)
+			+ Voucher ("WELCOME500") + Room ("HeroButton") + "show\nclick " + Heroes + "Swordman/PanelButton/Buy\nwait 1\nshow\n"
+			+ Alert + "UpgradeAlert(Clone)/ButtonPanel/UpgradeButton\nwait 1\nshow\nclick " + Heroes + "Swordman/PanelButton/Equip\nwait 1\n"
+			+ Alert + "SelectSlotAlert(Clone)/SlotTilePanel/SLOT_ATTACKER_TILE_Moon/Avatar\nwait 1\nquit\n");
+		var shows = first.Split ("room: ");
+		// Locked before level 1: the button shakes, the map stays.
+		Assert.StartsWith ("R_LevelStage", shows[1]);
+		Assert.StartsWith ("R_HeroCustom", shows[2]);
+		Assert.Contains ("Swordman/TitleItem: SWORD HERO ^cf00f[LVL 1]", shows[2]);
+		Assert.Contains ("Swordman/PricePanel/BuyPrice/Value: 200", shows[2]);
+		Assert.Contains ("UpgradeLabel: Upgrade to Level ^cf00f2", shows[3]);
+		Assert.Contains ("DescriptionText: ^cf00f200 Coins", shows[3]);
+		Assert.Contains ("Swordman/TitleItem: SWORD HERO ^cf00f[LVL 2]", shows[4]);
+		Assert.Equal (Count (shows[2], "Coin") - 200, Count (shows[4], "Coin"));
+
+		// The next start: the level, the coins and the hero in its slot (a tap on the slot opens the slot picker).
+		string second = host.Run (Start + Room ("HeroButton") + "show\nclick R_HeroCustom/BottomAnchor/PanelMenuActive/AttackerPanel/SLOT_ATTACKER_Swordman/Avatar\nwait 1\nshow\nquit\n");
+		shows = second.Split ("room: ");
+		Assert.Contains ("Swordman/TitleItem: SWORD HERO ^cf00f[LVL 2]", shows[1]);
+		Assert.Equal (Count (first.Split ("room: ")[4], "Coin"), Count (shows[1], "Coin"));
+		Assert.Contains ("alert: SelectSlotAlert(Clone)", shows[2]);
+	}
+
+	[Fact]
+	public void ItemShopBuysForCoinsEquipsIntoASlotAndShowsTheItemHelp ()
+	{
+		var host = new HostRunner ();
+		string first = host.Run (NewGame () + Win (1) + Win (2) + Voucher ("WELCOME500") + Room ("ItemButton")
+			+ "click " + Items + "BATTLE_ATOMIC/PanelButton/Buy\nwait 1\nshow\n" + Alert + "BuyWarningAlert(Clone)/OkButton\nwait 1\nshow\n"
+			+ "click " + Items + "BATTLE_ATOMIC/PanelButton/Equip\nwait 1\n" + Alert + "SelectSlotAlert(Clone)/SlotItemPanel/None/Avatar\nwait 1\n"
+			+ "click " + Items + "BATTLE_ATOMIC/DetailButton\nwait 1\nshow\n" + Alert + "HelpAlert(Clone)/CloseButton\nwait 1\n"
+			+ "click R_ItemCustom/TopAnchor/PanelButtonGroup/BattleButton\nwait 1\nshow\nquit\n");
+		var shows = first.Split ("room: ");
+		Assert.Contains ("BuyWarningAlert(Clone)/Message: Buy \"Big Blast\"", shows[1]);
+		Assert.Contains ("BuyWarningAlert(Clone)/OkButton/Price: 300", shows[1]);
+		Assert.Contains ("BATTLE_ATOMIC/SlotQty/Qty: 0", shows[1]);
+		Assert.Contains ("BATTLE_ATOMIC/SlotQty/Qty: 1", shows[2]);
+		Assert.Equal (Count (shows[1], "Coin") - 300, Count (shows[2], "Coin"));
+		Assert.Contains ("ItemPanel/SLOT_ITEM_BATTLE_ATOMIC/SlotTilePanel/SlotTileAvatar: 1", shows[3]);
+		Assert.Contains ("HelpAlert(Clone)/TitleImage: ITEM INFO", shows[3]);
+		Assert.Contains ("TitleDescription: BATTLE ATOMIC", shows[3]);
+		Assert.Contains ("Content/BATTLE_LIGHTNING/TitleItem", shows[4]);
+		Assert.DoesNotContain ("Content/MATCH_", shows[4]);
+
+		string second = host.Run (Start + Room ("ItemButton") + "show\nquit\n");
+		Assert.Contains ("BATTLE_ATOMIC/SlotQty/Qty: 1", second);
+		Assert.Contains ("ItemPanel/SLOT_ITEM_BATTLE_ATOMIC/SlotTilePanel/SlotTileAvatar: 1", second);
+		Assert.Equal (Count (shows[2], "Coin"), Count (second, "Coin"));
+	}
+
+	[Fact]
+	public void HeartsAndCoinsAreBoughtWithGemsAndTheUnpaidGemPackGivesNothing ()
+	{
+		var host = new HostRunner ();
+		const string plus = "click HUDCamera/SlotTop/StatusPanel/";
+		string first = host.Run (NewGame () + Win (1) + Voucher ("GEMS10") + plus + "Heart/PlusButton\nwait 1\nshow\n"
+			+ Alert + "BuyWarningAlert(Clone)/OkButton\nwait 1\n" + Alert + "ConfirmAlert(Clone)/YesButton\nwait 1\nshow\n"
+			+ plus + "Coin/PlusButton\nwait 3\nshow\n" + Alert + "BuyListAlert(Clone)/BuyList1/BuyButton\nwait 1\nshow\n"
+			+ Alert + "ConfirmAlert(Clone)/YesButton\nwait 1\nshow\n" + Alert + "BuyListAlert(Clone)/CloseButton\nwait 1\n"
+			+ plus + "Gems/PlusButton\nwait 4\nshow\n" + Alert + "BuyListAlert(Clone)/BuyList3/BuyButton\nwait 1\nshow\nquit\n");
+		var shows = first.Split ("room: ");
+		Assert.Contains ("Message: Use 3 gems for 1 Heart", shows[1]);
+		Assert.Equal (4, Count (shows[1], "Heart"));
+		Assert.Equal (10, Count (shows[1], "Gems"));
+		Assert.Equal (5, Count (shows[2], "Heart"));
+		Assert.Equal (7, Count (shows[2], "Gems"));
+		Assert.Contains ("BuyListAlert(Clone)/TitleImage: COIN SHOP", shows[3]);
+		Assert.Contains ("BuyList1/LeftPanel/DescriptionText: Pay 5 Gems for 500 Coins", shows[3]);
+		Assert.Contains ("ConfirmAlert(Clone)/TextMessage: Spend ^cf00f5 Gems ^cfffffor ^c0f0f500 Coins", shows[4]);
+		Assert.Equal (2, Count (shows[5], "Gems"));
+		Assert.Equal (Count (shows[4], "Coin") + 500, Count (shows[5], "Coin"));
+		Assert.Contains ("BuyListAlert(Clone)/TitleImage: GEM SHOP", shows[6]);
+		// The store answers unpaid: no gems.
+		Assert.Contains ("OpenIAB: com.torvatra.naitobattleclash.bundlegems3 not bought, nothing was paid", first);
+		Assert.Equal (2, Count (shows[7], "Gems"));
+
+		string second = host.Run ("wait 8\nclick R_TitleScreen/StartButton\nwait 6\nshow\nquit\n");
+		Assert.Equal (2, Count (second, "Gems"));
+		Assert.Equal (Count (shows[5], "Coin"), Count (second, "Coin"));
+	}
+
+	// Not enough coins, then not enough gems: "Get more" checks the connection and opens the coin list, then sets
+	// up the payment (not done yet in this run) and opens the gem list.
+	[Fact]
+	public void GetMoreOpensTheCoinListAndTheGemListWhenThePurchaseCannotBePaid ()
+	{
+		var host = new HostRunner ();
+		string output = host.Run (NewGame () + Win (1) + Room ("HeroButton") + "click " + Heroes + "Swordman/PanelButton/Buy\nwait 1\nshow\n"
+			+ Alert + "NotEnoughAlert(Clone)/GetMoreButton\nwait 3\nshow\n" + Alert + "BuyListAlert(Clone)/BuyList1/BuyButton\nwait 1\nshow\n"
+			+ Alert + "NotEnoughAlert(Clone)/GetMoreButton\nwait 4\nshow\nquit\n");
+		var shows = output.Split ("room: ");
+		Assert.Contains ("NotEnoughAlert(Clone)/TitleImage: NOT ENOUGH COINS", shows[1]);
+		Assert.Contains ("BuyListAlert(Clone)/TitleImage: COIN SHOP", shows[2]);
+		Assert.Contains ("NotEnoughAlert(Clone)/TitleImage: NOT ENOUGH GEMS", shows[3]);
+		Assert.Contains ("alert: BuyListAlert(Clone)", shows[4]);
+		Assert.Contains ("BuyListAlert(Clone)/TitleImage: GEM SHOP", shows[4]);
+	}
+}
