@@ -42,8 +42,8 @@ public static class MenuScreen
 		// Online jobs (issue 13): the Everyplay panel (set up once, then kept), and the data update that Clear Cache asks for.
 		if (SceneProperties.naitoRecording == null) {
 			NaitoEveryplay every = Add<NaitoEveryplay> ("EveryplayPanel");
-			foreach (string method in new[] { "OnEveryplayClick", "OnRecordClick", "OnResumePauseClick", "OnWatchReplayClick", "OnScreenshotClick", "OnSharingClick" })
-				Button (method.Substring (2, method.Length - 7) + "Button", every.gameObject, every, method);
+			foreach (string b in new[] { "Everyplay", "Record", "ResumePause", "WatchReplay", "Screenshot", "Sharing" })
+				Button (b + "Button", every.gameObject, every, "On" + b + "Click");
 		}
 		if (SceneProperties.IsForceUpdate)
 			Add<SyncDatabase> ("SyncDatabase");
@@ -201,6 +201,10 @@ public static class MenuScreen
 		stage.avatarIcon = Obj ("Avatar", g);
 		Button ("AvatarButton", g, stage, "OnAvatarClick");
 		stage.starAnimation = Add<OpenStarAnimation> ("OpenStarAnimation", Prefabs);
+		// Job 4 (map): the star burst and its fireworks when the next level opens.
+		stage.starAnimation.gameObject.AddComponent<ParticleSystem> ();
+		stage.starAnimation.animationFirework = Add<FireworkAnimation> ("Firework", Prefabs);
+		stage.starAnimation.animationFirework.gameObject.AddComponent<tk2dSpriteAnimator> ();
 		stage.staticNavigators = none;
 
 		GameObject panelItem = Prefab ("PanelItem");

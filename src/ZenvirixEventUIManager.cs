@@ -748,6 +748,7 @@ public class ZenvirixEventUIManager : AbstractZenvirixManager
     {
         ZenvirixNaitoManager.Instance.eventManager.AudioScript.playSound(PlayFx.CLICK);
         NaitoSocial.getInstance().RejectInvitation();
+        HideAllAlert();
     }
 
     #region Fungus Event

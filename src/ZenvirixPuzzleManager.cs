@@ -510,9 +510,10 @@ public class ZenvirixPuzzleManager : AbstractZenvirixManager
 			SceneProperties.currentLevelResult = new CurrentDataLevel( SceneProperties.CurrentLevel.level.ToString(), SceneProperties.CurrentLevel.type, SceneProperties.CurrentLevel.levelType, 0, false, false, false, false, false, false );
 		}
 				
-		// Board size is the largest clamped row and column count seen; rows are capped at 8 for
-		// war levels and 9 otherwise, columns at 9. Example: 10 rows of 7 columns in a normal
+		// Board size is the largest clamped row and column count of this level; rows are capped at 8
+		// for war levels and 9 otherwise, columns at 9. Example: 10 rows of 7 columns in a normal
 		// level gives a 9 by 7 board.
+		maxHeight = maxWidth = 0;
 		int pieceIndex = 0;
 		GameManager puzzleBoard = boardPanel;
 		PuzzleData currentPuzzleData = SceneProperties.CurrentLevel.puzzleData;

@@ -10,8 +10,8 @@ using System.Threading;
 using System.Xml;
 
 // A small HTTP server on 127.0.0.1 (WWW sends every request here). It answers the endpoints the game
-// calls from what it was given: the shipped data files, its own voucher file, the posted scores (kept
-// under dataDir) and the player settings.
+// calls from what it was given: the shipped data files, its own voucher file and web pages (pages/), the
+// posted scores (kept under dataDir) and the player settings.
 public class GameServer
 {
 	class Score
