@@ -68,7 +68,7 @@ public class WarJobsTests
 		string output = host.Run (NewGameToLevel3 () + "show\nwait 60\nshow\n" + Alert + "ShowMissionAlert(Clone)/PanelButton/OkButton\nwait 10\n"
 			+ Alert + "InfoAlert(Clone)/CloseButton\nwait 3\nclick NaitoMenu/MenuButton\nwait 2\n"
 			+ "click NaitoMenu/ScrollableArea/Content/ItemMenuPanel/SLOT_ITEM_BATTLE_GALE/Avatar\nwait 1\ntouch 1260 360\nwait 0.1\nshow\n"
-			+ Swaps (20, 7, 6) + "show\n" + Swaps (30, 7, 6) + "wait 10\nshow\n" + Alert + "ShowMissionAlert(Clone)/PanelButton/CancelButton\nwait 10\nshow\nquit\n");
+			+ Swaps (20, 7, 6) + "show\n" + Swaps (50, 7, 6) + "wait 5\nshow\n" + Alert + "ShowMissionAlert(Clone)/PanelButton/CancelButton\nwait 10\nshow\nquit\n");
 		// The castles' health bars, one per show on the field.
 		const string enemy = "text War - EnemyHealthCastle/textMesh: ";
 		var shows = output.Split (enemy);
