@@ -24,11 +24,6 @@ namespace OnePF
 	public class Purchase
 	{
 		public string Sku { get; private set; }
-
-		internal Purchase(string sku)
-		{
-			Sku = sku;
-		}
 	}
 
 	public class SkuDetails
@@ -87,12 +82,6 @@ namespace OnePF
 				queryInventorySucceededEvent(inventory);
 		}
 
-		internal static void Purchased(Purchase purchase)
-		{
-			if (purchaseSucceededEvent != null)
-				purchaseSucceededEvent(purchase);
-		}
-
 		internal static void PurchaseFailed(int code, string message)
 		{
 			if (purchaseFailedEvent != null)
@@ -106,12 +95,10 @@ namespace OnePF
 		}
 	}
 
-	// A store that takes no payment: every purchase fails (unpaid), unless a test's own call sets
-	// SucceedNextPurchaseForTest, which makes the next purchase succeed once. Events are raised at once,
-	// on the caller's (main) thread.
+	// A store that takes no payment: every purchase fails (unpaid). Events are raised at once, on the
+	// caller's (main) thread.
 	public class OpenIAB
 	{
-		public static bool SucceedNextPurchaseForTest;
 		static readonly Dictionary<string, string> mapped = new Dictionary<string, string>();
 
 		public static void mapSku(string sku, string storeName, string storeSku)
@@ -135,13 +122,6 @@ namespace OnePF
 
 		public static void purchaseProduct(string sku, string developerPayload)
 		{
-			if (SucceedNextPurchaseForTest)
-			{
-				SucceedNextPurchaseForTest = false;
-				Debug.Log("OpenIAB: " + sku + " bought (test)");
-				OpenIABEventManager.Purchased(new Purchase(sku));
-				return;
-			}
 			Debug.Log("OpenIAB: " + sku + " not bought, nothing was paid");
 			OpenIABEventManager.PurchaseFailed(6, "Purchase failed: nothing was paid");
 		}
