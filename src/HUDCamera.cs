@@ -894,7 +894,7 @@ public class HUDCamera : MonoBehaviour
             int itemAmount = 0;
             // The amount depends on whether the level was completed. The total is added to any
             // quantity already owned.
-            if(SceneProperties.currentLevelResult.HasCompleted)
+            if(SceneProperties.currentLevelResult != null && SceneProperties.currentLevelResult.HasCompleted)
             {
                 itemAmount = data.ValuePerfectComplete;
             }

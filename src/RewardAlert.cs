@@ -190,7 +190,7 @@ public class RewardAlert : AbstractAlertMessage {
             int totalRewardItem = 0;
             // Completed levels pay ValuePerfectComplete, others ValuePerfectUncomplete; a total of
             // 0 means an unlock instead of a quantity.
-            if (SceneProperties.currentLevelResult.HasCompleted)
+            if (SceneProperties.currentLevelResult != null && SceneProperties.currentLevelResult.HasCompleted)
             {
                 totalRewardItem = data.ValuePerfectComplete;
             }

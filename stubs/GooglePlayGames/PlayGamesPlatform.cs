@@ -13,16 +13,15 @@ namespace GooglePlayGames.BasicApi
 
 	public struct PlayGamesClientConfiguration
 	{
-		internal bool savedGames;
 		internal InvitationReceivedDelegate invitationDelegate;
 
 		public class Builder
 		{
 			PlayGamesClientConfiguration config;
 
+			// The saved games client is always there.
 			public Builder EnableSavedGames()
 			{
-				config.savedGames = true;
 				return this;
 			}
 

@@ -5,8 +5,6 @@ using UnityEngine;
 
 public enum UniWebViewOrientation
 {
-	Portrait,
-	LandScape
 }
 
 // Loads the page text (http through WWW, else a local file) and raises the load events; shows nothing.

@@ -20,8 +20,6 @@ namespace UnityEngine
 			}
 		}
 
-		internal bool Live { get { return m_enabled && !destroyed && go.activeInHierarchy; } }
-
 		public Vector3 ScreenToWorldPoint(Vector3 position) { return Map(transform.position, orthographicSize, position); }
 
 		public Vector3 ScreenToViewportPoint(Vector3 position) { return new Vector3(position.x / Screen.width, position.y / Screen.height, position.z); }

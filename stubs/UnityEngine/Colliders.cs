@@ -33,7 +33,6 @@ namespace UnityEngine
 	{
 		public Vector2 offset { get; set; }
 
-		internal bool Live { get { return m_enabled && !destroyed && go.activeInHierarchy; } }
 		internal virtual bool Circle { get { return false; } }
 		internal virtual Vector2 Extent { get { return new Vector2(0f, 0f); } }
 
@@ -53,9 +52,7 @@ namespace UnityEngine
 		{
 			Vector2 c, h;
 			Shape(out c, out h);
-			if (Circle) return (p - c).SqrMag <= (h.x + r) * (h.x + r);
-			float dx = Math.Max(Math.Abs(p.x - c.x) - h.x, 0f), dy = Math.Max(Math.Abs(p.y - c.y) - h.y, 0f);
-			return dx * dx + dy * dy <= r * r;
+			return Touch(Circle, c, h, true, p, new Vector2(r, r));
 		}
 
 		// shapes given: centre c and half size h of this one, oc/oh of the other
@@ -96,9 +93,9 @@ namespace UnityEngine
 		internal override Vector2 Extent { get { return new Vector2(radius, radius); } }
 	}
 
+	// Only the parameter type of a message the engine never sends (no 3D collisions here).
 	public class Collision
 	{
-		internal Collision(GameObject go) { gameObject = go; }
 		public GameObject gameObject { get; private set; }
 	}
 

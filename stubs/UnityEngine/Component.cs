@@ -23,6 +23,8 @@ namespace UnityEngine
 	{
 		internal bool m_enabled = true;
 
+		internal bool Live { get { return m_enabled && !destroyed && go.activeInHierarchy; } }
+
 		public bool enabled
 		{
 			get { return m_enabled; }

@@ -643,7 +643,7 @@ namespace UnityEngine
 
 		// ---- the frame ----
 
-		static bool Runs(MonoBehaviour mb) { return mb.started && mb.m_enabled && !mb.destroyed && mb.go.activeInHierarchy; }
+		static bool Runs(MonoBehaviour mb) { return mb.started && mb.Live; }
 
 		static void Phase(MonoBehaviour[] list, Func<Msgs, MethodInfo> which)
 		{
@@ -665,7 +665,7 @@ namespace UnityEngine
 			// components made later in this frame start (and update) from the next frame on
 			MonoBehaviour[] list = behaviours.ToArray();
 			foreach (MonoBehaviour mb in list)
-				if (!mb.started && mb.awake && mb.m_enabled && !mb.destroyed && mb.go.activeInHierarchy)
+				if (!mb.started && mb.awake && mb.Live)
 				{
 					mb.started = true;
 					Message(mb, mb.msgs.Start);

@@ -11,11 +11,10 @@ namespace UnityEngine
 
 	public sealed class ParticleSystem : Component
 	{
-		internal bool playing;
 		public float duration { get { return 5f; } }
 		public int maxParticles { get; set; } = 1000;
 		public float startLifetime { get; set; } = 5f;
-		public void Play() { playing = true; }
+		public void Play() { }
 	}
 
 	public sealed class GUIText : Behaviour

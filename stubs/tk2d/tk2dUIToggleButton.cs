@@ -15,33 +15,18 @@ public class tk2dUIToggleButton : MonoBehaviour
 
 	void Update() { Hook(); }
 
-	void Hook() { item = HookItem(this, item, Flip); }
-
-	void Flip() { isOn = !isOn; }
-
-	// Finds the item once it exists and subscribes flip to its clicks.
-	internal static tk2dUIItem HookItem(MonoBehaviour toggle, tk2dUIItem item, Action flip)
+	// Finds the item once it exists and subscribes Flip to its clicks.
+	void Hook()
 	{
-		if (item != null || toggle == null) return item;
-		tk2dUIItem[] items = toggle.GetComponentsInChildren<tk2dUIItem>();
-		if (items.Length == 0) return null;
-		items[0].OnClick += flip;
-		return items[0];
+		if (item != null || this == null) return;
+		tk2dUIItem[] items = GetComponentsInChildren<tk2dUIItem>();
+		if (items.Length == 0) return;
+		item = items[0];
+		item.OnClick += Flip;
 	}
-}
-
-public class tk2dUIToggleControl : MonoBehaviour
-{
-	bool isOn;
-	[NonSerialized] tk2dUIItem item;
-
-	public bool IsOn { get { Hook(); return isOn; } set { Hook(); isOn = value; } }
-
-	void OnEnable() { Hook(); }
-
-	void Update() { Hook(); }
-
-	void Hook() { item = tk2dUIToggleButton.HookItem(this, item, Flip); }
 
 	void Flip() { isOn = !isOn; }
 }
+
+// The same toggle, as a check box.
+public class tk2dUIToggleControl : tk2dUIToggleButton { }

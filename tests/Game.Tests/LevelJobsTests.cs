@@ -140,6 +140,27 @@ public class LevelJobsTests
 	}
 
 	[Fact]
+	public void ABombTileFromTheItemMenuTurnsTheTouchedCellIntoABombAndIsUsedUp ()
+	{
+		const string Slot = "NaitoMenu/ScrollableArea/Content/ItemMenuPanel/SLOT_ITEM_MATCH_BOMB/";
+		var host = new HostRunner ();
+		// Level 2 rewards bomb tiles; they go on the item bar, then level 1 (it may first offer an item: closed).
+		string output = host.Run (ShopJobsTests.NewGame () + ShopJobsTests.Win (1) + ShopJobsTests.Win (2) + ShopJobsTests.Room ("ItemButton")
+			+ "click R_ItemCustom/CenterAnchor/ItemList/ScrollableArea/Content/MATCH_BOMB/PanelButton/Equip\nwait 1\n"
+			+ "click HUDCamera/AlertMessage/SelectSlotAlert(Clone)/SlotItemPanel/None/Avatar\nwait 1\n" + ShopJobsTests.Room ("LevelSelectButton")
+			+ "click LevelSelectPanel/LevelPlanet/Level1/Panel\nwait 2\nclick HUDCamera/AlertMessage/BuyWarningAlert(Clone)/CloseButton\nwait 2\n"
+			+ PlayLevel1.Substring (PlayLevel1.IndexOf ("click " + Mission)) + "show\nclick " + Slot + "Avatar\nwait 1\n"
+			+ "touch 568 288\nwait 1\nclick HUDCamera/SlotBottom/ConfirmMenuItem/AgreeButton\nwait 1\nshow\nquit\n");
+		string[] shows = output.Split ("text GameManagerPanel/PiecesManager: ");
+		// The touched cell (3, 3) keeps its colour and becomes a bomb; the bar holds one bomb less.
+		string before = Regex.Match (shows[1], @"^3 \|(.*)$", RegexOptions.Multiline).Groups[1].Value.Substring (13, 2);
+		Assert.Equal ('.', before[1]);
+		Assert.Equal (before[0] + "b", Regex.Match (shows[2], @"^3 \|(.*)$", RegexOptions.Multiline).Groups[1].Value.Substring (13, 2));
+		int count = int.Parse (Text (shows[1], Slot + "SlotTilePanel/SlotTileAvatar"));
+		Assert.Equal (count - 1, int.Parse (Text (shows[2], Slot + "SlotTilePanel/SlotTileAvatar")));
+	}
+
+	[Fact]
 	public void ClickingLunaShowsOneJokeAtMostOncePerCooldown ()
 	{
 		var host = new HostRunner ();

@@ -37,7 +37,8 @@ public class OnlineJobsTests
 	public void AVoucherTheServerKnowsShowsEachRewardAndOkGrantsIt ()
 	{
 		var host = new HostRunner ();
-		string first = host.Run (MenuJobsTests.FirstRunToTitle () + Voucher + "show\n" + Code ("STARTERPACK") + Submit + Ok + Ok + "quit\n");
+		string first = host.Run (MenuJobsTests.FirstRunToTitle () + Voucher + "show\n" + Code ("STARTERPACK") + Submit + Ok + Ok
+			+ Voucher + Code ("GALEPACK") + Submit + Ok + "quit\n");
 		var shows = first.Split ("room: ");
 		Assert.Contains ("alert: VoucherAlert(Clone)", shows[1]);
 		Assert.Contains ("RewardAlert(Clone)/Message: You got ^c0f0f1,000 ^cffffcoins.", shows[2]);
@@ -47,6 +48,9 @@ public class OnlineJobsTests
 		// After the last reward the settings come back.
 		Assert.Contains ("alert: SettingAlert(Clone)", shows[4]);
 		Assert.Contains ("GemsQty: 5\n", shows[4]);
+		// An item, with no level played in this run: shown, and OK grants it (the settings come back).
+		Assert.Contains ("RewardAlert(Clone)/Message: You got ^c0f0f2 gale ^cffffitem", shows[5]);
+		Assert.Contains ("alert: SettingAlert(Clone)", shows[6]);
 
 		string second = host.Run ("wait 5\n" + MenuJobsTests.ToMap () + MenuJobsTests.SkipTutorial + "show\nquit\n");
 		Assert.Contains ("CoinQty: 1,000\n", second);

@@ -15,7 +15,7 @@ public class ShopJobsTests
 	const string Start = "wait 8\nclick R_TitleScreen/StartButton\nwait 6\n" + Taps + Skip;
 
 	// A new game: the story, the title's Start, the map's first dialogue and tutorial.
-	static string NewGame ()
+	internal static string NewGame ()
 	{
 		var script = new StringBuilder ("wait 8\n");
 		for (int i = 0; i < 11; i++)
@@ -24,7 +24,7 @@ public class ShopJobsTests
 	}
 
 	// Plays a puzzle level of the map by trying every neighbouring swap, pass after pass, until it is won; back on the map.
-	static string Win (int level)
+	internal static string Win (int level)
 	{
 		var script = new StringBuilder ("wait 2\nclick LevelSelectPanel/LevelPlanet/Level" + level + "/Panel\nwait 2\n" + Alert
 			+ "ShowMissionAlert(Clone)/PanelButton/OkButton\nwait 10\n" + Alert + "InfoAlert(Clone)/CloseButton\nwait 3\n");
@@ -36,7 +36,7 @@ public class ShopJobsTests
 	}
 
 	// Redeems a code of the game server's vouchers in the settings and takes each of its rewards.
-	static string Voucher (string code, int rewards = 1)
+	internal static string Voucher (string code, int rewards = 1)
 	{
 		string script = "click HUDCamera/SlotBottom/SettingButton\nwait 1\n" + Alert + "SettingAlert(Clone)/RestorePurchaseButton\nwait 1\n"
 			+ "type HUDCamera/AlertMessage/VoucherAlert(Clone)/TextInput " + code + "\n" + Alert + "VoucherAlert(Clone)/SubmitButton\nwait 3\n";
@@ -45,13 +45,13 @@ public class ShopJobsTests
 		return script + Alert + "SettingAlert(Clone)/CloseButton\nwait 1\n";
 	}
 
-	static string Room (string button)
+	internal static string Room (string button)
 	{
 		return "click HUDCamera/SlotBottom/NavigatorPanel/" + button + "\nwait 3\n" + Skip;
 	}
 
 	// A HUD counter (Coin, Gems, Heart) as a show printed it.
-	static int Count (string show, string counter)
+	internal static int Count (string show, string counter)
 	{
 		return int.Parse (Regex.Match (show, "StatusPanel/" + counter + "/" + counter + "Qty: ([0-9,]+)").Groups[1].Value.Replace (",", ""));
 	}
