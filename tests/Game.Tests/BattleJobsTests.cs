@@ -1,5 +1,3 @@
-using System.Text;
-
 namespace Game.Tests;
 
 /// Job 9: the two-player battle in Google Play Games' real-time room, whose stand-in opponent sends back as its own
@@ -11,36 +9,19 @@ public class BattleJobsTests : IClassFixture<BattleJobsTests.CastleSave>
 	const string Summon = "click NaitoMenu/ScrollableArea/Content/AttackerMenuPanel/SLOT_ATTACKER_Swordman/Avatar\n";
 	const string TwoPlayer = "wait 8\nclick R_TitleScreen/MultiplayerButton\nwait 5\nshow\n";
 
-	// Every neighbouring swap of the 7 x 7 board, row after row; after each row (in a war) the Swordman is summoned.
-	static string Sweep (string afterRow = "")
-	{
-		var script = new StringBuilder ();
-		for (int y = 0; y < 7; y++) {
-			for (int x = 0; x < 7; x++)
-				script.Append (x < 6 ? $"swap {x} {y} {x + 1} {y}\n" : "").Append (y < 6 ? $"swap {x} {y} {x} {y + 1}\n" : "");
-			script.Append (afterRow);
-		}
-		return script.ToString ();
-	}
-
-	// Plays a level of the map pass after pass until it is won (a war also summons the Swordman), then goes Home to the map
-	// and through its dialogue and tutorial. Before a war the game may offer an item: it is closed.
+	// Plays a level of the map, 60 passes of every swap of a 7 x 7 board until it is won (in a war the Swordman is summoned after
+	// each row), then goes Home to the map and through its dialogue and tutorial. Before a war the game may offer an item: it is closed.
 	static string Win (int level, string afterRow = "")
 	{
-		var script = new StringBuilder ("click LevelSelectPanel/LevelPlanet/Level" + level + "/Panel\nwait 3\n" + Alert + "BuyWarningAlert(Clone)/CloseButton\nwait 2\n"
-			+ Alert + "ShowMissionAlert(Clone)/PanelButton/OkButton\nwait 6\n" + Alert + "InfoAlert(Clone)/CloseButton\nwait 3\n");
-		for (int pass = 0; pass < 60; pass++)
-			script.Append (Sweep (afterRow)).Append (pass % 5 == 4 ? "wait 1\n" : "");
-		return script + "wait 10\nshow\n" + Alert + "ShowMissionAlert(Clone)/PanelButton/CancelButton\nwait 12\n"
-			+ string.Concat (Enumerable.Repeat ("tap\nwait 2\n", 4)) + MenuJobsTests.SkipTutorial;
+		return HostRunner.OpenLevel (level, 3, 6, 3, offerWait: 2) + string.Concat (Enumerable.Repeat (HostRunner.Swaps (5, afterRow: afterRow) + "wait 1\n", 12))
+			+ "wait 10\nshow\n" + HostRunner.HomeToMap (12, 4, 3);
 	}
 
 	// The castle's only way in: win levels 1 and 2, put the Swordman (level 1's reward) on the cloud tile in the hero room,
 	// win the war of level 3; the map then grants the castle (and opens the general room, which also sells it).
 	static string EarnTheCastle ()
 	{
-		return MenuJobsTests.FirstRunToTitle () + MenuJobsTests.ToMap () + MenuJobsTests.SkipTutorial + Win (1) + Win (2)
-			+ "click HUDCamera/SlotBottom/NavigatorPanel/HeroButton\nwait 3\n" + MenuJobsTests.SkipTutorial
+		return HostRunner.FirstRunToTitle () + HostRunner.TitleToMap () + HostRunner.SkipTutorial () + Win (1) + Win (2) + HostRunner.Room ("HeroButton", 3)
 			+ "click R_HeroCustom/CenterAnchor/ItemList/ScrollableArea/Content/Swordman/PanelButton/Equip\nwait 2\n"
 			+ Alert + "SelectSlotAlert(Clone)/SlotTilePanel/SLOT_ATTACKER_TILE_Cloud/Avatar\nwait 2\n"
 			+ "click HUDCamera/SlotBottom/NavigatorPanel/LevelSelectButton\nwait 4\n" + Win (3, Summon) + "quit\n";
@@ -48,12 +29,16 @@ public class BattleJobsTests : IClassFixture<BattleJobsTests.CastleSave>
 
 	public sealed class CastleSave
 	{
-		readonly HostRunner host = new HostRunner ();
+		// The save is good once the war of level 3 is won.
+		public const string Won = "StatusIcon: YOU WIN!\ntext HUDCamera/AlertMessage/ShowMissionAlert(Clone)/TitleImage: LEVEL 3";
+		readonly HostRunner host;
 		public readonly string Output;
 
+		// The war is now and then lost, or still on when the moves end: a new player then tries again, three times at most.
 		public CastleSave ()
 		{
-			Output = host.Run (EarnTheCastle ());
+			for (int i = 0; i < 3 && (Output == null || !Output.Contains (Won)); i++)
+				Output = (host = new HostRunner ()).Run (EarnTheCastle ());
 		}
 
 		// A new start on a copy of the save.
@@ -76,11 +61,11 @@ public class BattleJobsTests : IClassFixture<BattleJobsTests.CastleSave>
 	[Fact]
 	public void TwoPlayerMeetsTheOpponentChatsBetsReadiesAndCountsDownToTheWar ()
 	{
-		Assert.Contains ("StatusIcon: YOU WIN!\ntext HUDCamera/AlertMessage/ShowMissionAlert(Clone)/TitleImage: LEVEL 3", save.Output);
+		Assert.Contains (CastleSave.Won, save.Output);
 		string output = save.Copy ().Run (TwoPlayer + "type " + Chat + "TextInput hello there\nclick " + Chat + "sendButton\nwait 1\n"
 			+ "click R_Battle2P/PlayerPanel/Bidding/CheckboxButton\nwait 1\nshow\n"
 			+ "click R_Battle2P/PlayerPanel/PlayerA/ReadyCheckbox/CheckboxButton\nwait 3\nshow\nwait 12\nshow\n"
-			+ Alert + "InfoAlert(Clone)/CloseButton\nwait 3\n" + string.Concat (Enumerable.Repeat (Sweep (Summon) + "show\n", 6)) + "quit\n");
+			+ Alert + "InfoAlert(Clone)/CloseButton\nwait 3\n" + string.Concat (Enumerable.Repeat (HostRunner.Swaps (1, afterRow: Summon) + "show\n", 6)) + "quit\n");
 		var parts = output.Split ("room: ");
 		Assert.Contains ("Play Games: room connected with Player and Opponent", parts[0]);
 		Assert.StartsWith ("R_Battle2P", parts[1]);

@@ -19,7 +19,7 @@ public class DefenderGeneralJobsTests : IClassFixture<BattleJobsTests.CastleSave
 	public void TheWallArcherIsUpgradedForCoinsAndKeepsItsLevel ()
 	{
 		var host = save.Copy ();
-		string first = host.Run (Start + ShopJobsTests.Voucher ("WELCOME500") + ShopJobsTests.Room ("DefenderButton") + "show\n"
+		string first = host.Run (Start + HostRunner.Voucher ("WELCOME500") + HostRunner.Room ("DefenderButton") + "show\n"
 			+ "click R_DefenderCustom" + Content + "ArcherDef/PanelButton/Buy\nwait 1\nshow\n" + Alert + "UpgradeAlert(Clone)/ButtonPanel/UpgradeButton\nwait 1\nshow\nquit\n");
 		var shows = first.Split ("room: ");
 		Assert.StartsWith ("R_DefenderCustom", shows[1]);
@@ -32,21 +32,21 @@ public class DefenderGeneralJobsTests : IClassFixture<BattleJobsTests.CastleSave
 		Assert.Contains ("ArcherDef/TitleItem: Wall Archer ^cf00f[LVL 2]", shows[3]);
 		Assert.Equal (ShopJobsTests.Count (shows[1], "Coin") - 300, ShopJobsTests.Count (shows[3], "Coin"));
 
-		string second = host.Run (Start + ShopJobsTests.Room ("DefenderButton") + "show\nquit\n");
+		string second = host.Run (Start + HostRunner.Room ("DefenderButton") + "show\nquit\n");
 		Assert.Contains ("ArcherDef/TitleItem: Wall Archer ^cf00f[LVL 2]", second);
 		Assert.Equal (ShopJobsTests.Count (shows[3], "Coin"), ShopJobsTests.Count (second, "Coin"));
 	}
 
 	// The second hero slot: the bow hero (unlocked with the voucher's gems) goes on the moon tile and the sword hero keeps
-	// his slot (with one slot the bow hero would take it).
+	// his slot (with one slot the bow hero would take it). The hero room's tutorial was seen in the save: nothing to skip.
 	[Fact]
 	public void AHeroSlotIsBoughtForCoinsAndASecondHeroJoinsTheBar ()
 	{
 		var host = save.Copy ();
 		const string heroes = "click R_HeroCustom" + Content + "Archer/PanelButton/";
-		string first = host.Run (Start + ShopJobsTests.Voucher ("STARTERPACK", 2) + ShopJobsTests.Room ("GeneralButton")
+		string first = host.Run (Start + HostRunner.Voucher ("STARTERPACK", 2) + HostRunner.Room ("GeneralButton")
 			+ "click R_GeneralCustom" + Content + "SLOT_HERO/PanelButton/Buy\nwait 1\nshow\n" + Alert + "BuyWarningAlert(Clone)/OkButton\nwait 1\nshow\n"
-			+ ShopJobsTests.Room ("HeroButton") + heroes + "Buy\nwait 1\n" + Alert + "BuyWarningAlert(Clone)/OkButton\nwait 1\n" + heroes + "Equip\nwait 1\n"
+			+ HostRunner.Room ("HeroButton", 0) + heroes + "Buy\nwait 1\n" + Alert + "BuyWarningAlert(Clone)/OkButton\nwait 1\n" + heroes + "Equip\nwait 1\n"
 			+ Alert + "SelectSlotAlert(Clone)/SlotTilePanel/SLOT_ATTACKER_TILE_Moon/Avatar\nwait 1\n"
 			+ "click R_HeroCustom/BottomAnchor/PanelMenuActive/AttackerPanel/SLOT_ATTACKER_Swordman/Avatar\nwait 1\nshow\nquit\n");
 		var shows = first.Split ("room: ");
@@ -59,7 +59,7 @@ public class DefenderGeneralJobsTests : IClassFixture<BattleJobsTests.CastleSave
 		Assert.Contains ("alert: SelectSlotAlert(Clone)", shows[3]);
 		Assert.DoesNotContain ("error:", first);
 
-		string second = host.Run (Start + ShopJobsTests.Room ("GeneralButton") + "show\nquit\n");
+		string second = host.Run (Start + HostRunner.Room ("GeneralButton") + "show\nquit\n");
 		Assert.Contains ("SLOT_HERO/TitleItem: HERO SLOT ^cf00f[2 SLOT]", second);
 		Assert.Equal (ShopJobsTests.Count (shows[2], "Coin"), ShopJobsTests.Count (second, "Coin"));
 	}

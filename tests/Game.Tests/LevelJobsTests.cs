@@ -10,15 +10,10 @@ public class LevelJobsTests
 	const string Start = "wait 5\nclick R_TitleScreen/StartButton\nwait 5\n";
 	const string Yes = "click HUDCamera/AlertMessage/ConfirmAlert(Clone)/YesButton\nwait 5\n";
 	// From the map into level 1, past the briefing and the goal intro: the board is live (60 s to play).
-	const string PlayLevel1 = "click LevelSelectPanel/LevelPlanet/Level1/Panel\nwait 2\nclick " + Mission + "PanelButton/OkButton\nwait 5\n"
-		+ "click HUDCamera/AlertMessage/InfoAlert(Clone)/CloseButton\nwait 3\n";
+	static readonly string PlayLevel1 = HostRunner.OpenLevel (1, 2, 5, 3);
 
 	// A new game up to the map: the story, the title, Start, level 1's dialogue; the tutorial is shown and skipped.
-	static string FirstRunToMap ()
-	{
-		string script = "wait 5\n" + string.Concat (Enumerable.Repeat ("tap\nwait 2\n", 11)) + "wait 6\nclick R_Story/SkipButton\nwait 4\n" + Start;
-		return script + string.Concat (Enumerable.Repeat ("tap\nwait 1\n", 3)) + "show\nclick HUDCamera/TutorialWindow/SkipButton\nwait 2\n";
-	}
+	static string FirstRunToMap () => HostRunner.FirstRunToTitle () + "wait 5\n" + HostRunner.TitleToMap (5, 3, 1) + "show\n" + HostRunner.SkipTutorial (2);
 
 	static string Text (string output, string path)
 	{
@@ -145,11 +140,10 @@ public class LevelJobsTests
 		const string Slot = "NaitoMenu/ScrollableArea/Content/ItemMenuPanel/SLOT_ITEM_MATCH_BOMB/";
 		var host = new HostRunner ();
 		// Level 2 rewards bomb tiles; they go on the item bar, then level 1 (it may first offer an item: closed).
-		string output = host.Run (ShopJobsTests.NewGame () + ShopJobsTests.Win (1) + ShopJobsTests.Win (2) + ShopJobsTests.Room ("ItemButton")
+		string output = host.Run (HostRunner.NewGame () + HostRunner.WinLevel (1) + HostRunner.WinLevel (2) + HostRunner.Room ("ItemButton")
 			+ "click R_ItemCustom/CenterAnchor/ItemList/ScrollableArea/Content/MATCH_BOMB/PanelButton/Equip\nwait 1\n"
-			+ "click HUDCamera/AlertMessage/SelectSlotAlert(Clone)/SlotItemPanel/None/Avatar\nwait 1\n" + ShopJobsTests.Room ("LevelSelectButton")
-			+ "click LevelSelectPanel/LevelPlanet/Level1/Panel\nwait 2\nclick HUDCamera/AlertMessage/BuyWarningAlert(Clone)/CloseButton\nwait 2\n"
-			+ PlayLevel1.Substring (PlayLevel1.IndexOf ("click " + Mission)) + "show\nclick " + Slot + "Avatar\nwait 1\n"
+			+ "click HUDCamera/AlertMessage/SelectSlotAlert(Clone)/SlotItemPanel/None/Avatar\nwait 1\n" + HostRunner.Room ("LevelSelectButton")
+			+ HostRunner.OpenLevel (1, 2, 5, 3, offerWait: 2) + "show\nclick " + Slot + "Avatar\nwait 1\n"
 			+ "touch 568 288\nwait 1\nclick HUDCamera/SlotBottom/ConfirmMenuItem/AgreeButton\nwait 1\nshow\nquit\n");
 		string[] shows = output.Split ("text GameManagerPanel/PiecesManager: ");
 		// The touched cell (3, 3) keeps its colour and becomes a bomb; the bar holds one bomb less.

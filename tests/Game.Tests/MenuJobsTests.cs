@@ -9,23 +9,8 @@ public class MenuJobsTests
 	internal const string General = "click HUDCamera/AlertMessage/SettingAlert(Clone)/GeneralSettingsButton\nwait 2\n";
 	internal const string Yes = "click HUDCamera/AlertMessage/ConfirmAlert(Clone)/YesButton\nwait 2\nshow\n";
 	internal const string InfoClose = "click HUDCamera/AlertMessage/InfoAlert(Clone)/CloseButton\nwait 6\nshow\n";
-	internal const string SkipTutorial = "click HUDCamera/TutorialWindow/SkipButton\nwait 3\n";
 	internal const string PlayLevel1 = "click LevelSelectPanel/LevelPlanet/Level1/Panel\nwait 3\n"
 		+ "click HUDCamera/AlertMessage/ShowMissionAlert(Clone)/PanelButton/OkButton\nwait 6\nshow\n";
-
-	internal static string FirstRunToTitle ()
-	{
-		var script = "wait 5\n";
-		for (int i = 0; i < 11; i++)
-			script += "tap\nwait 2\n";
-		return script + "wait 6\nclick R_Story/SkipButton\nwait 4\n";
-	}
-
-	// Title Start, then the map's first dialogue; the first tutorial page is then up.
-	internal static string ToMap ()
-	{
-		return "click R_TitleScreen/StartButton\nwait 10\n" + string.Concat (Enumerable.Repeat ("tap\nwait 2\n", 4));
-	}
 
 	static string Help (string button, string paging)
 	{
@@ -39,7 +24,7 @@ public class MenuJobsTests
 		var host = new HostRunner ();
 		const string text = "click HUDCamera/AlertMessage/HelpAlert(Clone)/TextPanel/ButtonPanel/BottomButton\nwait 1\n"
 			+ "click HUDCamera/AlertMessage/HelpAlert(Clone)/TextPanel/ButtonPanel/TopButton\nwait 1\n";
-		string first = host.Run (FirstRunToTitle () + Settings + General + "show\n"
+		string first = host.Run (HostRunner.FirstRunToTitle () + Settings + General + "show\n"
 			+ "click HUDCamera/AlertMessage/GeneralSettingAlert(Clone)/ListButton/NotificationPanel/ButtonNext\nwait 1\n"
 			+ "click HUDCamera/AlertMessage/GeneralSettingAlert(Clone)/CloseButton\nwait 2\n"
 			+ "click HUDCamera/AlertMessage/SettingAlert(Clone)/HelpButton\nwait 2\n"
@@ -55,7 +40,7 @@ public class MenuJobsTests
 		Assert.DoesNotContain ("Exception", first);
 
 		// The second start reads the setting back: spending a heart schedules no notification.
-		string second = host.Run ("wait 5\n" + ToMap () + SkipTutorial + PlayLevel1 + "quit\n");
+		string second = host.Run ("wait 5\n" + HostRunner.TitleToMap () + HostRunner.SkipTutorial () + PlayLevel1 + "quit\n");
 		Assert.Contains ("HeartQty: 4", second);
 		Assert.DoesNotContain ("Notification in", second);
 	}
@@ -64,9 +49,9 @@ public class MenuJobsTests
 	public void RestartProgressAndClearCacheAskThenWipeTheSaveAndRestart ()
 	{
 		var host = new HostRunner ();
-		string output = host.Run (FirstRunToTitle () + ToMap () + SkipTutorial + "click HUDCamera/TopRightAnchor/HomeButton\nwait 4\n"
+		string output = host.Run (HostRunner.FirstRunToTitle () + HostRunner.TitleToMap () + HostRunner.SkipTutorial () + "click HUDCamera/TopRightAnchor/HomeButton\nwait 4\n"
 			+ Settings + General + "click HUDCamera/AlertMessage/GeneralSettingAlert(Clone)/ListButton/RestartPanel/ButtonNext\nwait 2\nshow\n"
-			+ Yes + InfoClose + ToMap () + "show\n" + SkipTutorial + "click HUDCamera/TopRightAnchor/HomeButton\nwait 4\n"
+			+ Yes + InfoClose + HostRunner.TitleToMap () + "show\n" + HostRunner.SkipTutorial () + "click HUDCamera/TopRightAnchor/HomeButton\nwait 4\n"
 			+ Settings + General + "click HUDCamera/AlertMessage/GeneralSettingAlert(Clone)/ListButton/ClearCachePanel/ButtonNext\nwait 2\n"
 			+ Yes + InfoClose + "quit\n");
 		var parts = output.Split ("room: ");
@@ -85,8 +70,8 @@ public class MenuJobsTests
 	public void EachTutorialPageShowsOnceAndStaysSeenAfterARestart ()
 	{
 		var host = new HostRunner ();
-		string first = host.Run (FirstRunToTitle () + ToMap () + "show\nclick HUDCamera/TutorialWindow/NextButton\nwait 2\nshow\n"
-			+ SkipTutorial + "show\nquit\n");
+		string first = host.Run (HostRunner.FirstRunToTitle () + HostRunner.TitleToMap () + "show\nclick HUDCamera/TutorialWindow/NextButton\nwait 2\nshow\n"
+			+ HostRunner.SkipTutorial () + "show\nquit\n");
 		var parts = first.Split ("room: ");
 		Assert.Contains ("TutorialWindow/Background/Caption: Tutorial - Heart Status", parts[1]);
 		Assert.Contains ("TutorialWindow/Background/Caption: Tutorial - Coin Status", parts[2]);
@@ -102,7 +87,7 @@ public class MenuJobsTests
 	{
 		var host = new HostRunner ();
 		const string pedia = "click HUDCamera/AlertMessage/NaitopediaAlert(Clone)/";
-		string output = host.Run (FirstRunToTitle () + ToMap () + SkipTutorial + "click HUDCamera/SlotBottomLeft/NaitopediaButton\nwait 3\nshow\n"
+		string output = host.Run (HostRunner.FirstRunToTitle () + HostRunner.TitleToMap () + HostRunner.SkipTutorial () + "click HUDCamera/SlotBottomLeft/NaitopediaButton\nwait 3\nshow\n"
 			+ pedia + "Panel/BottomPanel/ButtonNext\nwait 1\n" + pedia + "Panel/BottomPanel/ButtonPrev\nwait 1\n"
 			+ pedia + "Panel/BottomPanel/SlidePanel/@Panel1\nwait 1\nshow\n" + pedia + "CloseButton\nwait 2\nshow\nquit\n");
 		var parts = output.Split ("room: ");
@@ -142,7 +127,7 @@ public class MenuJobsClockTests
 	{
 		var host = new HostRunner ();
 		// The first start saves on the map, at UTC-12; the next ones are a day later, at UTC+14.
-		Run (host, "Etc/GMT+12", MenuJobsTests.FirstRunToTitle () + MenuJobsTests.ToMap () + "quit\n");
+		Run (host, "Etc/GMT+12", HostRunner.FirstRunToTitle () + HostRunner.TitleToMap () + "quit\n");
 
 		string second = Run (host, "Etc/GMT-14", "wait 5\nshow\nclick HUDCamera/AlertMessage/DailyRewardAlert(Clone)/CloseButton\nwait 2\nshow\nquit\n");
 		var parts = second.Split ("room: ");
@@ -160,7 +145,7 @@ public class MenuJobsClockTests
 	public void StartingALevelSpendsAHeartThatIsBackOnTheNextStart ()
 	{
 		var host = new HostRunner ();
-		string first = Run (host, "Etc/GMT+1", MenuJobsTests.FirstRunToTitle () + MenuJobsTests.ToMap () + MenuJobsTests.SkipTutorial
+		string first = Run (host, "Etc/GMT+1", HostRunner.FirstRunToTitle () + HostRunner.TitleToMap () + HostRunner.SkipTutorial ()
 			+ MenuJobsTests.PlayLevel1 + "quit\n");
 		Assert.Contains ("Notification in ", first);
 		Assert.Contains ("Full Recover Energy", first);

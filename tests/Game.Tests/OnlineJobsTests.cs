@@ -1,4 +1,3 @@
-using System.Text;
 using System.Text.RegularExpressions;
 
 namespace Game.Tests;
@@ -19,25 +18,13 @@ public class OnlineJobsTests
 	}
 
 	// Level 1 from the map: every neighbouring swap, pass after pass, until it is won; the result is then up.
-	internal static string WinLevel1 (string beforeSwaps = "")
-	{
-		var script = new StringBuilder ("click LevelSelectPanel/LevelPlanet/Level1/Panel\nwait 3\n" + Alert + "ShowMissionAlert(Clone)/PanelButton/OkButton\nwait 8\n"
-			+ Alert + "InfoAlert(Clone)/CloseButton\nwait 4\n" + beforeSwaps);
-		for (int pass = 0; pass < 15; pass++)
-			for (int y = 0; y < 7; y++)
-				for (int x = 0; x < 7; x++)
-					script.Append (x < 6 ? $"swap {x} {y} {x + 1} {y}\n" : "").Append (y < 6 ? $"swap {x} {y} {x} {y + 1}\n" : "");
-		return script + "wait 3\nshow\n";
-	}
-
-	// From the result of level 1 back to the map, past the next level's dialogue and tutorial.
-	const string Home = Alert + "ShowMissionAlert(Clone)/PanelButton/CancelButton\nwait 10\ntap\nwait 2\ntap\nwait 2\ntap\nwait 2\n" + MenuJobsTests.SkipTutorial;
+	internal static string WinLevel1 (string beforeSwaps = "") => HostRunner.OpenLevel (1) + beforeSwaps + HostRunner.Swaps (15) + "wait 3\nshow\n";
 
 	[Fact]
 	public void AVoucherTheServerKnowsShowsEachRewardAndOkGrantsIt ()
 	{
 		var host = new HostRunner ();
-		string first = host.Run (MenuJobsTests.FirstRunToTitle () + Voucher + "show\n" + Code ("STARTERPACK") + Submit + Ok + Ok
+		string first = host.Run (HostRunner.FirstRunToTitle () + Voucher + "show\n" + Code ("STARTERPACK") + Submit + Ok + Ok
 			+ Voucher + Code ("GALEPACK") + Submit + Ok + "quit\n");
 		var shows = first.Split ("room: ");
 		Assert.Contains ("alert: VoucherAlert(Clone)", shows[1]);
@@ -52,7 +39,7 @@ public class OnlineJobsTests
 		Assert.Contains ("RewardAlert(Clone)/Message: You got ^c0f0f2 gale ^cffffitem", shows[5]);
 		Assert.Contains ("alert: SettingAlert(Clone)", shows[6]);
 
-		string second = host.Run ("wait 5\n" + MenuJobsTests.ToMap () + MenuJobsTests.SkipTutorial + "show\nquit\n");
+		string second = host.Run ("wait 5\n" + HostRunner.TitleToMap () + HostRunner.SkipTutorial () + "show\nquit\n");
 		Assert.Contains ("CoinQty: 1,000\n", second);
 		Assert.Contains ("GemsQty: 5\n", second);
 	}
@@ -61,7 +48,7 @@ public class OnlineJobsTests
 	public void AnEmptyAnUnknownAndAnUsedCodeAreRefusedInTheValidationText ()
 	{
 		var host = new HostRunner ();
-		string output = host.Run (MenuJobsTests.FirstRunToTitle () + Voucher + Submit + Code ("NOSUCHCODE") + Submit
+		string output = host.Run (HostRunner.FirstRunToTitle () + Voucher + Submit + Code ("NOSUCHCODE") + Submit
 			+ Code ("WELCOME500") + Submit + Ok + Voucher + Code ("WELCOME500") + Submit + "quit\n");
 		var shows = output.Split ("room: ");
 		Assert.Contains ("VoucherAlert(Clone)/ValidationText: You must input voucher number!", shows[1]);
@@ -77,10 +64,9 @@ public class OnlineJobsTests
 	public void GooglePlaySignsInFromTheTitleAndKeepsTheLevelScoreAndTheAchievements ()
 	{
 		var host = new HostRunner ();
-		string output = host.Run (MenuJobsTests.FirstRunToTitle () + "click R_TitleScreen/AvatarButton\nwait 1\nclick R_TitleScreen/ConnectButton\nwait 3\nshow\n"
-			+ Voucher + Code ("WELCOME500") + Submit + Ok + Alert + "SettingAlert(Clone)/CloseButton\nwait 1\n" + MenuJobsTests.ToMap () + MenuJobsTests.SkipTutorial
-			+ WinLevel1 () + Alert + "ShowMissionAlert(Clone)/GPGLeaderboard\nwait 1\n" + Home
-			+ "click HUDCamera/SlotBottom/NavigatorPanel/HeroButton\nwait 3\n" + MenuJobsTests.SkipTutorial
+		string output = host.Run (HostRunner.FirstRunToTitle () + "click R_TitleScreen/AvatarButton\nwait 1\nclick R_TitleScreen/ConnectButton\nwait 3\nshow\n"
+			+ Voucher + Code ("WELCOME500") + Submit + Ok + Alert + "SettingAlert(Clone)/CloseButton\nwait 1\n" + HostRunner.TitleToMap () + HostRunner.SkipTutorial ()
+			+ WinLevel1 () + Alert + "ShowMissionAlert(Clone)/GPGLeaderboard\nwait 1\n" + HostRunner.HomeToMap (skipWait: 3) + HostRunner.Room ("HeroButton", 3)
 			+ "click R_HeroCustom/CenterAnchor/ItemList/ScrollableArea/Content/Swordman/PanelButton/Buy\nwait 1\n"
 			+ Alert + "UpgradeAlert(Clone)/ButtonPanel/UpgradeButton\nwait 2\nclick HUDCamera/TopRightAnchor/HomeButton\nwait 4\n"
 			+ "click R_TitleScreen/AvatarButton\nwait 1\nquit\n");
@@ -97,7 +83,7 @@ public class OnlineJobsTests
 	public void TheBannersAndTheInterstitialShowAndHideOnTheAdStandIn ()
 	{
 		var host = new HostRunner ();
-		string output = host.Run (MenuJobsTests.FirstRunToTitle () + MenuJobsTests.ToMap () + MenuJobsTests.SkipTutorial
+		string output = host.Run (HostRunner.FirstRunToTitle () + HostRunner.TitleToMap () + HostRunner.SkipTutorial ()
 			+ WinLevel1 (Pause + "show\n" + Pause) + "quit\n");
 		var lines = output.Split ('\n').Where (l => l.StartsWith ("AdMob: ")).ToArray ();
 		Assert.Equal (new[] {
@@ -114,9 +100,8 @@ public class OnlineJobsTests
 		string buttons = "";
 		foreach (string b in new[] { "Everyplay", "Record", "ResumePause", "WatchReplay", "Screenshot", "Sharing" })
 			buttons += "click EveryplayPanel/" + b + "Button\nwait 1\n";
-		string output = host.Run (MenuJobsTests.FirstRunToTitle () + buttons + MenuJobsTests.ToMap () + MenuJobsTests.SkipTutorial
-			+ "click LevelSelectPanel/LevelPlanet/Level1/Panel\nwait 3\n" + Alert + "ShowMissionAlert(Clone)/PanelButton/OkButton\nwait 8\n"
-			+ Alert + "InfoAlert(Clone)/CloseButton\nwait 4\n" + buttons + "show\nquit\n");
+		string output = host.Run (HostRunner.FirstRunToTitle () + buttons + HostRunner.TitleToMap () + HostRunner.SkipTutorial ()
+			+ HostRunner.OpenLevel (1) + buttons + "show\nquit\n");
 		Assert.Equal (2, Regex.Matches (output, "Everyplay: no recording\n").Count);
 		Assert.Contains ("GameManagerPanel/PiecesManager: Score 0", output);
 		Assert.DoesNotContain ("Exception", output);
@@ -127,9 +112,8 @@ public class OnlineJobsTests
 	public void TheAnnouncementLoadsWhilePausedAndHidesWhenAnAlertOpens ()
 	{
 		var host = new HostRunner ();
-		string output = host.Run (MenuJobsTests.FirstRunToTitle () + MenuJobsTests.ToMap () + MenuJobsTests.SkipTutorial
-			+ "click LevelSelectPanel/LevelPlanet/Level1/Panel\nwait 3\n" + Alert + "ShowMissionAlert(Clone)/PanelButton/OkButton\nwait 8\n"
-			+ Alert + "InfoAlert(Clone)/CloseButton\nwait 4\n" + Pause + Pause + Pause + "key Escape\nwait 2\nshow\nquit\n");
+		string output = host.Run (HostRunner.FirstRunToTitle () + HostRunner.TitleToMap () + HostRunner.SkipTutorial ()
+			+ HostRunner.OpenLevel (1) + Pause + Pause + Pause + "key Escape\nwait 2\nshow\nquit\n");
 		const string page = "UniWebView: http://game-host.example/NaitoBattleClash/Announcement/Announcement.html ";
 		var lines = output.Split ('\n').Where (l => l.StartsWith ("UniWebView: ")).Select (l => Regex.Replace (l, "\\(\\d+ characters", "(N characters")).ToArray ();
 		Assert.Equal (new[] { page + "shown (N characters, nothing drawn)", page + "hidden", page + "shown (N characters, nothing drawn)", page + "hidden" }, lines);
@@ -142,9 +126,9 @@ public class OnlineJobsTests
 	public void ClearCacheRestartsWithEveryDataSetDownloadedAndTheGameRunsOnIt ()
 	{
 		var host = new HostRunner ();
-		string output = host.Run (MenuJobsTests.FirstRunToTitle () + MenuJobsTests.Settings + MenuJobsTests.General
+		string output = host.Run (HostRunner.FirstRunToTitle () + MenuJobsTests.Settings + MenuJobsTests.General
 			+ "click HUDCamera/AlertMessage/GeneralSettingAlert(Clone)/ListButton/ClearCachePanel/ButtonNext\nwait 2\n" + MenuJobsTests.Yes
-			+ MenuJobsTests.InfoClose + MenuJobsTests.ToMap () + "show\nquit\n");
+			+ MenuJobsTests.InfoClose + HostRunner.TitleToMap () + "show\nquit\n");
 		var update = output.Split ("Tap to restart and update data.")[1];
 		foreach (string data in new[] { "StoryConversationCollections", "ItemPuzzleCollections", "ParseXMLCollections BUILDING",
 			"ParseXMLCollections CREATURE", "ParseXMLCollections DEFENDER", "DataBuyCollections", "LevelDataCollections" })
@@ -193,8 +177,8 @@ public class OnlineJobsFacebookTests
 	public void MissionsPayOnceInviteDailyAndAFriendsScoreShowsOnTheMapAndInTheBriefing ()
 	{
 		var host = new HostRunner ();
-		string first = Run (host, "Etc/GMT+12", "Alice", "2001", "Bob:2002,Carol:2003,Dave:2004", MenuJobsTests.FirstRunToTitle ()
-			+ "click R_TitleScreen/FacebookButton\nwait 2\n" + MenuJobsTests.ToMap () + MenuJobsTests.SkipTutorial
+		string first = Run (host, "Etc/GMT+12", "Alice", "2001", "Bob:2002,Carol:2003,Dave:2004", HostRunner.FirstRunToTitle ()
+			+ "click R_TitleScreen/FacebookButton\nwait 2\n" + HostRunner.TitleToMap () + HostRunner.SkipTutorial ()
 			+ Missions + Open ("FeedPagePanel") + "click " + Mission + "ConnectImage\nwait 2\n"
 			+ OnlineJobsTests.Alert + "RewardAlert(Clone)/OkButton\nwait 3\n" + Open ("FeedPagePanel")
 			+ Open ("LikePanel") + "click " + Mission + "ConnectImage\nwait 2\nshow\nclick " + Mission + "CloseButton\nwait 2\n"
@@ -224,7 +208,7 @@ public class OnlineJobsFacebookTests
 		// briefing; the phone's share is done, its invite open again.
 		string second = Run (host, "Etc/GMT-14", "Bob", "2002", "Alice:2001,Carol:2003,Dave:2004", "wait 5\nclick HUDCamera/AlertMessage/DailyRewardAlert(Clone)/CloseButton\nwait 2\n"
 			+ "click HUDCamera/SlotBottom/FacebookButton\nwait 2\nclick R_TitleScreen/StartButton\nwait 10\nshow\ntap\nwait 2\ntap\nwait 2\ntap\nwait 2\n"
-			+ MenuJobsTests.SkipTutorial + "click LevelSelectPanel/LevelPlanet/Level1/Panel\nwait 3\nshow\n"
+			+ HostRunner.SkipTutorial () + "click LevelSelectPanel/LevelPlanet/Level1/Panel\nwait 3\nshow\n"
 			+ OnlineJobsTests.Alert + "ShowMissionAlert(Clone)/CloseButton\nwait 2\n" + Missions + Open ("FeedPagePanel") + Open ("InvitePanel") + "quit\n");
 		Assert.Contains ("Facebook: logged in as Bob", second);
 		shows = second.Split ("room: ");

@@ -1,4 +1,3 @@
-using System.Text;
 using System.Text.RegularExpressions;
 
 namespace Game.Tests;
@@ -10,45 +9,8 @@ public class ShopJobsTests
 	const string Alert = "click HUDCamera/AlertMessage/";
 	const string Heroes = "R_HeroCustom/CenterAnchor/ItemList/ScrollableArea/Content/";
 	const string Items = "R_ItemCustom/CenterAnchor/ItemList/ScrollableArea/Content/";
-	const string Skip = "click HUDCamera/TutorialWindow/SkipButton\nwait 2\n";
-	const string Taps = "tap\nwait 2\ntap\nwait 2\ntap\nwait 2\n";
-	const string Start = "wait 8\nclick R_TitleScreen/StartButton\nwait 6\n" + Taps + Skip;
-
-	// A new game: the story, the title's Start, the map's first dialogue and tutorial.
-	internal static string NewGame ()
-	{
-		var script = new StringBuilder ("wait 8\n");
-		for (int i = 0; i < 11; i++)
-			script.Append ("tap\nwait 3\n");
-		return script + "wait 5\nclick R_Story/SkipButton\nwait 3\nclick R_TitleScreen/StartButton\nwait 8\n" + Taps + Skip;
-	}
-
-	// Plays a puzzle level of the map by trying every neighbouring swap, pass after pass, until it is won; back on the map.
-	internal static string Win (int level)
-	{
-		var script = new StringBuilder ("wait 2\nclick LevelSelectPanel/LevelPlanet/Level" + level + "/Panel\nwait 2\n" + Alert
-			+ "ShowMissionAlert(Clone)/PanelButton/OkButton\nwait 10\n" + Alert + "InfoAlert(Clone)/CloseButton\nwait 3\n");
-		for (int pass = 0; pass < 40; pass++)
-			for (int y = 0; y < 7; y++)
-				for (int x = 0; x < 7; x++)
-					script.Append (x < 6 ? $"swap {x} {y} {x + 1} {y}\n" : "").Append (y < 6 ? $"swap {x} {y} {x} {y + 1}\n" : "");
-		return script + "wait 3\n" + Alert + "ShowMissionAlert(Clone)/PanelButton/CancelButton\nwait 10\n" + Taps + Skip;
-	}
-
-	// Redeems a code of the game server's vouchers in the settings and takes each of its rewards.
-	internal static string Voucher (string code, int rewards = 1)
-	{
-		string script = "click HUDCamera/SlotBottom/SettingButton\nwait 1\n" + Alert + "SettingAlert(Clone)/RestorePurchaseButton\nwait 1\n"
-			+ "type HUDCamera/AlertMessage/VoucherAlert(Clone)/TextInput " + code + "\n" + Alert + "VoucherAlert(Clone)/SubmitButton\nwait 3\n";
-		for (int i = 0; i < rewards; i++)
-			script += Alert + "RewardAlert(Clone)/OkButton\nwait 2\n";
-		return script + Alert + "SettingAlert(Clone)/CloseButton\nwait 1\n";
-	}
-
-	internal static string Room (string button)
-	{
-		return "click HUDCamera/SlotBottom/NavigatorPanel/" + button + "\nwait 3\n" + Skip;
-	}
+	// A later start: Start to the map, tapping and skipping as a new game does.
+	static readonly string Start = "wait 8\n" + HostRunner.TitleToMap (6, 3) + HostRunner.SkipTutorial (2);
 
 	// A HUD counter (Coin, Gems, Heart) as a show printed it.
 	internal static int Count (string show, string counter)
@@ -60,8 +22,8 @@ public class ShopJobsTests
 	public void HeroShopUpgradesForCoinsAndEquipsTheHeroOnATileForTheNextStart ()
 	{
 		var host = new HostRunner ();
-		string first = host.Run (NewGame () + "click HUDCamera/SlotBottom/NavigatorPanel/HeroButton\nwait 2\nshow\n" + Win (1)
-			+ Voucher ("WELCOME500") + Room ("HeroButton") + "show\nclick " + Heroes + "Swordman/PanelButton/Buy\nwait 1\nshow\n"
+		string first = host.Run (HostRunner.NewGame () + "click HUDCamera/SlotBottom/NavigatorPanel/HeroButton\nwait 2\nshow\n" + HostRunner.WinLevel (1)
+			+ HostRunner.Voucher ("WELCOME500") + HostRunner.Room ("HeroButton") + "show\nclick " + Heroes + "Swordman/PanelButton/Buy\nwait 1\nshow\n"
 			+ Alert + "UpgradeAlert(Clone)/ButtonPanel/UpgradeButton\nwait 1\nshow\nclick " + Heroes + "Swordman/PanelButton/Equip\nwait 1\n"
 			+ Alert + "SelectSlotAlert(Clone)/SlotTilePanel/SLOT_ATTACKER_TILE_Moon/Avatar\nwait 1\nquit\n");
 		var shows = first.Split ("room: ");
@@ -76,7 +38,7 @@ public class ShopJobsTests
 		Assert.Equal (Count (shows[2], "Coin") - 200, Count (shows[4], "Coin"));
 
 		// The next start: the level, the coins and the hero in its slot (a tap on the slot opens the slot picker).
-		string second = host.Run (Start + Room ("HeroButton") + "show\nclick R_HeroCustom/BottomAnchor/PanelMenuActive/AttackerPanel/SLOT_ATTACKER_Swordman/Avatar\nwait 1\nshow\nquit\n");
+		string second = host.Run (Start + HostRunner.Room ("HeroButton") + "show\nclick R_HeroCustom/BottomAnchor/PanelMenuActive/AttackerPanel/SLOT_ATTACKER_Swordman/Avatar\nwait 1\nshow\nquit\n");
 		shows = second.Split ("room: ");
 		Assert.Contains ("Swordman/TitleItem: SWORD HERO ^cf00f[LVL 2]", shows[1]);
 		Assert.Equal (Count (first.Split ("room: ")[4], "Coin"), Count (shows[1], "Coin"));
@@ -87,7 +49,7 @@ public class ShopJobsTests
 	public void ItemShopBuysForCoinsEquipsIntoASlotAndShowsTheItemHelp ()
 	{
 		var host = new HostRunner ();
-		string first = host.Run (NewGame () + Win (1) + Win (2) + Voucher ("WELCOME500") + Room ("ItemButton")
+		string first = host.Run (HostRunner.NewGame () + HostRunner.WinLevel (1) + HostRunner.WinLevel (2) + HostRunner.Voucher ("WELCOME500") + HostRunner.Room ("ItemButton")
 			+ "click " + Items + "BATTLE_ATOMIC/PanelButton/Buy\nwait 1\nshow\n" + Alert + "BuyWarningAlert(Clone)/OkButton\nwait 1\nshow\n"
 			+ "click " + Items + "BATTLE_ATOMIC/PanelButton/Equip\nwait 1\n" + Alert + "SelectSlotAlert(Clone)/SlotItemPanel/None/Avatar\nwait 1\n"
 			+ "click " + Items + "BATTLE_ATOMIC/DetailButton\nwait 1\nshow\n" + Alert + "HelpAlert(Clone)/CloseButton\nwait 1\n"
@@ -104,7 +66,7 @@ public class ShopJobsTests
 		Assert.Contains ("Content/BATTLE_LIGHTNING/TitleItem", shows[4]);
 		Assert.DoesNotContain ("Content/MATCH_", shows[4]);
 
-		string second = host.Run (Start + Room ("ItemButton") + "show\nquit\n");
+		string second = host.Run (Start + HostRunner.Room ("ItemButton") + "show\nquit\n");
 		Assert.Contains ("BATTLE_ATOMIC/SlotQty/Qty: 1", second);
 		Assert.Contains ("ItemPanel/SLOT_ITEM_BATTLE_ATOMIC/SlotTilePanel/SlotTileAvatar: 1", second);
 		Assert.Equal (Count (shows[2], "Coin"), Count (second, "Coin"));
@@ -115,7 +77,7 @@ public class ShopJobsTests
 	{
 		var host = new HostRunner ();
 		const string plus = "click HUDCamera/SlotTop/StatusPanel/";
-		string first = host.Run (NewGame () + Win (1) + Voucher ("GEMS10") + plus + "Heart/PlusButton\nwait 1\nshow\n"
+		string first = host.Run (HostRunner.NewGame () + HostRunner.WinLevel (1) + HostRunner.Voucher ("GEMS10") + plus + "Heart/PlusButton\nwait 1\nshow\n"
 			+ Alert + "BuyWarningAlert(Clone)/OkButton\nwait 1\n" + Alert + "ConfirmAlert(Clone)/YesButton\nwait 1\nshow\n"
 			+ plus + "Coin/PlusButton\nwait 3\nshow\n" + Alert + "BuyListAlert(Clone)/BuyList1/BuyButton\nwait 1\nshow\n"
 			+ Alert + "ConfirmAlert(Clone)/YesButton\nwait 1\nshow\n" + Alert + "BuyListAlert(Clone)/CloseButton\nwait 1\n"
@@ -147,7 +109,7 @@ public class ShopJobsTests
 	public void GetMoreOpensTheCoinListAndTheGemListWhenThePurchaseCannotBePaid ()
 	{
 		var host = new HostRunner ();
-		string output = host.Run (NewGame () + Win (1) + Room ("HeroButton") + "click " + Heroes + "Swordman/PanelButton/Buy\nwait 1\nshow\n"
+		string output = host.Run (HostRunner.NewGame () + HostRunner.WinLevel (1) + HostRunner.Room ("HeroButton") + "click " + Heroes + "Swordman/PanelButton/Buy\nwait 1\nshow\n"
 			+ Alert + "NotEnoughAlert(Clone)/GetMoreButton\nwait 3\nshow\n" + Alert + "BuyListAlert(Clone)/BuyList1/BuyButton\nwait 1\nshow\n"
 			+ Alert + "NotEnoughAlert(Clone)/GetMoreButton\nwait 4\nshow\nquit\n");
 		var shows = output.Split ("room: ");

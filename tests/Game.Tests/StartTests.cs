@@ -3,19 +3,11 @@ namespace Game.Tests;
 /// Job 1 and 2: the loading screen, the first-run story, the title and quitting.
 public class StartTests
 {
-	static string FirstRunToTitle ()
-	{
-		var script = "wait 5\nshow\n";
-		for (int i = 0; i < 11; i++)
-			script += "tap\nwait 2\n";
-		return script + "wait 6\nclick R_Story/SkipButton\nwait 4\nshow\n";
-	}
-
 	[Fact]
 	public void FirstRunPlaysTheStoryThenTheTitleAndLaterRunsGoStraightToTheTitle ()
 	{
 		var host = new HostRunner ();
-		string first = host.Run (FirstRunToTitle () + "quit\n");
+		string first = host.Run (HostRunner.FirstRunToTitle (onLoading: "show\n") + "show\nquit\n");
 		Assert.Contains ("text R_TitleSplashScreen/LoadingText: Loading", first);
 		Assert.Contains ("room: R_Story", first);
 		Assert.Contains ("Say: Once upon a time", first);
@@ -30,7 +22,7 @@ public class StartTests
 	public void EscapeOnTheTitleAsksAndYesQuits ()
 	{
 		var host = new HostRunner ();
-		host.Run (FirstRunToTitle () + "quit\n");
+		host.Run (HostRunner.FirstRunToTitle (onLoading: "show\n") + "show\nquit\n");
 		string output = host.Run ("wait 5\nkey Escape\nwait 2\nshow\nclick HUDCamera/AlertMessage/ConfirmAlert(Clone)/NoButton\nwait 2\nshow\n"
 			+ "key Escape\nwait 2\nclick HUDCamera/AlertMessage/ConfirmAlert(Clone)/YesButton\nwait 2\nshow\n");
 		var parts = output.Split ("room: R_TitleScreen");
