@@ -81,11 +81,6 @@ namespace UnityEngine
 			return t.go.owner != null ? PathOf(t.go.owner) + "/" + p : p;
 		}
 
-		public static IEnumerable<GameObject> AllObjects()
-		{
-			foreach (GameObject g in Engine.all.ToArray()) if (!g.destroyed) yield return g;
-		}
-
 		// The rule for blank placeholders and for which classes' state Instantiate copies whole.
 		public static bool IsEnginePluginType(Type t)
 		{
