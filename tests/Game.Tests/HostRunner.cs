@@ -1,5 +1,6 @@
 using System.Diagnostics;
 using System.Text;
+using System.Text.RegularExpressions;
 
 namespace Game.Tests;
 
@@ -8,8 +9,12 @@ public sealed class HostRunner
 {
 	public string DataPath { get; } = Directory.CreateTempSubdirectory ("naito-test-").FullName;
 
+	/// How long the last Run took on the wall clock.
+	public TimeSpan LastRun { get; private set; }
+
 	public string Run (string script, int timeoutSeconds = 120)
 	{
+		var clock = Stopwatch.StartNew ();
 		var start = new ProcessStartInfo ("dotnet", Path.Combine (AppContext.BaseDirectory, "Host.dll")) {
 			RedirectStandardInput = true,
 			RedirectStandardOutput = true,
@@ -27,7 +32,18 @@ public sealed class HostRunner
 			process.Kill (true);
 			throw new TimeoutException ("host did not end:\n" + output.Result);
 		}
+		LastRun = clock.Elapsed;
 		return output.Result + errors.Result;
+	}
+
+	/// The HUD's heart count in the text's last show, asserted to be `expected` or more only as far as the wall clock
+	/// allows: the game gives a heart back every 10 s of the device's clock (up to 5), and a loaded machine may take
+	/// that long for the last run.
+	public int AssertHearts (int expected, string shown)
+	{
+		int hearts = int.Parse (Regex.Matches (shown, "/HeartQty: ([0-9]+)\n")[^1].Groups[1].Value);
+		Assert.InRange (hearts, expected, Math.Max (expected, Math.Min (5, expected + (int)LastRun.TotalSeconds / 10)));
+		return hearts;
 	}
 
 	/// The room that the last `show` printed.
@@ -105,4 +121,41 @@ public sealed class HostRunner
 
 	// Wins a puzzle level of the map by sweeping its board, 40 passes, then goes Home.
 	public static string WinLevel (int level) => "wait 2\n" + OpenLevel (level, 2, 10, 3) + Swaps (40) + "wait 3\n" + HomeToMap ();
+}
+
+/// The host driven a command at a time, each output read before the next move is chosen, as a player looks before moving.
+sealed class Player : IDisposable
+{
+	readonly Process process;
+
+	public Player (HostRunner host)
+	{
+		var start = new ProcessStartInfo ("dotnet", Path.Combine (AppContext.BaseDirectory, "Host.dll")) {
+			RedirectStandardInput = true, RedirectStandardOutput = true, WorkingDirectory = host.DataPath,
+		};
+		start.Environment ["GAME_DATA_PATH"] = host.DataPath;
+		start.Environment.Remove ("GAME_SERVER_URL");
+		process = Process.Start (start);
+	}
+
+	// Runs the commands; a click on a missing object marks where their output ends.
+	public string Do (string commands)
+	{
+		process.StandardInput.Write (commands + "\nclick end-of-commands\n");
+		process.StandardInput.Flush ();
+		var output = new StringBuilder ();
+		for (string line; (line = process.StandardOutput.ReadLine ()) != "error: no object end-of-commands"; )
+			output.Append (line ?? throw new InvalidOperationException ("host ended:\n" + output)).Append ('\n');
+		return output.ToString ();
+	}
+
+	public void Dispose ()
+	{
+		process.StandardInput.Write ("quit\n");
+		process.StandardInput.Close ();
+		process.StandardOutput.ReadToEnd ();
+		if (!process.WaitForExit (30000))
+			process.Kill (true);
+		process.Dispose ();
+	}
 }

@@ -1,4 +1,3 @@
-using System.Diagnostics;
 using System.Text.RegularExpressions;
 
 namespace Game.Tests;
@@ -52,7 +51,7 @@ public class LevelJobsTests
 		string puzzle = steps[1].Substring (steps[1].IndexOf ("alert: InfoAlert(Clone)"));
 		Assert.Contains ("text GameManagerPanel/PiecesManager: Score 0  Time 60  Goal 10", puzzle);
 		Assert.Contains ("text HUDCamera/AlertMessage/InfoAlert(Clone)/TextMessage: Match 10 cloud tiles", puzzle);
-		Assert.Contains ("HeartQty: 4", puzzle);
+		host.AssertHearts (4, puzzle);
 	}
 
 	[Fact]
@@ -64,10 +63,11 @@ public class LevelJobsTests
 		using (var player = new Player (host)) {
 			player.Do (Start + PlayLevel1);
 			end = player.Do ("show");
-			for (int moves = 0; moves < 40 && !end.Contains ("YOU WIN!"); moves++) {
-				foreach (string swap in Swaps (end, 0))
-					if (!player.Do ("swap " + swap).Contains ("swap refused"))
-						break;
+			// Until the level ends (its 60 s clock ends it within 120 such moves). When no move seen is taken (the board
+			// still settling, or only a wild piece's moves, which the look misses), every swap is tried.
+			for (int moves = 0; moves < 150 && !end.Contains ("StatusIcon: YOU "); moves++) {
+				if (Swaps (end, 0).All (swap => player.Do ("swap " + swap).Contains ("swap refused")))
+					player.Do (HostRunner.Swaps (1));
 				end = player.Do ("wait 0.5\nshow");
 			}
 			map = player.Do ("click " + Mission + "PanelButton/CancelButton\nwait 10\nshow");
@@ -103,9 +103,9 @@ public class LevelJobsTests
 		string[] shows = output.Split ("text GameManagerPanel/PiecesManager: ");
 		Assert.Contains (Mission + "StatusIcon: YOU LOSE!", shows[1]);
 		Assert.Contains (Mission + "PanelButton/OkButton/TextMessage: Retry", shows[1]);
-		Assert.Contains ("HeartQty: 4", shows[1]);
+		host.AssertHearts (4, shows[1]);
 		Assert.StartsWith ("Score 0  Time 60  Goal 10", shows[2]);
-		Assert.Contains ("HeartQty: 3", shows[2]);
+		host.AssertHearts (3, shows[2]);
 		string map = output.Split ("room: R_LevelStage").Last ();
 		Assert.Contains ("text LevelSelectPanel/LevelPlanet/Level1: 1", map);
 		Assert.DoesNotContain ("Level2", map);
@@ -127,11 +127,11 @@ public class LevelJobsTests
 		Assert.StartsWith ("Score 0  Time 55", shows[2]);
 		Assert.Contains ("ConfirmAlert(Clone)/TextMessage: You will lose one of your life", shows[3]);
 		Assert.StartsWith ("Score 0  Time 60", shows[4]);
-		Assert.Contains ("HeartQty: 3", shows[4]);
+		host.AssertHearts (3, shows[4]);
 		Assert.Contains ("ConfirmAlert(Clone)/TextImage: DO YOU WANT TO QUIT?", shows[5]);
 		string map = output.Split ("room: R_LevelStage").Last ();
 		Assert.Contains ("text LevelSelectPanel/LevelPlanet/Level1: 1", map);
-		Assert.Contains ("HeartQty: 3", map);
+		host.AssertHearts (3, map);
 	}
 
 	[Fact]
@@ -200,42 +200,5 @@ public class LevelJobsTests
 					(cell[x, y], cell[x2, y2]) = (cell[x2, y2], cell[x, y]);
 				}
 		return found.OrderBy (f => !f.Item1).Select (f => f.Item2);
-	}
-
-	/// The host driven a command at a time, each output read before the next move is chosen, as a player looks before moving.
-	sealed class Player : IDisposable
-	{
-		readonly Process process;
-
-		public Player (HostRunner host)
-		{
-			var start = new ProcessStartInfo ("dotnet", Path.Combine (AppContext.BaseDirectory, "Host.dll")) {
-				RedirectStandardInput = true, RedirectStandardOutput = true, WorkingDirectory = host.DataPath,
-			};
-			start.Environment ["GAME_DATA_PATH"] = host.DataPath;
-			start.Environment.Remove ("GAME_SERVER_URL");
-			process = Process.Start (start);
-		}
-
-		// Runs the commands; a click on a missing object marks where their output ends.
-		public string Do (string commands)
-		{
-			process.StandardInput.Write (commands + "\nclick end-of-commands\n");
-			process.StandardInput.Flush ();
-			var output = new System.Text.StringBuilder ();
-			for (string line; (line = process.StandardOutput.ReadLine ()) != "error: no object end-of-commands"; )
-				output.Append (line ?? throw new InvalidOperationException ("host ended:\n" + output)).Append ('\n');
-			return output.ToString ();
-		}
-
-		public void Dispose ()
-		{
-			process.StandardInput.Write ("quit\n");
-			process.StandardInput.Close ();
-			process.StandardOutput.ReadToEnd ();
-			if (!process.WaitForExit (30000))
-				process.Kill (true);
-			process.Dispose ();
-		}
 	}
 }

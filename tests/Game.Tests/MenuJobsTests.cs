@@ -41,7 +41,7 @@ public class MenuJobsTests
 
 		// The second start reads the setting back: spending a heart schedules no notification.
 		string second = host.Run ("wait 5\n" + HostRunner.TitleToMap () + HostRunner.SkipTutorial () + PlayLevel1 + "quit\n");
-		Assert.Contains ("HeartQty: 4", second);
+		host.AssertHearts (4, second);
 		Assert.DoesNotContain ("Notification in", second);
 	}
 
@@ -149,8 +149,8 @@ public class MenuJobsClockTests
 			+ MenuJobsTests.PlayLevel1 + "quit\n");
 		Assert.Contains ("Notification in ", first);
 		Assert.Contains ("Full Recover Energy", first);
-		Assert.Contains ("HeartQty: 4\n", first);
-		Assert.Matches ("HeartTimer: 00:\\d\\d\n", first);
+		// The spent heart counts down on the device clock; a run as slow as 10 s has it back.
+		Assert.Matches (host.AssertHearts (4, first) < 5 ? "HeartTimer: 00:\\d\\d\n" : "HeartTimer: FULL\n", first);
 
 		// Two hours later: the hearts are full again, capped at 5.
 		string second = Run (host, "Etc/GMT-1", "wait 5\nclick R_TitleScreen/StartButton\nwait 5\nshow\nquit\n");

@@ -75,13 +75,17 @@ public class ShopJobsTests
 	[Fact]
 	public void HeartsAndCoinsAreBoughtWithGemsAndTheUnpaidGemPackGivesNothing ()
 	{
-		var host = new HostRunner ();
 		const string plus = "click HUDCamera/SlotTop/StatusPanel/";
-		string first = host.Run (HostRunner.NewGame () + HostRunner.WinLevel (1) + HostRunner.Voucher ("GEMS10") + plus + "Heart/PlusButton\nwait 1\nshow\n"
-			+ Alert + "BuyWarningAlert(Clone)/OkButton\nwait 1\n" + Alert + "ConfirmAlert(Clone)/YesButton\nwait 1\nshow\n"
-			+ plus + "Coin/PlusButton\nwait 3\nshow\n" + Alert + "BuyListAlert(Clone)/BuyList1/BuyButton\nwait 1\nshow\n"
-			+ Alert + "ConfirmAlert(Clone)/YesButton\nwait 1\nshow\n" + Alert + "BuyListAlert(Clone)/CloseButton\nwait 1\n"
-			+ plus + "Gems/PlusButton\nwait 4\nshow\n" + Alert + "BuyListAlert(Clone)/BuyList3/BuyButton\nwait 1\nshow\nquit\n");
+		// Level 1 spends a heart, which the game gives back after 10 s of the wall clock: a run that slow has no heart
+		// to buy, and a new player tries again, three times at most.
+		HostRunner host = null;
+		string first = null;
+		for (int i = 0; i < 3 && (first == null || host.AssertHearts (4, first.Split ("room: ")[1]) > 4); i++)
+			first = (host = new HostRunner ()).Run (HostRunner.NewGame () + HostRunner.WinLevel (1) + HostRunner.Voucher ("GEMS10") + plus + "Heart/PlusButton\nwait 1\nshow\n"
+				+ Alert + "BuyWarningAlert(Clone)/OkButton\nwait 1\n" + Alert + "ConfirmAlert(Clone)/YesButton\nwait 1\nshow\n"
+				+ plus + "Coin/PlusButton\nwait 3\nshow\n" + Alert + "BuyListAlert(Clone)/BuyList1/BuyButton\nwait 1\nshow\n"
+				+ Alert + "ConfirmAlert(Clone)/YesButton\nwait 1\nshow\n" + Alert + "BuyListAlert(Clone)/CloseButton\nwait 1\n"
+				+ plus + "Gems/PlusButton\nwait 4\nshow\n" + Alert + "BuyListAlert(Clone)/BuyList3/BuyButton\nwait 1\nshow\nquit\n");
 		var shows = first.Split ("room: ");
 		Assert.Contains ("Message: Use 3 gems for 1 Heart", shows[1]);
 		Assert.Equal (4, Count (shows[1], "Heart"));

@@ -33,27 +33,37 @@ public class WarJobsTests
 	[Fact]
 	public void AWarLevelIsLostWithoutHeroesAndWonBySummoningThemAndTouchingAnItemOntoTheEnemyCastle ()
 	{
+		const string outcome = "StatusIcon: YOU ", enemy = "text War - EnemyHealthCastle/textMesh: ";
 		var host = new HostRunner ();
-		// Lost: no move on the board, so no hero; then Retry, the Gale touched onto the enemy castle (field x 31) and moves.
-		string output = host.Run (NewGameToLevel3 () + "show\nwait 60\nshow\n" + Alert + "ShowMissionAlert(Clone)/PanelButton/OkButton\nwait 10\n"
-			+ Alert + "InfoAlert(Clone)/CloseButton\nwait 3\nclick NaitoMenu/MenuButton\nwait 2\n"
-			+ "click NaitoMenu/ScrollableArea/Content/ItemMenuPanel/SLOT_ITEM_BATTLE_GALE/Avatar\nwait 1\ntouch 1260 360\nwait 0.1\nshow\n"
-			+ HostRunner.Swaps (20, 7, 6) + "show\n" + HostRunner.Swaps (50, 7, 6) + "wait 5\nshow\n" + Alert + "ShowMissionAlert(Clone)/PanelButton/CancelButton\nwait 10\nshow\nquit\n");
-		// The castles' health bars, one per show on the field.
-		const string enemy = "text War - EnemyHealthCastle/textMesh: ";
-		var shows = output.Split (enemy);
-		Assert.Equal (6, shows.Length);
-		Assert.StartsWith ("800/800\ntext War - PlayerHealthCastle/textMesh: 1000/1000", shows[1]);
-		Assert.Contains ("StatusIcon: YOU LOSE!", shows[1]);
-		Assert.StartsWith ("800/800\ntext War - PlayerHealthCastle/textMesh: 0/1000", shows[2]);
+		string map, start, lost, touched, fight = "", end = "", home;
+		using (var player = new Player (host)) {
+			map = player.Do (NewGameToLevel3 ());
+			start = player.Do ("show");
+			// Lost: no move on the board, so no hero; the enemies take the castle in about 50 s.
+			lost = player.Do ("wait 60\nshow");
+			for (int i = 0; i < 12 && !lost.Contains (outcome); i++)
+				lost = player.Do ("wait 5\nshow");
+			// Retry, the Gale touched onto the enemy castle (field x 31), then passes of every swap until the war ends
+			// (the heroes the cloud tiles summon take some 30 passes, how many is chance).
+			touched = player.Do ("wait 2\n" + Alert + "ShowMissionAlert(Clone)/PanelButton/OkButton\nwait 10\n" + Alert + "InfoAlert(Clone)/CloseButton\nwait 3\n"
+				+ "click NaitoMenu/MenuButton\nwait 2\nclick NaitoMenu/ScrollableArea/Content/ItemMenuPanel/SLOT_ITEM_BATTLE_GALE/Avatar\nwait 1\n"
+				+ "touch 1260 360\nwait 0.1\nshow");
+			for (int pass = 0; pass < 200 && !end.Contains (outcome); pass++)
+				fight += end = player.Do (HostRunner.Swaps (1, 7, 6) + "show");
+			home = player.Do ("wait 5\n" + Alert + "ShowMissionAlert(Clone)/PanelButton/CancelButton\nwait 10\nshow");
+		}
+		Assert.Contains (enemy + "800/800\ntext War - PlayerHealthCastle/textMesh: 1000/1000", start);
+		Assert.Contains ("StatusIcon: YOU LOSE!", lost);
+		Assert.Contains (enemy + "800/800\ntext War - PlayerHealthCastle/textMesh: 0/1000", lost);
 		// The Gale (10, less the armour) hits at the castle before any hero is out; damage shows where it lands.
-		Assert.Contains ("PoolManager/WarPooling/DamageMessage(Clone): -9\n", shows[2]);
-		Assert.True (int.Parse (shows[3].Split ('/')[0]) < 800);
-		Assert.Contains ("text WarGame/Foreground/HeroSpawner/Swordman_", shows[4]);
-		Assert.Contains ("StatusIcon: YOU WIN!", shows[4]);
-		Assert.StartsWith ("0/800\n", shows[5]);
+		Assert.Contains ("PoolManager/WarPooling/DamageMessage(Clone): -9\n", touched);
+		Assert.True (int.Parse (touched.Split (enemy)[1].Split ('/')[0]) < 800);
+		Assert.Contains ("text WarGame/Foreground/HeroSpawner/Swordman_", fight);
+		Assert.Contains ("StatusIcon: YOU WIN!", end);
+		Assert.Contains (enemy + "0/800\n", end);
 		// Back on the map with the level's coins.
-		Assert.True (Coins (shows[5]) > Coins (shows[0]));
-		Assert.DoesNotContain ("Exception", output.Substring (output.IndexOf (enemy), output.LastIndexOf (enemy) - output.IndexOf (enemy)));
+		Assert.DoesNotContain (enemy, home);
+		Assert.True (Coins (home) > Coins (map));
+		Assert.DoesNotContain ("Exception", start + lost + touched + fight);
 	}
 }
