@@ -270,8 +270,8 @@ public class SpriteController : MonoBehaviour
 			float t = 0;
 	        while (t < 1)
 	        {
-				// The unit may be destroyed mid-push, so the loop exits when its transform is
-				// gone.
+				// The unit may be destroyed mid-push (at the end of a frame, while the pusher's
+				// coroutine goes on), so the loop exits once it is gone.
 				if(transform == null)
 					break;
 				
@@ -280,7 +280,7 @@ public class SpriteController : MonoBehaviour
 
 	            yield return null;
 				
-				if(transform.position.x > maxBoundary)
+				if(this == null || transform.position.x > maxBoundary)
 					break;
 				if(transform.position.x < minBoundary)
 					break;

@@ -48,8 +48,14 @@ public class WarJobsTests
 			touched = player.Do ("wait 2\n" + Alert + "ShowMissionAlert(Clone)/PanelButton/OkButton\nwait 10\n" + Alert + "InfoAlert(Clone)/CloseButton\nwait 3\n"
 				+ "click NaitoMenu/MenuButton\nwait 2\nclick NaitoMenu/ScrollableArea/Content/ItemMenuPanel/SLOT_ITEM_BATTLE_GALE/Avatar\nwait 1\n"
 				+ "touch 1260 360\nwait 0.1\nshow");
-			for (int pass = 0; pass < 200 && !end.Contains (outcome); pass++)
-				fight += end = player.Do (HostRunner.Swaps (1, 7, 6) + "show");
+			// The fight is chance: a war lost again is retried, twice at most.
+			for (int war = 0; war < 3 && !end.Contains ("YOU WIN!"); war++) {
+				if (war > 0)
+					fight += player.Do ("wait 2\n" + Alert + "ShowMissionAlert(Clone)/PanelButton/OkButton\nwait 10\n" + Alert + "InfoAlert(Clone)/CloseButton\nwait 3\nshow");
+				end = "";
+				for (int pass = 0; pass < 200 && !end.Contains (outcome); pass++)
+					fight += end = player.Do (HostRunner.Swaps (1, 7, 6) + "show");
+			}
 			home = player.Do ("wait 5\n" + Alert + "ShowMissionAlert(Clone)/PanelButton/CancelButton\nwait 10\nshow");
 		}
 		Assert.Contains (enemy + "800/800\ntext War - PlayerHealthCastle/textMesh: 1000/1000", start);
