@@ -1,19 +1,17 @@
 using UnityEngine;
 
 /// <summary>
-/// The "Sound Buttons" pair of toggles. slaveClick presses the music or the effects button of the
-/// given type, so each pair keeps the button pressed last.
+/// The "Sound Buttons" master of the sound toggles. slaveClick passes a music or an effects change
+/// on to the game's AudioPlayer.
 /// </summary>
 public class FXToggle : MonoBehaviour
 {
-	public soundButtonType musicButton = soundButtonType.MUSIC_ON;
-	public soundButtonType fxButton = soundButtonType.FX_OFF;
-
 	public void slaveClick(soundButtonType type)
 	{
+		AudioPlayer audio = ZenvirixNaitoManager.Instance.eventManager.AudioScript;
 		if (type == soundButtonType.MUSIC_ON || type == soundButtonType.MUSIC_OFF)
-			musicButton = type;
+			audio.toggleBGM();
 		else
-			fxButton = type;
+			audio.SendMessage("toggleFX");
 	}
 }

@@ -190,9 +190,7 @@ public class HUDCamera : MonoBehaviour
 			DateTime now = DateTime.Now;
 			TimeSpan remainingTime = now.Subtract(prevLogin);
 
-			// TimeSpan.Seconds is only the seconds component, 0 to 59, not the total elapsed
-			// seconds, so 75 seconds elapsed gives 15 here.
-			totalSeconds = remainingTime.Seconds;
+			totalSeconds = (int)remainingTime.TotalSeconds;
 
 			// The loop runs only while hearts are below 5. Reaching 5 shows "FULL" and ends the
 			// coroutine, so SetupCounterTime must be called again after hearts are spent.

@@ -54,7 +54,7 @@ public class PauseMenuPanel : AbstractSlotPanel {
                     slot.Disable();
                 }
             }
-            else if (slot.PauseData.PauseType == Slot_PauseType.QuitPause || slot.PauseData.PauseType == Slot_PauseType.DictionaryPause || slot.PauseData.PauseType == Slot_PauseType.HelpPause) {
+            else if (slot.PauseData.PauseType == Slot_PauseType.RetryPause || slot.PauseData.PauseType == Slot_PauseType.DictionaryPause || slot.PauseData.PauseType == Slot_PauseType.HelpPause) {
                 if (SceneProperties.isBattleConnected) {
                     slot.DisablePauseMenu();
                 }

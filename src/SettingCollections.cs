@@ -205,8 +205,6 @@ public class SettingCollections {
 		} else if (pValue is CurrentDataTransactions) {
 			CurrentDataTransactions cTrx = pValue as CurrentDataTransactions;
 			
-			// Transactions always go down the update path, so a transaction id with no row already
-			// in the table writes nothing.
 			SaveData(getCurrentDataTransactions(cTrx.Id) != null, "CurrentDataTransactions", new string[]{
 				"id", "isLocked", "currency", "isUsed", "totalValue", "trxDate"
 			}, new object[]{

@@ -351,7 +351,7 @@ public class ZenvirixWarManager : AbstractZenvirixManager
             CurrentDataDefender steelDefender = SettingCollections.getInstance().getCurrentDefender("5001");
             if (steelDefender != null)
             {
-                NaitoObject steelTeltaria = ParseXMLCollections.getInstance(XML_Type.DEFENDER).getTeltariaObject("ArcherDef", Char_ObjectCharacterType.Defender, Char_PlayerType.Player);
+                NaitoObject steelTeltaria = ParseXMLCollections.getInstance(XML_Type.DEFENDER).getTeltariaObject("ArcherDef", Char_PlayerType.Player, Char_ObjectCharacterType.Defender);
                 arrowDefender.Setup(steelTeltaria);
             }
             else
@@ -364,7 +364,7 @@ public class ZenvirixWarManager : AbstractZenvirixManager
             if (mageDef != null && !mageDef.IsLocked)
             {
 
-                NaitoObject mageTeltaria = ParseXMLCollections.getInstance(XML_Type.DEFENDER).getTeltariaObject("MageDef", Char_ObjectCharacterType.Defender, Char_PlayerType.Player);
+                NaitoObject mageTeltaria = ParseXMLCollections.getInstance(XML_Type.DEFENDER).getTeltariaObject("MageDef", Char_PlayerType.Player, Char_ObjectCharacterType.Defender);
                 mageDefender.Setup(mageTeltaria);
             }
             else
