@@ -38,11 +38,12 @@ public static class Build
 		return t;
 	}
 
-	// A Fungus room with the marking and the view every room needs.
-	public static T Room<T> (string name) where T : Fungus.Room
+	// A Fungus room with the view every room needs, and the marking of its navigators when it sets some (NavigateSchedule).
+	public static T Room<T> (string name, bool marking = true) where T : Fungus.Room
 	{
 		T room = Add<T> (name);
-		room.gameObject.AddComponent<NavigatorButtonMarking> ();
+		if (marking)
+			room.gameObject.AddComponent<NavigatorButtonMarking> ();
 		Add<Fungus.View> ("View", room.gameObject);
 		return room;
 	}

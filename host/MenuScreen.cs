@@ -18,7 +18,7 @@ public static class MenuScreen
 
 		R_TitleScreen title = Title ();
 		R_BattleScreen battle = Battle ();
-		R_TitleSplashScreen splash = Room<R_TitleSplashScreen> ("R_TitleSplashScreen");
+		R_TitleSplashScreen splash = Room<R_TitleSplashScreen> ("R_TitleSplashScreen", false);
 		splash.titleScreen = title;
 		splash.battleScreen = battle;
 		splash.textPercentage = Text ("LoadingText", splash.gameObject, "Loading");
@@ -36,8 +36,8 @@ public static class MenuScreen
 
 		LevelStage ();
 		CustomRooms ();
-		Text ("Message", Obj ("Panel", Obj ("Tooltip", Room<R_LoadingScreen> ("R_LoadingScreen").gameObject)));
-		Room<R_NaitopediaCustom> ("R_NaitopediaCustom");
+		Text ("Message", Obj ("Panel", Obj ("Tooltip", Room<R_LoadingScreen> ("R_LoadingScreen", false).gameObject)));
+		Room<R_NaitopediaCustom> ("R_NaitopediaCustom", false);
 
 		// Online jobs (issue 13): the Everyplay panel (set up once, then kept), and the data update that Clear Cache asks for.
 		if (SceneProperties.naitoRecording == null) {
@@ -174,7 +174,7 @@ public static class MenuScreen
 
 	static R_BattleScreen Battle ()
 	{
-		R_BattleScreen b = Room<R_BattleScreen> ("R_Battle2P");
+		R_BattleScreen b = Room<R_BattleScreen> ("R_Battle2P", false);
 		GameObject panel = Obj ("PlayerPanel", b.gameObject);
 		GameObject a = Obj ("PlayerA", panel), e = Obj ("PlayerB", panel);
 		a.AddComponent<tk2dSpriteFromTexture> ();

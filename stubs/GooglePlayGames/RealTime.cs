@@ -70,15 +70,17 @@ namespace GooglePlayGames.BasicApi.Multiplayer
 namespace GooglePlayGames
 {
 	// A room of the local player and one stand-in opponent that sends every message the player sends back
-	// to the player's listener, as its own: the 2-player flow runs on one machine. Every callback comes
-	// from a coroutine of a hidden object, on the main thread. When the player leaves a room the opponent is
-	// still in, the opponent invites the player to a new game a second later.
+	// to the player's listener, as its own: the 2-player flow runs on one machine. Only the war's result ('L')
+	// is not sent back: the other device only reads it. Every callback comes from a coroutine of a hidden
+	// object, on the main thread. When the player leaves a room the opponent is still in, the opponent invites
+	// the player to a new game a second later; the inbox holds that invitation until it is accepted or declined.
 	class MirrorRoom : IRealTimeMultiplayerClient
 	{
 		RealTimeMultiplayerListener listener;
 		bool connected;
 		int room;
 		Participant self;
+		string pending;
 		readonly Participant opponent = new Participant("p_2", "Opponent", null);
 
 		public void CreateQuickGame(uint minOpponents, uint maxOpponents, uint variant, RealTimeMultiplayerListener listener)
@@ -93,16 +95,20 @@ namespace GooglePlayGames
 
 		public void AcceptFromInbox(RealTimeMultiplayerListener listener)
 		{
-			Open(listener);
+			if (pending != null && PlayGamesPlatform.Instance.IsAuthenticated())
+				AcceptInvitation(pending, listener);
 		}
 
 		public void AcceptInvitation(string invitationId, RealTimeMultiplayerListener listener)
 		{
+			pending = null;
 			Open(listener);
 		}
 
 		public void DeclineInvitation(string invitationId)
 		{
+			if (invitationId == pending)
+				pending = null;
 			Debug.Log("Play Games: invitation " + invitationId + " declined");
 		}
 
@@ -132,7 +138,7 @@ namespace GooglePlayGames
 
 		public void SendMessageToAll(bool reliable, byte[] data)
 		{
-			if (connected)
+			if (connected && (data.Length == 0 || data[0] != 'L'))
 				Runner().StartCoroutine(Mirror(room, reliable, (byte[])data.Clone()));
 		}
 
@@ -157,6 +163,7 @@ namespace GooglePlayGames
 		IEnumerator Invite(int id)
 		{
 			yield return new WaitForSeconds(1f);
+			pending = "i_" + id;
 			if (PlayGamesPlatform.Instance.InvitationDelegate != null)
 				PlayGamesPlatform.Instance.InvitationDelegate(new Invitation("i_" + id, opponent), false);
 		}

@@ -116,7 +116,7 @@ public class WinningConditions : MonoBehaviour {
 			Finish(false);
 	}
 
-	/// <summary>Saves the result, keeps the rewards of a won level for the level map, and shows it.</summary>
+	/// <summary>Saves the result, keeps the rewards of a won level for the level map, pays a won two-player war's bet, and shows it.</summary>
 	void Finish(bool win) {
 		IsGameOver = true;
 		JMFUtils.gm.isGameOver = true;
@@ -129,6 +129,12 @@ public class WinningConditions : MonoBehaviour {
 		ZenvirixDataManager dataManager = ZenvirixNaitoManager.Instance.dataManager;
 		if (win)
 			dataManager.SetRewardsTemp(level.level, level.levelType);
+		if (SceneProperties.isBattleConnected) {
+			// A two-player war's bet: the winner takes the pot, both stakes.
+			if (win)
+				dataManager.AddCoin(2 * SceneProperties.coinBidding);
+			SceneProperties.coinBidding = 0;
+		}
 		dataManager.SaveData();
 		NotificationCenter.DefaultCenter().PostNotification(gameObject, "ProcessAchievement", result);
 		NotificationCenter.DefaultCenter().PostNotification(gameObject, "PostScoreToGPG", new ScorePostData(JMFUtils.gm.score, level.level, level.levelType));

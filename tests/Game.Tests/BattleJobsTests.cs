@@ -1,3 +1,5 @@
+using System.Text.RegularExpressions;
+
 namespace Game.Tests;
 
 /// Job 9: the two-player battle in Google Play Games' real-time room, whose stand-in opponent sends back as its own
@@ -58,32 +60,62 @@ public class BattleJobsTests : IClassFixture<BattleJobsTests.CastleSave>
 		this.save = save;
 	}
 
+	// The lobby from the title: a bet of 40, Ready, the countdown, the war's goal closed.
+	static string Lobby (string chat = "")
+	{
+		return "click R_TitleScreen/MultiplayerButton\nwait 5\nshow\n" + chat + "type " + Chat + "TextInput bet 40\nclick " + Chat + "sendButton\nwait 1\n"
+			+ "click R_Battle2P/PlayerPanel/Bidding/CheckboxButton\nwait 1\nshow\n"
+			+ "click R_Battle2P/PlayerPanel/PlayerA/ReadyCheckbox/CheckboxButton\nwait 3\nshow\nwait 12\nshow\n" + Alert + "InfoAlert(Clone)/CloseButton\nwait 3\n";
+	}
+
+	// The map's coins, then back to the title.
+	const string Map = "click R_TitleScreen/StartButton\nwait 10\nshow\nclick HUDCamera/TopRightAnchor/HomeButton\nwait 4";
+
+	// Two-player wars until one is won and one lost (which side wins is chance), each bet 40: the winner takes both stakes.
 	[Fact]
-	public void TwoPlayerMeetsTheOpponentChatsBetsReadiesAndCountsDownToTheWar ()
+	public void TwoPlayerMeetsTheOpponentChatsBetsReadiesAndTheWarsWinnerTakesTheBet ()
 	{
 		Assert.Contains (CastleSave.Won, save.Output);
-		string output = save.Copy ().Run (TwoPlayer + "type " + Chat + "TextInput hello there\nclick " + Chat + "sendButton\nwait 1\n"
-			+ "click R_Battle2P/PlayerPanel/Bidding/CheckboxButton\nwait 1\nshow\n"
-			+ "click R_Battle2P/PlayerPanel/PlayerA/ReadyCheckbox/CheckboxButton\nwait 3\nshow\nwait 12\nshow\n"
-			+ Alert + "InfoAlert(Clone)/CloseButton\nwait 3\n" + string.Concat (Enumerable.Repeat (HostRunner.Swaps (1, afterRow: Summon) + "show\n", 6)) + "quit\n");
-		var parts = output.Split ("room: ");
+		const string outcome = "StatusIcon: YOU ";
+		using var player = new Player (save.Copy ());
+		int coins = ShopJobsTests.Count (player.Do ("wait 8\n" + Map), "Coin");
+		string lobby = player.Do (Lobby ("type " + Chat + "TextInput hello there\nclick " + Chat + "sendButton\nwait 1\n"));
+		var parts = lobby.Split ("room: ");
 		Assert.Contains ("Play Games: room connected with Player and Opponent", parts[0]);
 		Assert.StartsWith ("R_Battle2P", parts[1]);
 		Assert.Contains ("Naito^cffff: Player enter..\n^cf00fNaito^cffff: You enter..", parts[1]);
 		Assert.Contains ("PlayerB/PlayerNameB: Player\n", parts[1]);
 		Assert.Contains ("PlayerB/StatusText: Not Ready\n", parts[1]);
-		// The line goes out and the opponent sends it back; the bet is the smaller of both players' coins.
-		Assert.Contains ("TextArea: ^c0f0fPlayer^cffff: hello there\n^c0f0fPlayer^cffff: hello there\n", parts[2]);
-		Assert.Matches ("Bidding/Description: Bets: [1-9][0-9]*\n", parts[2]);
+		// The line goes out and the opponent sends it back, as the bet (the newest line on top).
+		Assert.Contains ("^c0f0fPlayer^cffff: hello there\n^c0f0fPlayer^cffff: hello there\n^cf00fNaito", parts[2]);
+		Assert.Contains ("Bidding/Description: Bets: 40\n", parts[2]);
 		Assert.Contains ("PlayerB/StatusText: Ready!\n", parts[3]);
 		Assert.Contains ("Naito^cffff: 3\n^cf00fNaito^cffff: 4\n^cf00fNaito^cffff: 5\n", parts[3]);
-		// The war of two castles; each Swordman the player summons, the opponent summons too, on the other side.
-		string war = parts[^1];
-		Assert.Contains ("InfoAlert(Clone)/TextMessage: Destroy the other castle", war);
-		Assert.Contains ("War - EnemyHealthCastle/textMesh: 1000/1000", war);
-		Assert.Contains ("WarGame/Foreground/HeroSpawner/Swordman_", war);
-		Assert.Contains ("WarGame/Foreground/EnemySpawner/Swordman_", war);
-		Assert.DoesNotContain ("Exception", output);
+		// The war scene (it has no room): its goal, and both castles whole.
+		Assert.Contains ("InfoAlert(Clone)/TextMessage: Destroy the other castle", parts[3]);
+		Assert.Contains ("War - EnemyHealthCastle/textMesh: 1000/1000\ntext War - PlayerHealthCastle/textMesh: 1000/1000", parts[3]);
+		var results = new HashSet<string> ();
+		for (int war = 0; war < 10 && results.Count < 2; war++) {
+			if (war > 0)
+				lobby = player.Do (Lobby ());
+			// Each Swordman the player summons, the opponent summons too, on the other side.
+			string end = "", fight = "";
+			for (int pass = 0; pass < 150 && !end.Contains (outcome); pass++)
+				fight += end = player.Do (HostRunner.Swaps (1, afterRow: Summon) + "show");
+			Assert.Contains ("WarGame/Foreground/HeroSpawner/Swordman_", fight);
+			Assert.Contains ("WarGame/Foreground/EnemySpawner/Swordman_", fight);
+			// Only the loser's castle falls.
+			Assert.Single (Regex.Matches (end, "HealthCastle/textMesh: 0/1000\n"));
+			Assert.Equal (2, Regex.Matches (end, "HealthCastle/textMesh: ").Count);
+			bool won = end.Contains (outcome + "WIN!");
+			results.Add (won ? "won" : "lost");
+			// Home, the opponent's invitations declined, out of the lobby to the map.
+			string next = player.Do ("wait 2\n" + Alert + "ShowMissionAlert(Clone)/PanelButton/CancelButton\nwait 10\n" + Alert + "ConfirmAlert(Clone)/NoButton\nwait 3\n"
+				+ "click R_Battle2P/AbortButton\nwait 3\n" + Alert + "ConfirmAlert(Clone)/NoButton\nwait 2\n" + Map);
+			Assert.Equal (coins + (won ? 40 : -40), coins = ShopJobsTests.Count (next, "Coin"));
+			Assert.DoesNotContain ("Exception", lobby + fight + next);
+		}
+		Assert.Equal (2, results.Count);
 	}
 
 	[Fact]
