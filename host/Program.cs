@@ -53,7 +53,9 @@ public static class Program
 			return true;
 		case "click":
 			GameObject go = Find (line.Substring (6).Trim ());
-			if (go != null) {
+			if (go != null && !Active (go)) {
+				Console.WriteLine ("error: hidden object " + line.Substring (6).Trim ());
+			} else if (go != null) {
 				tk2dUIItem item = go.GetComponent<tk2dUIItem> ();
 				if (item != null) {
 					item.SimulateClick ();

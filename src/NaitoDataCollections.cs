@@ -2,11 +2,13 @@ using System;
 using System.Collections;
 using System.IO;
 using System.Xml.Serialization;
+using UnityEngine;
 
 /// <summary>
 /// Base of the game data collections. Each one is read from XML into a fresh object, which then
 /// takes the place of the old data through ClearData and Save; the version in the XML is what
-/// getLatestData compares with the game server's.
+/// getLatestData compares with the game server's. A downloaded collection is kept in
+/// persistentDataPath/Resources/Data/, one file per data type, until Clear Cache empties the folder.
 /// </summary>
 public abstract class NaitoDataCollections {
 
@@ -21,9 +23,23 @@ public abstract class NaitoDataCollections {
 	protected virtual void ClearData() {
 	}
 
+	private string DownloadedFile {
+		get { return Application.persistentDataPath + "/Resources/Data/" + typeVersion + ".xml"; }
+	}
+
+	/// <summary>
+	/// Loads the given text, or the downloaded collection when it is kept and its version is higher.
+	/// </summary>
 	public void LoadFromText<T>(string xmlText) where T : NaitoDataCollections {
 		XmlSerializer serializer = new XmlSerializer(typeof(T));
-		Store((T)serializer.Deserialize(new StringReader(xmlText)));
+		T data = (T)serializer.Deserialize(new StringReader(xmlText));
+		if (File.Exists(DownloadedFile)) {
+			T downloaded = (T)serializer.Deserialize(new StringReader(File.ReadAllText(DownloadedFile)));
+			if (downloaded.currentVersion > data.currentVersion) {
+				data = downloaded;
+			}
+		}
+		Store(data);
 	}
 
 	/// <summary>
@@ -63,6 +79,10 @@ public abstract class NaitoDataCollections {
 		}
 
 		if (data != null) {
+			Directory.CreateDirectory(Path.GetDirectoryName(DownloadedFile));
+			using (StreamWriter writer = new StreamWriter(DownloadedFile)) {
+				new XmlSerializer(typeof(T)).Serialize(writer, data);
+			}
 			Store(data);
 		}
 		callback(data != null);

@@ -28,8 +28,8 @@ public class FBResult
 	}
 }
 
-// The local player (GAME_PLAYER_NAME, GAME_PLAYER_ID) with the friends in GAME_FRIENDS ("name:id,...").
-// Nothing is fetched from outside: queries are answered from these, callbacks run at once.
+// The local player (GAME_PLAYER_NAME, GAME_PLAYER_ID) with the friends in GAME_FRIENDS ("name:id,...") and the
+// pages liked in GAME_FB_LIKES. Nothing is fetched from outside: queries are answered from these, callbacks run at once.
 public sealed class FB
 {
 	static int posts;
@@ -83,7 +83,7 @@ public sealed class FB
 		else if (path.Count == 2 && path[1] == "picture")
 			Answer(callback, new Dictionary<string, object> { { "data", Picture(path[0] == "me" ? PlayerId : path[0]) } });
 		else if (path.Count >= 2 && path[0] == "me" && path[1] == "likes")
-			Answer(callback, new Dictionary<string, object> { { "data", new List<object>() } });
+			Answer(callback, new Dictionary<string, object> { { "data", Likes(path.Count > 2 ? path[2] : null) } });
 		else if (path.Count == 1 && path[0] == "me")
 			Answer(callback, Me());
 		else
@@ -111,6 +111,16 @@ public sealed class FB
 	static Dictionary<string, object> Picture(string id)
 	{
 		return new Dictionary<string, object> { { "url", "https://graph.facebook.com/" + id + "/picture" }, { "is_silhouette", true } };
+	}
+
+	// The pages the player likes (GAME_FB_LIKES, page ids), or only the page asked for when it is one of them.
+	static List<object> Likes(string page)
+	{
+		List<object> likes = new List<object>();
+		foreach (string id in Setting("GAME_FB_LIKES", "").Split(new char[] { ',' }, StringSplitOptions.RemoveEmptyEntries))
+			if (page == null || id.Trim() == page)
+				likes.Add(new Dictionary<string, object> { { "id", id.Trim() } });
+		return likes;
 	}
 
 	static Dictionary<string, object> Me()

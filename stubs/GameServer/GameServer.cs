@@ -10,8 +10,8 @@ using System.Threading;
 using System.Xml;
 
 // A small HTTP server on 127.0.0.1 (WWW sends every request here). It answers the endpoints the game
-// calls from what it was given: the shipped data files, its own voucher file and web pages (pages/), the
-// posted scores (kept under dataDir) and the player settings.
+// calls from what it was given: the data files (GAME_SERVER_DATA's, else the shipped ones), its own voucher
+// file and web pages (pages/), the posted scores (kept under dataDir) and the player settings.
 public class GameServer
 {
 	class Score
@@ -155,13 +155,18 @@ public class GameServer
 		return string.IsNullOrEmpty(value) ? fallback : value;
 	}
 
-	// The shipped data file of a data set: the first XML file under Resources whose name, or else whose
-	// root element name, holds the set's name (e.g. CREATURE: Creature*.xml; STORY: <StoryConversation...>).
+	// The data file of a data set: from the folder GAME_SERVER_DATA names when it holds one, else the shipped one.
 	static string DataFile(string dataSet)
 	{
+		return DataFile(dataSet, Setting("GAME_SERVER_DATA", "")) ?? DataFile(dataSet, Path.Combine(AppContext.BaseDirectory, "Resources"));
+	}
+
+	// The first XML file under dir whose name, or else whose root element name, holds the set's name
+	// (e.g. CREATURE: Creature*.xml; STORY: <StoryConversation...>).
+	static string DataFile(string dataSet, string dir)
+	{
 		string key = dataSet.ToLowerInvariant();
-		string dir = Path.Combine(AppContext.BaseDirectory, "Resources");
-		if (key.Length == 0 || !Directory.Exists(dir))
+		if (key.Length == 0 || dir.Length == 0 || !Directory.Exists(dir))
 			return null;
 		string[] files = Directory.GetFiles(dir, "*.xml", SearchOption.AllDirectories);
 		Array.Sort(files, StringComparer.Ordinal);

@@ -32,21 +32,11 @@ namespace OnePF
 		public string Title { get; private set; }
 		public string Price { get; private set; }
 		public string Description { get; private set; }
-
-		internal SkuDetails(string sku, string title)
-		{
-			Sku = sku;
-			Title = title;
-			Price = "";
-			Description = "";
-		}
 	}
 
+	// The stand-in store has no catalogue: no product details, and no purchase is ever owned.
 	public class Inventory
 	{
-		internal readonly Dictionary<string, SkuDetails> details = new Dictionary<string, SkuDetails>();
-
-		// No purchase is ever owned: nothing is paid here.
 		public Purchase GetPurchase(string sku)
 		{
 			return null;
@@ -54,8 +44,7 @@ namespace OnePF
 
 		public SkuDetails GetSkuDetails(string sku)
 		{
-			SkuDetails d;
-			return details.TryGetValue(sku, out d) ? d : null;
+			return null;
 		}
 	}
 
@@ -95,15 +84,12 @@ namespace OnePF
 		}
 	}
 
-	// A store that takes no payment: every purchase fails (unpaid). Events are raised at once, on the
-	// caller's (main) thread.
+	// A store with no catalogue that takes no payment: every purchase fails (unpaid). Events are raised at
+	// once, on the caller's (main) thread.
 	public class OpenIAB
 	{
-		static readonly Dictionary<string, string> mapped = new Dictionary<string, string>();
-
 		public static void mapSku(string sku, string storeName, string storeSku)
 		{
-			mapped[sku] = storeSku;
 		}
 
 		public static void init(Options options)
@@ -113,11 +99,7 @@ namespace OnePF
 
 		public static void queryInventory(string[] skus)
 		{
-			Inventory inventory = new Inventory();
-			foreach (string sku in skus)
-				if (mapped.ContainsKey(sku))
-					inventory.details[sku] = new SkuDetails(sku, mapped[sku]);
-			OpenIABEventManager.InventoryReady(inventory);
+			OpenIABEventManager.InventoryReady(new Inventory());
 		}
 
 		public static void purchaseProduct(string sku, string developerPayload)

@@ -5,7 +5,7 @@ using UnityEngine;
 // A press fires OnDown; its release fires OnUp, OnRelease and then OnClick. After each event the matching
 // SendMessage...MethodName, when set, is sent to sendMessageTarget (private methods are reached too).
 // The host clicks with SimulateClick(); a touch on the item's collider (OnMouseDown/Up) does the same.
-// Inactive or disabled items ignore both.
+// Inactive or disabled items, and items whose collider is switched off, ignore both.
 public class tk2dUIItem : MonoBehaviour
 {
 	public GameObject sendMessageTarget;
@@ -36,6 +36,7 @@ public class tk2dUIItem : MonoBehaviour
 	bool Reacts()
 	{
 		if (this == null || !enabled) return false;
+		foreach (Component c in gameObject.comps) if (c is Collider2D && !((Collider2D)c).enabled) return false;
 		for (Transform t = transform; t != null; t = t.parent) if (!t.gameObject.activeSelf) return false;
 		return true;
 	}

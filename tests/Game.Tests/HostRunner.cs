@@ -9,6 +9,9 @@ public sealed class HostRunner
 {
 	public string DataPath { get; } = Directory.CreateTempSubdirectory ("naito-test-").FullName;
 
+	/// The settings (environment variables) the host runs with, beside the data path.
+	public Dictionary<string, string> Settings { get; } = new ();
+
 	/// How long the last Run took on the wall clock.
 	public TimeSpan LastRun { get; private set; }
 
@@ -23,6 +26,8 @@ public sealed class HostRunner
 		};
 		start.Environment ["GAME_DATA_PATH"] = DataPath;
 		start.Environment.Remove ("GAME_SERVER_URL");
+		foreach (var setting in Settings)
+			start.Environment [setting.Key] = setting.Value;
 		using var process = Process.Start (start);
 		var output = process.StandardOutput.ReadToEndAsync ();
 		var errors = process.StandardError.ReadToEndAsync ();

@@ -3,7 +3,7 @@ using System.Text.RegularExpressions;
 namespace Game.Tests;
 
 /// The menu screen's jobs: settings and help (Job 16), tutorials (Job 24), Naitopedia (Job 15).
-public class MenuJobsTests
+public class MenuJobsTests : IClassFixture<BattleJobsTests.CastleSave>
 {
 	internal const string Settings = "click HUDCamera/SlotBottom/SettingButton\nwait 2\n";
 	internal const string General = "click HUDCamera/AlertMessage/SettingAlert(Clone)/GeneralSettingsButton\nwait 2\n";
@@ -11,6 +11,13 @@ public class MenuJobsTests
 	internal const string InfoClose = "click HUDCamera/AlertMessage/InfoAlert(Clone)/CloseButton\nwait 6\nshow\n";
 	internal const string PlayLevel1 = "click LevelSelectPanel/LevelPlanet/Level1/Panel\nwait 3\n"
 		+ "click HUDCamera/AlertMessage/ShowMissionAlert(Clone)/PanelButton/OkButton\nwait 6\nshow\n";
+
+	readonly BattleJobsTests.CastleSave save;
+
+	public MenuJobsTests (BattleJobsTests.CastleSave save)
+	{
+		this.save = save;
+	}
 
 	static string Help (string button, string paging)
 	{
@@ -46,23 +53,18 @@ public class MenuJobsTests
 	}
 
 	[Fact]
-	public void RestartProgressAndClearCacheAskThenWipeTheSaveAndRestart ()
+	public void RestartProgressAsksThenWipesTheSaveAndRestarts ()
 	{
 		var host = new HostRunner ();
 		string output = host.Run (HostRunner.FirstRunToTitle () + HostRunner.TitleToMap () + HostRunner.SkipTutorial () + "click HUDCamera/TopRightAnchor/HomeButton\nwait 4\n"
 			+ Settings + General + "click HUDCamera/AlertMessage/GeneralSettingAlert(Clone)/ListButton/RestartPanel/ButtonNext\nwait 2\nshow\n"
-			+ Yes + InfoClose + HostRunner.TitleToMap () + "show\n" + HostRunner.SkipTutorial () + "click HUDCamera/TopRightAnchor/HomeButton\nwait 4\n"
-			+ Settings + General + "click HUDCamera/AlertMessage/GeneralSettingAlert(Clone)/ListButton/ClearCachePanel/ButtonNext\nwait 2\n"
-			+ Yes + InfoClose + "quit\n");
+			+ Yes + InfoClose + HostRunner.TitleToMap () + "show\nquit\n");
 		var parts = output.Split ("room: ");
 		Assert.Contains ("TextMessage: Your save data will be deleted", parts[1]);
 		Assert.Contains ("TextMessage: Your data has been deleted.", parts[2]);
 		Assert.StartsWith ("R_TitleScreen", parts[3]);
 		// The deleted save starts over: the map's first dialogue and tutorial come again.
 		Assert.Contains ("Caption: Tutorial - Heart Status", parts[4]);
-		Assert.Contains ("TextMessage: Tap to restart and update data.", parts[5]);
-		Assert.StartsWith ("R_TitleScreen", parts[6]);
-		Assert.DoesNotContain ("alert:", parts[6]);
 		Assert.DoesNotContain ("Exception", output);
 	}
 
@@ -82,20 +84,24 @@ public class MenuJobsTests
 		Assert.DoesNotContain ("TutorialWindow", second);
 	}
 
+	// On the castle save: heroes 1101 and 1102 (page 1's first slots) and monsters 2001 and 2002 (page 2's third and fourth) are met.
+	// Each page's slots alone take a touch: the last of two clicks is refused when it is on the other page.
 	[Fact]
 	public void TheHudButtonOpensTheNaitopediaAndItsPagingButtons ()
 	{
-		var host = new HostRunner ();
-		const string pedia = "click HUDCamera/AlertMessage/NaitopediaAlert(Clone)/";
-		string output = host.Run (HostRunner.FirstRunToTitle () + HostRunner.TitleToMap () + HostRunner.SkipTutorial () + "click HUDCamera/SlotBottomLeft/NaitopediaButton\nwait 3\nshow\n"
-			+ pedia + "Panel/BottomPanel/ButtonNext\nwait 1\n" + pedia + "Panel/BottomPanel/ButtonPrev\nwait 1\n"
-			+ pedia + "Panel/BottomPanel/SlidePanel/@Panel1\nwait 1\nshow\n" + pedia + "CloseButton\nwait 2\nshow\nquit\n");
+		var host = save.Copy ();
+		const string pedia = "click HUDCamera/AlertMessage/NaitopediaAlert(Clone)/Panel/BottomPanel/";
+		string Slots (int first, int second) => $"{pedia}SlidePanel/@Panel{first}\nwait 1\n{pedia}SlidePanel/@Panel{second}\nwait 1\nshow\n";
+		string output = host.Run ("wait 8\nclick R_TitleScreen/StartButton\nwait 10\nclick HUDCamera/SlotBottomLeft/NaitopediaButton\nwait 3\n"
+			+ Slots (1, 8) + pedia + "ButtonNext\nwait 2\n" + Slots (8, 1) + pedia + "ButtonPrev\nwait 2\n" + Slots (2, 9)
+			+ "click HUDCamera/AlertMessage/NaitopediaAlert(Clone)/CloseButton\nwait 2\nshow\nquit\n");
 		var parts = output.Split ("room: ");
-		Assert.Contains ("alert: NaitopediaAlert(Clone)", parts[^3]);
-		Assert.Equal (50, Regex.Matches (parts[^3], "SlidePanel/@Panel\\d+/Tag").Count);
-		// The heroes and monsters of a new save are not met yet: their slots give no detail.
-		Assert.DoesNotContain ("DetailPanel", parts[^2]);
-		Assert.DoesNotContain ("alert:", parts[^1]);
+		const string title = "NaitopediaAlert(Clone)/Panel/TopPanel/MainPanel/DetailPanel/Title: ";
+		Assert.Equal (50, Regex.Matches (parts[1], "SlidePanel/@Panel\\d+/Tag").Count);
+		Assert.Contains (title + "Swordman\n", parts[1]);
+		Assert.Contains (title + "Crab\n", parts[2]);
+		Assert.Contains (title + "Archer\n", parts[3]);
+		Assert.DoesNotContain ("alert:", parts[4]);
 		Assert.DoesNotContain ("Exception", output);
 	}
 }

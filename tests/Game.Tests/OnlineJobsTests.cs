@@ -121,21 +121,33 @@ public class OnlineJobsTests
 		Assert.DoesNotContain ("Something wrong in webview loading", output);
 	}
 
-	// SyncDatabase's job: Clear Cache ("Force update data") restarts with the data update (see MenuScreen.Build).
+	// SyncDatabase's job: Clear Cache ("Force update data") restarts with the data update (see MenuScreen.Build). The game
+	// server offers a newer level data set (GAME_SERVER_DATA) whose level 1 asks for 12 cloud tiles: the download is kept.
 	[Fact]
-	public void ClearCacheRestartsWithEveryDataSetDownloadedAndTheGameRunsOnIt ()
+	public void ClearCacheDownloadsTheNewerLevelDataAndLaterStartsKeepPlayingOnIt ()
 	{
 		var host = new HostRunner ();
+		string server = Directory.CreateTempSubdirectory ("naito-server-").FullName;
+		File.WriteAllText (Path.Combine (server, "levels.xml"), File.ReadAllText (Path.Combine (AppContext.BaseDirectory, "Resources", "levels.xml"))
+			.Replace ("<LevelDataCollections version=\"1\">", "<LevelDataCollections version=\"2\">")
+			.Replace ("value=\"10\" validate=\"0\">Match 10 cloud tiles<", "value=\"12\" validate=\"0\">Match 12 cloud tiles<"));
+		host.Settings["GAME_SERVER_DATA"] = server;
 		string output = host.Run (HostRunner.FirstRunToTitle () + MenuJobsTests.Settings + MenuJobsTests.General
 			+ "click HUDCamera/AlertMessage/GeneralSettingAlert(Clone)/ListButton/ClearCachePanel/ButtonNext\nwait 2\n" + MenuJobsTests.Yes
-			+ MenuJobsTests.InfoClose + HostRunner.TitleToMap () + "show\nquit\n");
+			+ MenuJobsTests.InfoClose + HostRunner.TitleToMap () + "show\n" + HostRunner.SkipTutorial () + MenuJobsTests.PlayLevel1 + "quit\n");
 		var update = output.Split ("Tap to restart and update data.")[1];
 		foreach (string data in new[] { "StoryConversationCollections", "ItemPuzzleCollections", "ParseXMLCollections BUILDING",
 			"ParseXMLCollections CREATURE", "ParseXMLCollections DEFENDER", "DataBuyCollections", "LevelDataCollections" })
 			Assert.Contains ("Latest " + data + " is exist\n", update);
 		Assert.Contains ("Say: Welcome, hero!", update);
-		Assert.Equal ("R_LevelStage", HostRunner.LastRoom (output));
+		Assert.Contains ("InfoAlert(Clone)/TextMessage: Match 12 cloud tiles\n", update);
+		Assert.Contains ("PiecesManager: Score 0  Time 60  Goal 12\n", update);
 		Assert.DoesNotContain ("Exception", output);
+
+		string later = host.Run ("wait 8\n" + HostRunner.TitleToMap () + MenuJobsTests.PlayLevel1 + "quit\n");
+		Assert.DoesNotContain ("Latest ", later);
+		Assert.Contains ("InfoAlert(Clone)/TextMessage: Match 12 cloud tiles\n", later);
+		Assert.Contains ("PiecesManager: Score 0  Time 60  Goal 12\n", later);
 	}
 }
 
@@ -154,9 +166,9 @@ public class OnlineJobsFacebookTests
 	const string Mission = "HUDCamera/AlertMessage/MissionFacebookAlert(Clone)/";
 	const string Missions = "click HUDCamera/TopLeftAnchor/FacebookMissionButton\nwait 2\n";
 
-	static string Run (HostRunner host, string timeZone, string name, string id, string friends, string script)
+	static string Run (HostRunner host, string timeZone, string name, string id, string friends, string likes, string script)
 	{
-		var settings = new Dictionary<string, string> { { "TZ", timeZone }, { "GAME_PLAYER_NAME", name }, { "GAME_PLAYER_ID", id }, { "GAME_FRIENDS", friends } };
+		var settings = new Dictionary<string, string> { { "TZ", timeZone }, { "GAME_PLAYER_NAME", name }, { "GAME_PLAYER_ID", id }, { "GAME_FRIENDS", friends }, { "GAME_FB_LIKES", likes } };
 		var old = settings.Keys.ToDictionary (k => k, Environment.GetEnvironmentVariable);
 		foreach (var s in settings)
 			Environment.SetEnvironmentVariable (s.Key, s.Value);
@@ -177,7 +189,7 @@ public class OnlineJobsFacebookTests
 	public void MissionsPayOnceInviteDailyAndAFriendsScoreShowsOnTheMapAndInTheBriefing ()
 	{
 		var host = new HostRunner ();
-		string first = Run (host, "Etc/GMT+12", "Alice", "2001", "Bob:2002,Carol:2003,Dave:2004", HostRunner.FirstRunToTitle ()
+		string first = Run (host, "Etc/GMT+12", "Alice", "2001", "Bob:2002,Carol:2003,Dave:2004", "", HostRunner.FirstRunToTitle ()
 			+ "click R_TitleScreen/FacebookButton\nwait 2\n" + HostRunner.TitleToMap () + HostRunner.SkipTutorial ()
 			+ Missions + Open ("FeedPagePanel") + "click " + Mission + "ConnectImage\nwait 2\n"
 			+ OnlineJobsTests.Alert + "RewardAlert(Clone)/OkButton\nwait 3\n" + Open ("FeedPagePanel")
@@ -204,20 +216,23 @@ public class OnlineJobsFacebookTests
 		Assert.Contains ("StatusIcon: YOU WIN!", shows[6]);
 		string score = string.Format ("{0:#,##0}", int.Parse (Regex.Match (shows[6], "Yourscore/LastScore: (\\d+)").Groups[1].Value));
 
-		// A day later Bob, a friend of Alice, signs in on the same phone from the HUD: her score on level 1 and in its
-		// briefing; the phone's share is done, its invite open again.
-		string second = Run (host, "Etc/GMT-14", "Bob", "2002", "Alice:2001,Carol:2003,Dave:2004", "wait 5\nclick HUDCamera/AlertMessage/DailyRewardAlert(Clone)/CloseButton\nwait 2\n"
+		// A day later Bob, a friend of Alice who likes the game's page, signs in on the same phone from the HUD: her score on
+		// level 1 and in its briefing; his like pays 200 coins once; the phone's share is done, its invite open again.
+		string second = Run (host, "Etc/GMT-14", "Bob", "2002", "Alice:2001,Carol:2003,Dave:2004", "YOUR_FACEBOOK_PAGE_ID", "wait 5\nclick HUDCamera/AlertMessage/DailyRewardAlert(Clone)/CloseButton\nwait 2\n"
 			+ "click HUDCamera/SlotBottom/FacebookButton\nwait 2\nclick R_TitleScreen/StartButton\nwait 10\nshow\ntap\nwait 2\ntap\nwait 2\ntap\nwait 2\n"
 			+ HostRunner.SkipTutorial () + "click LevelSelectPanel/LevelPlanet/Level1/Panel\nwait 3\nshow\n"
-			+ OnlineJobsTests.Alert + "ShowMissionAlert(Clone)/CloseButton\nwait 2\n" + Missions + Open ("FeedPagePanel") + Open ("InvitePanel") + "quit\n");
+			+ OnlineJobsTests.Alert + "ShowMissionAlert(Clone)/CloseButton\nwait 2\n" + Missions + Open ("LikePanel") + "click " + Mission + "ConnectImage\nwait 2\n"
+			+ OnlineJobsTests.Alert + "RewardAlert(Clone)/OkButton\nwait 3\n" + Open ("LikePanel") + Open ("FeedPagePanel") + Open ("InvitePanel") + "quit\n");
 		Assert.Contains ("Facebook: logged in as Bob", second);
 		shows = second.Split ("room: ");
 		Assert.Contains ("Level1/LeaderboardFacebook/Name: Alice\n", shows[1]);
 		Assert.Contains ("Level1/LeaderboardFacebook/Score: " + score + "\n", shows[1]);
 		Assert.Contains ("LeaderBoard/PanelAvatar/LeaderboardFacebook0/Name: Alice\n", shows[2]);
 		Assert.Contains ("LeaderBoard/PanelAvatar/LeaderboardFacebook0/Score: " + score + "\n", shows[2]);
-		Assert.Contains ("alert: MissionFacebookListAlert(Clone)", shows[3]);
-		Assert.Contains ("MissionFacebookAlert(Clone)/TitleImage: Invite Friends", shows[4]);
-		Assert.Contains ("InviteFriendsPanel/Friend3/Name: ", shows[4]);
+		Assert.DoesNotContain ("alert: MissionFacebookAlert(Clone)", shows[4]);
+		Assert.Equal (ShopJobsTests.Count (shows[3], "Coin") + 200, ShopJobsTests.Count (shows[4], "Coin"));
+		Assert.Contains ("alert: MissionFacebookListAlert(Clone)", shows[5]);
+		Assert.Contains ("MissionFacebookAlert(Clone)/TitleImage: Invite Friends", shows[6]);
+		Assert.Contains ("InviteFriendsPanel/Friend3/Name: ", shows[6]);
 	}
 }

@@ -98,6 +98,9 @@ public class ShopJobsTests
 		Assert.Equal (2, Count (shows[5], "Gems"));
 		Assert.Equal (Count (shows[4], "Coin") + 500, Count (shows[5], "Coin"));
 		Assert.Contains ("BuyListAlert(Clone)/TitleImage: GEM SHOP", shows[6]);
+		// The store has no catalogue: the game's own title and price.
+		Assert.Contains ("BuyList3/LeftPanel/TitleText: Bundle Gems 3\n", shows[6]);
+		Assert.Contains ("BuyList3/RightPanel/BuyPrice: $10\n", shows[6]);
 		// The store answers unpaid: no gems.
 		Assert.Contains ("OpenIAB: com.torvatra.naitobattleclash.bundlegems3 not bought, nothing was paid", first);
 		Assert.Equal (2, Count (shows[7], "Gems"));
