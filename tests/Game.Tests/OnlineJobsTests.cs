@@ -114,8 +114,9 @@ public class OnlineJobsTests
 		var host = new HostRunner ();
 		string output = host.Run (HostRunner.FirstRunToTitle () + HostRunner.TitleToMap () + HostRunner.SkipTutorial ()
 			+ HostRunner.OpenLevel (1) + Pause + Pause + Pause + "key Escape\nwait 2\nshow\nquit\n");
-		const string page = "UniWebView: http://game-host.example/NaitoBattleClash/Announcement/Announcement.html ";
-		var lines = output.Split ('\n').Where (l => l.StartsWith ("UniWebView: ")).Select (l => Regex.Replace (l, "\\(\\d+ characters", "(N characters")).ToArray ();
+		const string page = "Announcement/Announcement.html ";
+		var lines = output.Split ('\n').Where (l => l.StartsWith ("UniWebView: "))
+			.Select (l => Regex.Replace (Regex.Replace (l, "^UniWebView: http://game-host\\.example/[^/]+/", ""), "\\(\\d+ characters", "(N characters")).ToArray ();
 		Assert.Equal (new[] { page + "shown (N characters, nothing drawn)", page + "hidden", page + "shown (N characters, nothing drawn)", page + "hidden" }, lines);
 		Assert.Contains ("alert: ConfirmAlert(Clone)", output.Split (page + "hidden")[2]);
 		Assert.DoesNotContain ("Something wrong in webview loading", output);

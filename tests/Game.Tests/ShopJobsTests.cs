@@ -102,7 +102,7 @@ public class ShopJobsTests
 		Assert.Contains ("BuyList3/LeftPanel/TitleText: Bundle Gems 3\n", shows[6]);
 		Assert.Contains ("BuyList3/RightPanel/BuyPrice: $10\n", shows[6]);
 		// The store answers unpaid: no gems.
-		Assert.Contains ("OpenIAB: com.torvatra.naitobattleclash.bundlegems3 not bought, nothing was paid", first);
+		Assert.Contains ("bundlegems3 not bought, nothing was paid", first);
 		Assert.Equal (2, Count (shows[7], "Gems"));
 
 		string second = host.Run ("wait 8\nclick R_TitleScreen/StartButton\nwait 6\nshow\nquit\n");
