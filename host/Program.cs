@@ -144,6 +144,11 @@ public static class Program
 		foreach (AbstractAlertMessage a in UnityEngine.Object.FindObjectsOfType<AbstractAlertMessage> ())
 			if (Active (a.gameObject))
 				Console.WriteLine ("alert: " + a.name);
+		foreach (AudioSource a in UnityEngine.Object.FindObjectsOfType<AudioSource> ().Where (a => a.clip != null))
+			Console.WriteLine ("music: " + a.clip.name + (a.isPlaying ? " playing" : " paused"));
+		if (EngineHost.Sounds.Count > 0)
+			Console.WriteLine ("sounds: " + string.Join (" ", EngineHost.Sounds));
+		EngineHost.Sounds.Clear ();
 		foreach (string s in UnityEngine.Object.FindObjectsOfType<tk2dTextMesh> ().Where (t => Active (t.gameObject)).Select (t => "text " + EngineHost.PathOf (t.gameObject) + ": " + t.text).OrderBy (s => s, StringComparer.Ordinal))
 			Console.WriteLine (s);
 	}

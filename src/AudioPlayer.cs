@@ -327,9 +327,8 @@ public class AudioPlayer : MonoBehaviour
                     break;
                 //Special Panel match
                 case PlayFx.SPECIALMATCH:
-                    // This case plays the normal match clip. specialMatchSoundFx is not used here.
-                    if (matchSoundFx != null)
-                        player.PlayOneShot(matchSoundFx);
+                    if (specialMatchSoundFx != null)
+                        player.PlayOneShot(specialMatchSoundFx);
                     break;
                 //Swap panel position
                 case PlayFx.SWITCHFX:
@@ -1722,14 +1721,13 @@ public class AudioPlayer : MonoBehaviour
     }
 
     /// <summary>
-    /// Flips the music setting. Only the switch to on reloads and restarts the track for the
-    /// current screen. The saved setting is not written here.
+    /// Flips the music setting, then restarts the track for the current screen or pauses it. The
+    /// saved setting is not written here.
     /// </summary>
     public void toggleBGM()
     {
         enableMusic = !enableMusic;
-        if (enableMusic)
-            loadBGM();
+        loadBGM();
     }
 
     /// <summary>

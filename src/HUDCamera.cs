@@ -197,10 +197,11 @@ public class HUDCamera : MonoBehaviour
 			if(ZenvirixNaitoManager.Instance.dataManager.CurrentHearts < 5)
 			{
 				ZenvirixNaitoManager.Instance.dataManager.CalculateHearts(totalSeconds);
+				// A refill restarts the count from now, so the time is read again.
+				totalSeconds = (int)DateTime.Now.Subtract(new DateTime(ZenvirixNaitoManager.Instance.dataManager.NaitoLastLogin)).TotalSeconds;
 
 				// The countdown is measured against a 10-second base. With totalSeconds = 3 this
-				// shows 00:07; once totalSeconds is past 10 the result is negative and prints as a
-				// bare negative number.
+				// shows 00:07.
 				int minutes = (10-totalSeconds) / 60;
 				int seconds = (10-totalSeconds) % 60;
 
@@ -228,8 +229,7 @@ public class HUDCamera : MonoBehaviour
 
 	private string addZeroPrefix(int value)
 	{
-		// Pads single digits to two, for example 7 becomes "07". Negative values are also below 10
-		// and get a leading "0", so -3 becomes "0-3".
+		// Pads single digits to two, for example 7 becomes "07".
 		if(value < 10)
 		{
 			return "0" + value;

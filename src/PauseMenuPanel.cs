@@ -137,7 +137,7 @@ public class PauseMenuPanel : AbstractSlotPanel {
         if (!SceneProperties.isBattleConnected) {
             ZenvirixNaitoManager.Instance.eventManager.AudioScript.playSound(PlayFx.CLICK);
             ZenvirixNaitoManager.Instance.eventManager.HideAllAlert();
-            ZenvirixNaitoManager.Instance.eventManager.ShowMissionAlert.ShowMissionStatus(SceneProperties.currentLevelResult);
+            ZenvirixNaitoManager.Instance.eventManager.ShowMissionAlert.ShowMissionStatus(SceneProperties.currentLevelResult, false);
         }
     }
 

@@ -279,7 +279,6 @@ public class ZenvirixPuzzleManager : AbstractZenvirixManager
 			ZenvirixNaitoManager.Instance.admobManager.HideBannerALL();
 
 		// The camera starts off to the side at x -40, so the board stays hidden behind the intro.
-		// SetVisiblePuzzleBoard depends on this exact value.
 		matchCamera.transform.position = new Vector3(-40,initPositionCamera.y,initPositionCamera.z);
 
 		// Tweens here use estimated time so they still run while the event manager is paused
@@ -357,16 +356,9 @@ public class ZenvirixPuzzleManager : AbstractZenvirixManager
 
     public void SetVisiblePuzzleBoard(bool status, System.Action action = null)
     {
-        if (status)
-        {
-            // The camera moves only from the exact resting x of -40 or 0, so a call made during a
-            // move is ignored and the action is not run.
-            if(matchCamera.transform.position.x == -40)
-                LeanTween.moveX(matchCamera.gameObject, 0, 1).setEase( LeanTweenType.easeInOutQuart).setUseEstimatedTime(true).setOnComplete(action);
-        }
-        else
-            if(matchCamera.transform.position.x == 0)
-            LeanTween.moveX(matchCamera.gameObject, -40, 1).setEase( LeanTweenType.easeInOutQuart).setUseEstimatedTime(true).setOnComplete(action);
+        // A call made during a move replaces that move, so its action always runs.
+        LeanTween.cancel(matchCamera.gameObject);
+        LeanTween.moveX(matchCamera.gameObject, status ? 0 : -40, 1).setEase( LeanTweenType.easeInOutQuart).setUseEstimatedTime(true).setOnComplete(action);
     }
 
 	/// <summary>

@@ -1,7 +1,7 @@
 // Stand-in for Unity's AudioSource (UnityEngine), see README.
 namespace UnityEngine
 {
-	// Nothing is heard here; it keeps its clip, volume and playing state.
+	// Nothing is heard here; it keeps its clip, volume and playing state, and hands one-shot clips to EngineHost.Sounds.
 	public sealed class AudioSource : Behaviour
 	{
 		bool playing;
@@ -14,6 +14,6 @@ namespace UnityEngine
 		public void Play() { playing = true; }
 		public void Pause() { playing = false; }
 		public void Stop() { playing = false; }
-		public void PlayOneShot(AudioClip clip) { }
+		public void PlayOneShot(AudioClip clip) { if (clip != null) EngineHost.Sounds.Add(clip.name); }
 	}
 }

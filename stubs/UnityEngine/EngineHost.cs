@@ -34,6 +34,9 @@ namespace UnityEngine
 
 		public static bool QuitRequested { get; set; }
 
+		// The clips AudioSource.PlayOneShot played, for the host to read and clear.
+		public static readonly List<string> Sounds = new List<string>();
+
 		public static void PressKey(KeyCode k) { keys.Add(k); }
 
 		// A tap at screen point (x, y) (pixels from the lower left; Screen is 1280x720): runs two frames,

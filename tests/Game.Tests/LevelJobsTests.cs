@@ -119,16 +119,22 @@ public class LevelJobsTests
 		const string Slot = "click NaitoMenu/ScrollableArea/Content/PauseMenuPanel/SLOT_PAUSE_";
 		var host = new HostRunner ();
 		host.Run (FirstRunToMap () + "quit\n");
-		string output = host.Run (Start + PlayLevel1 + "click PauseButton/Button\nwait 2\nshow\nclick PauseButton/Button\nwait 2\nshow\n"
+		// Pause while the board still slides in after "GO!", Help (the goals, only Close), then resume.
+		string output = host.Run (Start + HostRunner.OpenLevel (1, 2, 5, 0) + "wait 0.3\nclick PauseButton/Button\nwait 2\n" + Slot + "HelpPause/Avatar\nwait 2\nshow\n"
+			+ "click " + Mission + "PanelButton/CancelButton\nwait 2\nclick PauseButton/Button\nwait 3\nclick PauseButton/Button\nwait 2\nshow\nclick PauseButton/Button\nwait 2\nshow\n"
 			+ "key Escape\nwait 2\n" + Slot + "RetryPause/Avatar\nwait 1\nshow\n" + Yes + "show\nclick HUDCamera/AlertMessage/InfoAlert(Clone)/CloseButton\nwait 3\n"
 			+ "key Escape\nwait 2\n" + Slot + "QuitPause/Avatar\nwait 1\nshow\n" + Yes + "show\nquit\n");
 		string[] shows = output.Split ("text GameManagerPanel/PiecesManager: ");
-		Assert.StartsWith ("Score 0  Time 57", shows[1]);
-		Assert.StartsWith ("Score 0  Time 55", shows[2]);
-		Assert.Contains ("ConfirmAlert(Clone)/TextMessage: You will lose one of your life", shows[3]);
-		Assert.StartsWith ("Score 0  Time 60", shows[4]);
-		host.AssertHearts (3, shows[4]);
-		Assert.Contains ("ConfirmAlert(Clone)/TextImage: DO YOU WANT TO QUIT?", shows[5]);
+		Assert.StartsWith ("Score 0  Time 60", shows[1]);
+		Assert.Contains (Mission + "PanelButton/CancelButton/TextMessage: Close", shows[1]);
+		Assert.DoesNotContain ("YOU LOSE", shows[1]);
+		Assert.DoesNotContain ("AdMob: interstitial", output);
+		Assert.StartsWith ("Score 0  Time 57", shows[2]);
+		Assert.StartsWith ("Score 0  Time 55", shows[3]);
+		Assert.Contains ("ConfirmAlert(Clone)/TextMessage: You will lose one of your life", shows[4]);
+		Assert.StartsWith ("Score 0  Time 60", shows[5]);
+		host.AssertHearts (3, shows[5]);
+		Assert.Contains ("ConfirmAlert(Clone)/TextImage: DO YOU WANT TO QUIT?", shows[6]);
 		string map = output.Split ("room: R_LevelStage").Last ();
 		Assert.Contains ("text LevelSelectPanel/LevelPlanet/Level1: 1", map);
 		host.AssertHearts (3, map);

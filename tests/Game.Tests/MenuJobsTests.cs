@@ -33,6 +33,7 @@ public class MenuJobsTests : IClassFixture<BattleJobsTests.CastleSave>
 			+ "click HUDCamera/AlertMessage/HelpAlert(Clone)/TextPanel/ButtonPanel/TopButton\nwait 1\n";
 		string first = host.Run (HostRunner.FirstRunToTitle () + Settings + General + "show\n"
 			+ "click HUDCamera/AlertMessage/GeneralSettingAlert(Clone)/ListButton/NotificationPanel/ButtonNext\nwait 1\n"
+			+ "click HUDCamera/AlertMessage/GeneralSettingAlert(Clone)/ListButton/MusicPanel/ButtonNext\nwait 1\n"
 			+ "click HUDCamera/AlertMessage/GeneralSettingAlert(Clone)/CloseButton\nwait 2\n"
 			+ "click HUDCamera/AlertMessage/SettingAlert(Clone)/HelpButton\nwait 2\n"
 			+ Help ("HowToPlayButton", "click HUDCamera/AlertMessage/HelpAlert(Clone)/ImagePanel/ButtonPanel/RightButton\nwait 1\n"
@@ -40,6 +41,8 @@ public class MenuJobsTests : IClassFixture<BattleJobsTests.CastleSave>
 			+ Help ("FAQButton", text) + Help ("PrivacyPolicyButton", text) + Help ("TOSButton", text)
 			+ "click HUDCamera/AlertMessage/HelpSettingAlert(Clone)/GeneralSettingsButton\nwait 2\nshow\nquit\n");
 		Assert.Contains ("alert: GeneralSettingAlert(Clone)", first);
+		Assert.Contains ("music: bgmMenuGame playing", first);
+		Assert.Contains ("music: bgmMenuGame paused", first.Split ("room: ")[^1]);
 		foreach (string title in new[] { "HOW TO PLAY", "FAQ", "PRIVACY POLICY", "TERM OF SERVICE" })
 			Assert.Contains ("HelpAlert(Clone)/TitleImage: " + title + "\n", first);
 		// The help menu's own general-settings button opens them too.
@@ -157,6 +160,18 @@ public class MenuJobsClockTests
 		Assert.Contains ("Full Recover Energy", first);
 		// The spent heart counts down on the device clock; a run as slow as 10 s has it back.
 		Assert.Matches (host.AssertHearts (4, first) < 5 ? "HeartTimer: 00:\\d\\d\n" : "HeartTimer: FULL\n", first);
+
+		// A second heart spent, then 11 s with no frames (the game in the background) while the board plays:
+		// the next tick gives a heart back and counts the next one from then.
+		string away, zone = Environment.GetEnvironmentVariable ("TZ");
+		Environment.SetEnvironmentVariable ("TZ", "Etc/GMT+1");
+		using (var player = new Player (host)) {
+			Environment.SetEnvironmentVariable ("TZ", zone);
+			player.Do ("wait 5\nclick R_TitleScreen/StartButton\nwait 5\n" + MenuJobsTests.PlayLevel1 + "click HUDCamera/AlertMessage/InfoAlert(Clone)/CloseButton\nwait 3\n");
+			Thread.Sleep (11000);
+			away = player.Do ("wait 1\nshow\n");
+		}
+		Assert.Matches ("HeartTimer: (00:10|FULL)\n", away);
 
 		// Two hours later: the hearts are full again, capped at 5.
 		string second = Run (host, "Etc/GMT-1", "wait 5\nclick R_TitleScreen/StartButton\nwait 5\nshow\nquit\n");
