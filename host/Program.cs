@@ -149,7 +149,8 @@ public static class Program
 		if (EngineHost.Sounds.Count > 0)
 			Console.WriteLine ("sounds: " + string.Join (" ", EngineHost.Sounds));
 		EngineHost.Sounds.Clear ();
-		foreach (string s in UnityEngine.Object.FindObjectsOfType<tk2dTextMesh> ().Where (t => Active (t.gameObject)).Select (t => "text " + EngineHost.PathOf (t.gameObject) + ": " + t.text).OrderBy (s => s, StringComparer.Ordinal))
+		foreach (string s in UnityEngine.Object.FindObjectsOfType<tk2dTextMesh> ().Where (t => Active (t.gameObject)).Select (t => "text " + EngineHost.PathOf (t.gameObject) + ": " + t.text)
+			.Concat (UnityEngine.Object.FindObjectsOfType<tk2dSlicedSprite> ().Where (t => Active (t.gameObject) && t.CurrentSprite.name != "").Select (t => "sprite " + EngineHost.PathOf (t.gameObject) + ": " + t.CurrentSprite.name)).OrderBy (s => s, StringComparer.Ordinal))
 			Console.WriteLine (s);
 	}
 }

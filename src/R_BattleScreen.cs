@@ -379,6 +379,10 @@ public class R_BattleScreen : Room
 				newOpponentRequestBtn.SetActive (false);
 				SceneProperties.userIdBattle2 = null;
 				SceneProperties.imageAvatarBattle2 = null;
+				// The count starts again from our own avatar's quarter, so the panel stays hidden
+				// until the next opponent is in.
+				processDone = 0.25f;
+				hasSetSlot = false;
 				// A notification is posted, rather than calling ChangeAvatarEnemy directly, so
 				// every observer redraws the emptied opponent slot.
 				NotificationCenter.DefaultCenter ().PostNotification (ZenvirixNaitoManager.Instance.eventManager.gameObject, "ChangeAvatarEnemy");

@@ -56,17 +56,13 @@ public class R_HeroCustom : Room
 	
 	private void Setup()
 	{
-		// The child lookups, the initial highlight and the tutorial run only on the first entry.
-		// Later entries keep whatever filter highlight was last chosen.
+		// The child lookups and the tutorial run only on the first entry. Every entry reloads the
+		// list with the ALL filter, so ALL is lit again.
 		if (!init)
 		{
 			allButton = transform.FindChild("TopAnchor").FindChild("PanelButtonGroup").FindChild("ALLButton").GetComponent<tk2dSlicedSprite>();
 			normalButton = transform.FindChild("TopAnchor").FindChild("PanelButtonGroup").FindChild("NormalButton").GetComponent<tk2dSlicedSprite>();
 			rareButton = transform.FindChild("TopAnchor").FindChild("PanelButtonGroup").FindChild("RareButton").GetComponent<tk2dSlicedSprite>();
-			
-			allButton.SetSprite("btn_circle_red");
-			normalButton.SetSprite("btn_circle_green");
-			rareButton.SetSprite("btn_circle_green");
 			
 			init = true;
 
@@ -74,6 +70,9 @@ public class R_HeroCustom : Room
 			// name, so renaming ShowTutorialHero silently stops it.
 			Invoke("ShowTutorialHero", 0.5f);
 		}
+		allButton.SetSprite("btn_circle_red");
+		normalButton.SetSprite("btn_circle_green");
+		rareButton.SetSprite("btn_circle_green");
 	}
 	
 	private void ShowTutorialHero()

@@ -59,17 +59,13 @@ public class R_ItemCustom : Room
 	
 	private void Setup()
 	{
-		// The child lookups, the initial highlight and the tutorial run only on the first entry.
-		// Re-entering keeps the last selected filter highlight.
+		// The child lookups and the tutorial run only on the first entry. Every entry reloads the
+		// list with the ALL filter, so ALL is lit again.
 		if (!init)
 		{
 			allButton = transform.FindChild("TopAnchor").FindChild("PanelButtonGroup").FindChild("ALLButton").GetComponent<tk2dSlicedSprite>();
 			battleButton = transform.FindChild("TopAnchor").FindChild("PanelButtonGroup").FindChild("BattleButton").GetComponent<tk2dSlicedSprite>();
 			matchButton = transform.FindChild("TopAnchor").FindChild("PanelButtonGroup").FindChild("MatchButton").GetComponent<tk2dSlicedSprite>();
-			
-			allButton.SetSprite("btn_circle_red");
-			battleButton.SetSprite("btn_circle_green");
-			matchButton.SetSprite("btn_circle_green");
 			
 			init = true;
 
@@ -77,6 +73,9 @@ public class R_ItemCustom : Room
 			// ShowTutorialItem silently stops it.
 			Invoke("ShowTutorialItem", 0.5f);
 		}
+		allButton.SetSprite("btn_circle_red");
+		battleButton.SetSprite("btn_circle_green");
+		matchButton.SetSprite("btn_circle_green");
 	}
 	
 	private void ShowTutorialItem()

@@ -224,9 +224,7 @@ public class UpgradeAlert : AbstractAlertMessage {
             descriptionText.gameObject.SetActive(true);
             descriptionText.text = "You should upgrade your castle. It will strengthen your defense.";
             LevelObject currentLevelData = castleData.Levels[objDataCastle.Level - 1];
-            // Passing the same level twice means no stat increases, so every attribute row is
-            // hidden and only the text is shown.
-            ShowOnlyIncrement(currentLevelData, currentLevelData);
+            ShowAllAttribute(currentLevelData, currentLevelData, true);
         } else {
             titlePanelIcon.text = "HERO INFO";
             naitopediaButton.gameObject.SetActive(true);
@@ -241,8 +239,7 @@ public class UpgradeAlert : AbstractAlertMessage {
             avatarIcon.Build();
             summonDescriptionText.text = string.Format("Summoning this hero use ^c0f0f{0} MP", objData.AttackerData.ListLevel[objData.Level-1].PointMax);
             LevelObject currentLevelData = objData.AttackerData.ListLevel[objData.Level - 1];
-            // Same-level comparison again, so the hero info view shows no attribute rows.
-            ShowOnlyIncrement(currentLevelData, currentLevelData);
+            ShowAllAttribute(currentLevelData, currentLevelData);
         }
     }
 

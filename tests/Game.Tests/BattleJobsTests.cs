@@ -122,8 +122,11 @@ public class BattleJobsTests : IClassFixture<BattleJobsTests.CastleSave>
 	public void LeavingTheLobbyBringsTheOpponentsInvitationNoDeclinesItAndYesJoins ()
 	{
 		const string Leave = "click R_Battle2P/AbortButton\nwait 3\nshow\n";
+		// Last, a new opponent is asked for: until the next one is in (1.5 s), Ready is hidden.
+		const string Request = "click R_Battle2P/PlayerPanel/PlayerB/RequestNewOpponentButton\nwait 0.5\nclick R_Battle2P/PlayerPanel/PlayerA/ReadyCheckbox/CheckboxButton\n"
+			+ "wait 0.5\nshow\nwait 2\nshow\n";
 		string output = save.Copy ().Run (TwoPlayer + Leave + Alert + "ConfirmAlert(Clone)/NoButton\nwait 2\nshow\n"
-			+ TwoPlayer + Leave + Alert + "ConfirmAlert(Clone)/YesButton\nwait 4\nshow\nquit\n");
+			+ TwoPlayer + Leave + Alert + "ConfirmAlert(Clone)/YesButton\nwait 4\nshow\n" + Request + "quit\n");
 		var parts = output.Split ("room: ");
 		Assert.StartsWith ("R_TitleScreen", parts[2]);
 		Assert.Contains ("ConfirmAlert(Clone)/TextMessage: You are challenged by Opponent, Accept?", parts[2]);
@@ -134,6 +137,9 @@ public class BattleJobsTests : IClassFixture<BattleJobsTests.CastleSave>
 		Assert.StartsWith ("R_Battle2P", parts[6]);
 		Assert.DoesNotContain ("alert:", parts[6]);
 		Assert.Contains ("Naito^cffff: Player enter..\n^cf00fNaito^cffff: Player enter..\n^cf00fNaito^cffff: Player Leave..", parts[6]);
+		Assert.Contains ("error: hidden object R_Battle2P/PlayerPanel/PlayerA/ReadyCheckbox/CheckboxButton", parts[6]);
+		Assert.Contains ("PlayerB/PlayerNameB: [No Player]\n", parts[7]);
+		Assert.Contains ("PlayerB/PlayerNameB: Player\n", parts[8]);
 		Assert.DoesNotContain ("Exception", output);
 	}
 }

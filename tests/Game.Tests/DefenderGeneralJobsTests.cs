@@ -59,8 +59,13 @@ public class DefenderGeneralJobsTests : IClassFixture<BattleJobsTests.CastleSave
 		Assert.Contains ("alert: SelectSlotAlert(Clone)", shows[3]);
 		Assert.DoesNotContain ("error:", first);
 
-		string second = host.Run (Start + HostRunner.Room ("GeneralButton") + "show\nquit\n");
+		string second = host.Run (Start + HostRunner.Room ("GeneralButton") + "show\nclick R_GeneralCustom" + Content + "CASTLE_NAITO/DetailButton\nwait 1\nshow\nquit\n");
 		Assert.Contains ("SLOT_HERO/TitleItem: HERO SLOT ^cf00f[2 SLOT]", second);
+		// The castle's detail: its health and armour, no other row.
+		string castle = second.Split ("room: ")[^1];
+		Assert.Contains ("UpgradeAlert(Clone)/Attribute1/LabelFromText: 1000\n", castle);
+		Assert.Contains ("UpgradeAlert(Clone)/Attribute2/LabelFromText: 2\n", castle);
+		Assert.DoesNotContain ("Attribute3", castle);
 		Assert.Equal (ShopJobsTests.Count (shows[2], "Coin"), ShopJobsTests.Count (second, "Coin"));
 	}
 }

@@ -38,11 +38,21 @@ public class ShopJobsTests
 		Assert.Equal (Count (shows[2], "Coin") - 200, Count (shows[4], "Coin"));
 
 		// The next start: the level, the coins and the hero in its slot (a tap on the slot opens the slot picker).
-		string second = host.Run (Start + HostRunner.Room ("HeroButton") + "show\nclick R_HeroCustom/BottomAnchor/PanelMenuActive/AttackerPanel/SLOT_ATTACKER_Swordman/Avatar\nwait 1\nshow\nquit\n");
+		string second = host.Run (Start + HostRunner.Room ("HeroButton") + "show\nclick R_HeroCustom/BottomAnchor/PanelMenuActive/AttackerPanel/SLOT_ATTACKER_Swordman/Avatar\nwait 1\nshow\n"
+			+ Alert + "SelectSlotAlert(Clone)/CloseButton\nwait 1\nclick " + Heroes + "Swordman/DetailButton\nwait 1\nshow\n" + Alert + "UpgradeAlert(Clone)/CloseButton\nwait 1\n"
+			+ "click R_HeroCustom/TopAnchor/PanelButtonGroup/RareButton\nwait 1\n" + HostRunner.Room ("LevelSelectButton", 0) + HostRunner.Room ("HeroButton", 0) + "show\nquit\n");
 		shows = second.Split ("room: ");
 		Assert.Contains ("Swordman/TitleItem: SWORD HERO ^cf00f[LVL 2]", shows[1]);
 		Assert.Equal (Count (first.Split ("room: ")[4], "Coin"), Count (shows[1], "Coin"));
 		Assert.Contains ("alert: SelectSlotAlert(Clone)", shows[2]);
+		// The hero's info: its level 2 rows, health and attack among them.
+		Assert.Contains ("UpgradeAlert(Clone)/TitlePanel/TitleLabel: HERO INFO", shows[3]);
+		Assert.Contains ("UpgradeAlert(Clone)/Attribute1/LabelFromText: 138\n", shows[3]);
+		Assert.Contains ("UpgradeAlert(Clone)/Attribute3/LabelFromText: 14\n", shows[3]);
+		// Rare picked, the map, then back: every hero is listed and ALL is the lit filter.
+		Assert.Contains (Heroes + "Swordman/TitleItem", shows[^1]);
+		Assert.Contains ("PanelButtonGroup/ALLButton: btn_circle_red\n", shows[^1]);
+		Assert.Contains ("PanelButtonGroup/RareButton: btn_circle_green\n", shows[^1]);
 	}
 
 	[Fact]
@@ -53,7 +63,7 @@ public class ShopJobsTests
 			+ "click " + Items + "BATTLE_ATOMIC/PanelButton/Buy\nwait 1\nshow\n" + Alert + "BuyWarningAlert(Clone)/OkButton\nwait 1\nshow\n"
 			+ "click " + Items + "BATTLE_ATOMIC/PanelButton/Equip\nwait 1\n" + Alert + "SelectSlotAlert(Clone)/SlotItemPanel/None/Avatar\nwait 1\n"
 			+ "click " + Items + "BATTLE_ATOMIC/DetailButton\nwait 1\nshow\n" + Alert + "HelpAlert(Clone)/CloseButton\nwait 1\n"
-			+ "click R_ItemCustom/TopAnchor/PanelButtonGroup/BattleButton\nwait 1\nshow\nquit\n");
+			+ "click R_ItemCustom/TopAnchor/PanelButtonGroup/BattleButton\nwait 1\nshow\n" + HostRunner.Room ("LevelSelectButton", 0) + HostRunner.Room ("ItemButton", 0) + "show\nquit\n");
 		var shows = first.Split ("room: ");
 		Assert.Contains ("BuyWarningAlert(Clone)/Message: Buy \"Big Blast\"", shows[1]);
 		Assert.Contains ("BuyWarningAlert(Clone)/OkButton/Price: 300", shows[1]);
@@ -65,6 +75,10 @@ public class ShopJobsTests
 		Assert.Contains ("TitleDescription: BATTLE ATOMIC", shows[3]);
 		Assert.Contains ("Content/BATTLE_LIGHTNING/TitleItem", shows[4]);
 		Assert.DoesNotContain ("Content/MATCH_", shows[4]);
+		// Back in the shop, every item is listed again and ALL is the lit filter.
+		Assert.Contains ("Content/MATCH_", shows[^1]);
+		Assert.Contains ("PanelButtonGroup/ALLButton: btn_circle_red\n", shows[^1]);
+		Assert.Contains ("PanelButtonGroup/BattleButton: btn_circle_green\n", shows[^1]);
 
 		string second = host.Run (Start + HostRunner.Room ("ItemButton") + "show\nquit\n");
 		Assert.Contains ("BATTLE_ATOMIC/SlotQty/Qty: 1", second);
