@@ -56,7 +56,7 @@ namespace UnityEngine
 		// Left button held; GetMouseButtonDown/up events happen at the next frame.
 		public static bool MouseButton { get { return button; } set { button = value; } }
 
-		// root/child/child, active or not; never makes blanks. A blank made for a null field of a component
+		// root/child/child, active or not (an active child first); never makes blanks. A blank made for a null field of a component
 		// counts as a child of that component's object (named after the field).
 		public static GameObject FindPath(string path)
 		{
@@ -66,7 +66,10 @@ namespace UnityEngine
 				if (!g.destroyed && g.tr.m_parent == null && g.owner == null && g.name == parts[0]) { at = g; break; }
 			for (int i = 1; i < parts.Length && at != null; i++)
 			{
-				Transform c = at.tr.Child(parts[i]);
+				// Of children with the same name (a list's reused rows), an active one.
+				Transform c = null;
+				foreach (Transform t in at.tr)
+					if (!t.destroyed && t.go.name == parts[i] && (c == null || (!c.go.activeSelf && t.go.activeSelf))) c = t;
 				GameObject next = c == null ? null : c.go;
 				if (next == null)
 					foreach (GameObject b in Engine.Blanks(at)) if (b.name == parts[i]) { next = b; break; }

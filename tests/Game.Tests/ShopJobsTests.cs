@@ -39,17 +39,17 @@ public class ShopJobsTests
 
 		// The next start: the level, the coins and the hero in its slot (a tap on the slot opens the slot picker).
 		string second = host.Run (Start + HostRunner.Room ("HeroButton") + "show\nclick R_HeroCustom/BottomAnchor/PanelMenuActive/AttackerPanel/SLOT_ATTACKER_Swordman/Avatar\nwait 1\nshow\n"
-			+ Alert + "SelectSlotAlert(Clone)/CloseButton\nwait 1\nclick " + Heroes + "Swordman/DetailButton\nwait 1\nshow\n" + Alert + "UpgradeAlert(Clone)/CloseButton\nwait 1\n"
-			+ "click R_HeroCustom/TopAnchor/PanelButtonGroup/RareButton\nwait 1\n" + HostRunner.Room ("LevelSelectButton", 0) + HostRunner.Room ("HeroButton", 0) + "show\nquit\n");
+			+ Alert + "SelectSlotAlert(Clone)/CloseButton\nwait 1\nclick R_HeroCustom/TopAnchor/PanelButtonGroup/RareButton\nwait 1\n" + HostRunner.Room ("LevelSelectButton", 0)
+			+ HostRunner.Room ("HeroButton", 0) + "click " + Heroes + "Swordman/DetailButton\nwait 1\nshow\nquit\n");
 		shows = second.Split ("room: ");
 		Assert.Contains ("Swordman/TitleItem: SWORD HERO ^cf00f[LVL 2]", shows[1]);
 		Assert.Equal (Count (first.Split ("room: ")[4], "Coin"), Count (shows[1], "Coin"));
 		Assert.Contains ("alert: SelectSlotAlert(Clone)", shows[2]);
-		// The hero's info: its level 2 rows, health and attack among them.
-		Assert.Contains ("UpgradeAlert(Clone)/TitlePanel/TitleLabel: HERO INFO", shows[3]);
-		Assert.Contains ("UpgradeAlert(Clone)/Attribute1/LabelFromText: 138\n", shows[3]);
-		Assert.Contains ("UpgradeAlert(Clone)/Attribute3/LabelFromText: 14\n", shows[3]);
-		// Rare picked, the map, then back: every hero is listed and ALL is the lit filter.
+		// Rare picked, the map, then back: every hero is listed and ALL is the lit filter. The hero's info: its level 2
+		// rows, health and attack among them.
+		Assert.Contains ("UpgradeAlert(Clone)/TitlePanel/TitleLabel: HERO INFO", shows[^1]);
+		Assert.Contains ("UpgradeAlert(Clone)/Attribute1/LabelFromText: 138\n", shows[^1]);
+		Assert.Contains ("UpgradeAlert(Clone)/Attribute3/LabelFromText: 14\n", shows[^1]);
 		Assert.Contains (Heroes + "Swordman/TitleItem", shows[^1]);
 		Assert.Contains ("PanelButtonGroup/ALLButton: btn_circle_red\n", shows[^1]);
 		Assert.Contains ("PanelButtonGroup/RareButton: btn_circle_green\n", shows[^1]);
