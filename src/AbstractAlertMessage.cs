@@ -116,7 +116,7 @@ public abstract class AbstractAlertMessage : MonoBehaviour
 		ZenvirixNaitoManager.Instance.eventManager.AudioScript.playSound(PlayFx.CLICK);
 		// Swiping is re-enabled only in the level-stage room and only when the Fungus command
 		// queue is empty.
-		if (Fungus.Game.GetInstance () != null && Fungus.Game.GetInstance().activeRoom.name == "R_LevelStage" && Fungus.Game.GetInstance().commandQueue.CommandSize == 0) {
+		if (Fungus.Game.GetInstance () != null && Fungus.Game.GetInstance().activeRoom != null && Fungus.Game.GetInstance().activeRoom.name == "R_LevelStage" && Fungus.Game.GetInstance().commandQueue.CommandSize == 0) {
 			Fungus.Game.GetInstance().commandQueue.CallCommandMethod(Fungus.Game.GetInstance().activeRoom.gameObject,"EnableSwipeAlert");
 				}
 		HideMe ();
