@@ -43,6 +43,7 @@ public class AbstractSlotMenuGUI : MonoBehaviour
     protected void SetupEvent()
     {
 			SetupUIItem();
+			SetupUISound();
 			SetupUIBoxCollider();
 			SetupUITween();
     }
@@ -337,6 +338,13 @@ public class AbstractSlotMenuGUI : MonoBehaviour
 			GameObject newComponentObject = new GameObject(pName);
 			//Add Text Object
 			newComponentObject = AddTextToComponent(text, newComponentObject, pLocalScale);
+			if (dataFont != null)
+			{
+				tk2dTextMesh textMesh = newComponentObject.GetComponent<tk2dTextMesh>();
+				textMesh.font = dataFont;
+				if (pLocalScale == Vector3.zero)
+					textMesh.MakePixelPerfect();
+			}
       			
 			newComponentObject = MoveComponentToSlot(pParent, newComponentObject, pLocalPosition, pIndex);
 			
