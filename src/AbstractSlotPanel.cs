@@ -140,10 +140,13 @@ public class AbstractSlotPanel : MonoBehaviour {
 	protected void Setup<T>(Slot_Type typeSlot) where T : AbstractSlotMenu{
 		if(!init){
 			init = true;
+			totalSlotActive = 0;
+			totalSlotLocked = 0;
 			listSlotMenu = new GameObject[(getDataList(typeSlot)).Count];
-			// container is assigned only when the component is added here; if the object already
-			// has one, container stays unset for the calls below.
-			if (base.gameObject.GetComponent<tk2dUILayoutContainerSizer>() == null) {
+			// container takes the existing sizer component, or a new one is added when the object
+			// has none.
+			container = base.gameObject.GetComponent<tk2dUILayoutContainerSizer>();
+			if (container == null) {
 				container = base.gameObject.AddComponent<tk2dUILayoutContainerSizer>();
 			}
 			
