@@ -65,8 +65,8 @@ public class AttackerDefender : MonoBehaviour {
 		{
 			var target = col.gameObject.GetComponent<BodyCheckController>();
 			if(target != null && target.ColliderControllerParent.SpriteControllerParent.AttributesChild.ObjectParameter.Type == Char_PlayerType.Enemy){
-				lockEnemies.Clear();
-				isAreaRange = false;
+				lockEnemies.Remove(target);
+				isAreaRange = lockEnemies.Count > 0;
 			}
 		}
 	}
