@@ -132,7 +132,7 @@ public class BuildingAttributeController : AbstractAttributes, IDamagable
 		else
 		{
 			//right
-			float xPositionForTrack = transform.position.x + (transform.position.x - objectAttack.Data.ParentPosition.x) / 2;
+			float xPositionForTrack = transform.position.x - (transform.position.x - objectAttack.Data.ParentPosition.x) / 2;
 			
 			if (transform.position.x < ZenvirixNaitoManager.Instance.warManager.WarCamera.transform.position.x)
 			{
