@@ -112,6 +112,7 @@ public class CheckConnectionAlert : AbstractAlertMessage
 		// Hiding stops any pending RunCommand so it cannot fire actionEvent after the panel
 		// closes.
 		StopAllCoroutines ();
+		CancelInvoke ("TimeOut");
 		wirelessAnimation.Stop ();
 	}
 }

@@ -623,7 +623,7 @@ namespace UnityEngine
 			invokes.Add(new Inv { mb = mb, name = name, due = Time.now + time, rate = rate });
 		}
 
-		internal static void CancelInvokes(MonoBehaviour mb) { invokes.RemoveAll(i => i.mb == (object)mb); }
+		internal static void CancelInvokes(MonoBehaviour mb, string name = null) { invokes.RemoveAll(i => i.mb == (object)mb && (name == null || i.name == name)); }
 
 		static void RunInvokes()
 		{
