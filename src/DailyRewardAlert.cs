@@ -50,6 +50,7 @@ public class DailyRewardAlert : AbstractAlertMessage {
 					counter++;
 				}
 			}
+			isInit = true;
 		}
 	}
 
