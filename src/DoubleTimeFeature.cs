@@ -75,7 +75,7 @@ public class DoubleTimeFeature : MonoBehaviour {
         float t = 0;
         while (t < 1f)
         {
-            t += tk2dUITime.deltaTime / 2;
+            t += 0.1f / 2;
             Vector2 currentScaleBar = doubleTimeBar.scale;
             float percentage = Mathf.Lerp(currentScaleY, 0, t);
             currentScaleBar.y = percentage;
