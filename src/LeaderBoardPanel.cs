@@ -43,7 +43,7 @@ public class LeaderBoardPanel : MonoBehaviour {
 	private void LoadLeaderboardFacebook(){
 		Transform friendPanel = transform.FindChild ("PanelAvatar");
 		//Remove Old list
-		for (int i = 0; i< 3; i++) {
+		for (int i = 0; i< friendPanel.childCount; i++) {
 			Transform friend = friendPanel.FindChild ("LeaderboardFacebook" + i);
 			if (friend != null) {
 				friend.gameObject.SetActive(false);

@@ -40,6 +40,7 @@ namespace UnityEngine
 		public void Rotate(Vector3 axis, float angle) { lrot = Quaternion.Mul(lrot, Quaternion.Axis(angle, axis)); }
 
 		internal Transform root { get { Transform t = this; while (t.m_parent != null) t = t.m_parent; return t; } }
+		public int childCount { get { return children.Count; } }
 
 		// Setting the parent keeps the world position, rotation and scale, as Unity does.
 		public Transform parent
