@@ -56,9 +56,9 @@ public class MonsterNaitopediaData : AbstractListData
 			// One entry's height, taken from the prefab bounds; placement and paging multiply it
 			// by scalaFactor.
 			itemStride = prefabItem.GetMaxBounds().y - prefabItem.GetMinBounds().y;
-			// Pool size: entries needed to cover the content length, rounded up, e.g. 500 / 90
-			// gives 6.
-			maxVisibleItems = Mathf.CeilToInt(scrollableArea.ContentLength / itemStride);
+			// Pool size: scaled entries needed to cover the visible area, rounded up, plus one for
+			// a partly shown row, e.g. 500 / 90 gives 6, plus one gives 7.
+			maxVisibleItems = Mathf.CeilToInt(scrollableArea.VisibleAreaLength / (itemStride * scalaFactor)) + 1;
 
 			naLabel = transform.FindChild("NALabel").GetComponent<tk2dTextMesh>();
 
