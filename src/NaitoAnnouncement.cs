@@ -42,8 +42,13 @@ public class NaitoAnnouncement : MonoBehaviour
             // The URL is chosen only after the connection check answers. Online loads the remote
             // page and offline loads the bundled index.html. Load runs inside this callback, so
             // nothing loads before then.
+            UniWebView createdView = _webView;
             ZenvirixNaitoManager.Instance.eventManager.CheckConnections("http://google.com", delegate (bool status)
             {
+                if (createdView != _webView)
+                {
+                    return;
+                }
                 if (status == true)
                 {
                     _webView.url = "http://game-host.example/NaitoBattleClash/Announcement/Announcement.html";
