@@ -140,7 +140,7 @@ public class NaitoSocialGPG : NaitoSocial
 
 		public override void CreateWithInvitationScreen (uint GameVariant)
 		{
-				CreateWithInvitationScreen(GameVariant);
+				PlayerManager.Instance.CreateWithInvitationScreen (GameVariant);
 		}
 
 		public override void AcceptInvitation ()
