@@ -264,6 +264,11 @@ public class NaitopediaAlert : AbstractAlertMessage {
             int page = number / totalPerPage;
             page++;
 
+            if (number >= naitopediaList.Count || number >= slotList.Count)
+            {
+                return;
+            }
+
             //search data index
             slotList[number].OnAvatarClick();
 
