@@ -126,7 +126,7 @@ public class NotificationCenter : MonoBehaviour
 			// change while it is enumerated.
 			List<GameObject> removeTargets = new List<GameObject>();
 			
-			foreach(GameObject target in targets)
+			foreach(GameObject target in new List<GameObject>(targets))
 			{
 				// check for dead objects... missing objects because it was destroyed
 				if(target == null)
