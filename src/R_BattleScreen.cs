@@ -303,7 +303,7 @@ public class R_BattleScreen : Room
 												// A bet can only lower the maximum: it must not
 												// exceed both current coins and the present
 												// coinMaxBidding.
-												if (bet <= ZenvirixNaitoManager.Instance.dataManager.CurrentCoins && bet <= SceneProperties.coinMaxBidding) {
+												if (bet >= 0 && bet <= ZenvirixNaitoManager.Instance.dataManager.CurrentCoins && bet <= SceneProperties.coinMaxBidding) {
 														SceneProperties.coinMaxBidding = bet;
 														NaitoSocial.getInstance ().SendCommand ('X', "" + bet);
 														SendMessageText (SceneProperties.userIdBattle1 + " has changed bet coin to : " + bet);

@@ -79,7 +79,7 @@ public class BattleJobsTests : IClassFixture<BattleJobsTests.CastleSave>
 		const string outcome = "StatusIcon: YOU ";
 		using var player = new Player (save.Copy ());
 		int coins = ShopJobsTests.Count (player.Do ("wait 8\n" + Map), "Coin");
-		string lobby = player.Do (Lobby ("type " + Chat + "TextInput hello there\nclick " + Chat + "sendButton\nwait 1\n"));
+		string lobby = player.Do (Lobby ("type " + Chat + "TextInput hello there\nclick " + Chat + "sendButton\nwait 1\ntype " + Chat + "TextInput bet -5\nclick " + Chat + "sendButton\nwait 1\n"));
 		var parts = lobby.Split ("room: ");
 		Assert.Contains ("Play Games: room connected with Player and Opponent", parts[0]);
 		Assert.StartsWith ("R_Battle2P", parts[1]);
@@ -88,6 +88,9 @@ public class BattleJobsTests : IClassFixture<BattleJobsTests.CastleSave>
 		Assert.Contains ("PlayerB/StatusText: Not Ready\n", parts[1]);
 		// The line goes out and the opponent sends it back, as the bet (the newest line on top).
 		Assert.Contains ("^c0f0fPlayer^cffff: hello there\n^c0f0fPlayer^cffff: hello there\n^cf00fNaito", parts[2]);
+		// A negative bet is no bet: it stays plain chat, and the bet of 40 still goes.
+		Assert.Contains ("^c0f0fPlayer^cffff: bet -5\n", parts[2]);
+		Assert.DoesNotContain ("bet coin to : -5", lobby);
 		Assert.Contains ("Bidding/Description: Bets: 40\n", parts[2]);
 		Assert.Contains ("PlayerB/StatusText: Ready!\n", parts[3]);
 		Assert.Contains ("Naito^cffff: 3\n^cf00fNaito^cffff: 4\n^cf00fNaito^cffff: 5\n", parts[3]);
