@@ -68,7 +68,7 @@ public class Range : AbstractItems {
 		float targetAngle = Mathf.Atan2(moveDirection.y,moveDirection.x) * Mathf.Rad2Deg;
 
 		float t = 0f;
-		while(t<aTime){
+		while(t<1f){
 
 			t+= tk2dUITime.deltaTime/aTime;
 			// moveSpeed scales progress, so values above 1 arrive early; Lerp clamps t, so the
