@@ -351,7 +351,7 @@ public class ShowMissionAlert : AbstractAlertMessage
 					missionType 			= ShowMission_Type.FAILED;
 					if( target != null  && firstEvent != string.Empty )
 					{
-						ShowButton(ShowButton_Type.OK_CANCEL, target, firstEvent);
+						ShowButton(ShowButton_Type.OK_CANCEL, target, firstEvent, secondEvent);
 					}
 					else
 					{
