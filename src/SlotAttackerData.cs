@@ -93,7 +93,7 @@ public class SlotAttackerData : SlotData, ICloneable
         // Slot_NaitoHero name, or Enum.Parse throws.
         get
         {
-			if (this.buyData == null || this.buyData.Avatar == string.Empty){
+			if (this.buyData == null || string.IsNullOrEmpty(this.buyData.Avatar)){
 				return Slot_NaitoHero.None;
 			}
 
