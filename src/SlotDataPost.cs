@@ -110,11 +110,11 @@ public class SlotDataPost {
 	public static SlotDataPost ConvertStringToSlotDataPost(string data){
 		SlotDataPost sdp = new SlotDataPost();
 		// Splitting on 'x' assumes no hero id contains 'x'; a level with no heroes gives "" after
-		// it, which fails at s1.Substring.
+		// it, which yields no entries.
 		string[] dataSlot1 = data.Split('x');
 		//1405x2P_1-3P_1-2P_1-2P_1-3P_1-3P_1
 		sdp.levelCastle = int.Parse(dataSlot1[0]);
-		string[] s = dataSlot1[1].Split('-');
+		string[] s = dataSlot1[1].Split(new char[]{'-'}, System.StringSplitOptions.RemoveEmptyEntries);
 		int sLoop = 0;
 		foreach(string s1 in s){
 			switch(sLoop){
