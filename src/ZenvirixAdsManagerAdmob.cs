@@ -30,14 +30,18 @@ public class ZenvirixAdsManagerAdmob : ZenvirixAdsManagerAbstract
 	}
 	
 	/// <summary>
-	/// Calls Destroy without null checks and leaves the references set, so InitAdsense will not
+	/// Destroys the ads that exist and clears the references, so InitAdsense will
 	/// recreate them.
 	/// </summary>
 	public override void DestroyAdsense()
 	{
-		SceneProperties.bannerViewPlayScreen.Destroy();
-		SceneProperties.bannerViewLoadingScreen.Destroy();
-		SceneProperties.interstitialFinishGame.Destroy();
+		DestroyBannerPlayScreen();
+		DestroyBannerLoadingScreen();
+		if( SceneProperties.interstitialFinishGame != null )
+		{
+			SceneProperties.interstitialFinishGame.Destroy();
+			SceneProperties.interstitialFinishGame = null;
+		}
 	}
 
 	public override void ShowInterstitialBanner ()
@@ -50,8 +54,8 @@ public class ZenvirixAdsManagerAdmob : ZenvirixAdsManagerAbstract
 		}
 		if( SceneProperties.interstitialFinishGame.IsLoaded() )
 		{
-			// Both banners are hidden before the full-screen ad, but their IsShow flags stay true,
-			// so a later Show call for that screen is skipped.
+			// Both banners are hidden before the full-screen ad and their IsShow flags cleared,
+			// so a later Show call for that screen shows it again.
 			if( SceneProperties.bannerViewLoadingScreen != null )
 			{
 				SceneProperties.bannerViewLoadingScreen.Hide ();
@@ -61,6 +65,8 @@ public class ZenvirixAdsManagerAdmob : ZenvirixAdsManagerAbstract
 			{
 				SceneProperties.bannerViewPlayScreen.Hide ();
 			}
+			SceneProperties.IsShowBannerLoadingScreen = false;
+			SceneProperties.IsShowBannerPlayScreen = false;
 			
 			SceneProperties.interstitialFinishGame.Show ();
 		}
@@ -153,11 +159,13 @@ public class ZenvirixAdsManagerAdmob : ZenvirixAdsManagerAbstract
 		}
 		
 		// A new or existing play banner is shown only during gameplay and hidden otherwise; this
-		// does not update IsShowBannerPlayScreen.
+		// also updates IsShowBannerPlayScreen.
 		if (SceneProperties.IsGamePlay) {
 			SceneProperties.bannerViewPlayScreen.Show ();
+			SceneProperties.IsShowBannerPlayScreen = true;
 		} else {
 			SceneProperties.bannerViewPlayScreen.Hide();			
+			SceneProperties.IsShowBannerPlayScreen = false;
 		}
 	}
 	
@@ -186,6 +194,11 @@ public class ZenvirixAdsManagerAdmob : ZenvirixAdsManagerAbstract
 		};
 		// Called when an ad request failed to load.
 		interstitial.AdFailedToLoad += (sender, args) => {
+			if (SceneProperties.interstitialFinishGame == interstitial)
+			{
+				interstitial.Destroy ();
+				SceneProperties.interstitialFinishGame = null;
+			}
 		};
 		// Called when an ad is shown.
 		interstitial.AdOpened += (sender, args) => {
