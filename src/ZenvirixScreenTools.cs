@@ -1,6 +1,7 @@
 using UnityEngine;
 using System;
 using System.Collections;
+using System.Collections.Generic;
 
 /// <summary>
 /// Coroutine helpers that fade tk2d sprites and text. The IEnumerator methods run only when passed
@@ -102,32 +103,49 @@ public class ZenvirixScreenTools{
        			tk2dClippedSprite[] tk2dClipColl = pObjectParent.GetComponentsInChildren<tk2dClippedSprite>();
         		tk2dSlicedSprite[] tk2dSliceColl = pObjectParent.GetComponentsInChildren<tk2dSlicedSprite>();
         		tk2dTextMesh[] tk2dTextMestColl = pObjectParent.GetComponentsInChildren<tk2dTextMesh>();
+        		List<IEnumerator> fades = new List<IEnumerator>();
         		if (tk2dSpriteColl != null && tk2dSpriteColl.Length > 0)
         		{
                 	foreach (var sprite in tk2dSpriteColl)
                 	{
-                    	OpaqueScreenSprite(sprite,aTime,isRemove,pColor);
+                    	fades.Add(OpaqueScreenSprite(sprite,aTime,isRemove,pColor));
                 	}
         		}
         		if (tk2dClipColl != null && tk2dClipColl.Length > 0)
         		{
                 	foreach (var sprite in tk2dClipColl)
                 	{    
-                    	OpaqueScreenClipSprite(sprite,aTime,isRemove,pColor);
+                    	fades.Add(OpaqueScreenClipSprite(sprite,aTime,isRemove,pColor));
                 	}
         		}
         		if (tk2dSliceColl != null && tk2dSliceColl.Length > 0)
         		{
                 	foreach (var sprite in tk2dSliceColl)
 	                {
-                    	OpaqueScreenSlicedSprite(sprite,aTime,isRemove,pColor);
+                    	fades.Add(OpaqueScreenSlicedSprite(sprite,aTime,isRemove,pColor));
                 	}
         		}
         		if (tk2dTextMestColl != null && tk2dTextMestColl.Length > 0)
         		{
                 	foreach (var sprite in tk2dTextMestColl)
                 	{
-                    	OpaqueScreenText(sprite,aTime,isRemove,pColor);
+                    	fades.Add(OpaqueScreenText(sprite,aTime,isRemove,pColor));
+                	}
+        		}
+        		bool running = true;
+        		while (running)
+        		{
+                	running = false;
+                	foreach (IEnumerator fade in fades)
+                	{
+                    	if (fade.MoveNext())
+                    	{
+                        	running = true;
+                    	}
+                	}
+                	if (running)
+                	{
+                    	yield return null;
                 	}
         		}
         		if (delegateAction != null)
