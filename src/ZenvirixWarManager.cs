@@ -393,7 +393,7 @@ public class ZenvirixWarManager : AbstractZenvirixManager
 
     /// <summary>
     /// Counts seconds and swaps day and night. Only WAR levels advance the clock; on other levels
-    /// this loop yields nothing and so never returns control within the frame.
+    /// this loop waits one frame at a time.
     /// </summary>
     public IEnumerator WarRoutinesDay()
     {
@@ -426,13 +426,17 @@ public class ZenvirixWarManager : AbstractZenvirixManager
 
                 yield return null;
             }
+            else
+            {
+                yield return null;
+            }
         }
     }
 
     /// <summary>
     /// Each loop starts one command coroutine per unit, one frame apart, then both castles, then
-    /// waits refreshTime. Once the game is over, every unit is removed. The loop spins without
-    /// yielding until initFlag is set.
+    /// waits refreshTime. Once the game is over, every unit is removed. The loop waits one frame
+    /// at a time until initFlag is set.
     /// </summary>
     public IEnumerator WarRoutines()
     {
@@ -466,6 +470,10 @@ public class ZenvirixWarManager : AbstractZenvirixManager
                 }
                 
                 yield return new WaitForSeconds(refreshTime);
+            }
+            else
+            {
+                yield return null;
             }
         }
 
