@@ -40,7 +40,7 @@ public class AttackerNaitopediaData : AbstractListData
 				if (!init) {
 						init = true;
 						itemStride = prefabItem.GetMaxBounds ().y - prefabItem.GetMinBounds ().y;
-						maxVisibleItems = Mathf.CeilToInt (scrollableArea.ContentLength / itemStride);
+						maxVisibleItems = Mathf.CeilToInt (scrollableArea.VisibleAreaLength / (itemStride * scalaFactor)) + 1;
 						naLabel = transform.FindChild ("NALabel").GetComponent<tk2dTextMesh> ();
 
 						float itemOffset = 0f;
