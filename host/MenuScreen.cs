@@ -39,7 +39,7 @@ public static class MenuScreen
 		Text ("Message", Obj ("Panel", Obj ("Tooltip", Room<R_LoadingScreen> ("R_LoadingScreen", false).gameObject)));
 		Room<R_NaitopediaCustom> ("R_NaitopediaCustom", false);
 
-		// Online jobs (issue 13): the Everyplay panel (set up once, then kept), and the data update that Clear Cache asks for.
+		// The Everyplay panel (set up once, then kept), and the data update that Clear Cache asks for.
 		if (SceneProperties.naitoRecording == null) {
 			NaitoEveryplay every = Add<NaitoEveryplay> ("EveryplayPanel");
 			foreach (string b in new[] { "Everyplay", "Record", "ResumePause", "WatchReplay", "Screenshot", "Sharing" })
@@ -135,7 +135,7 @@ public static class MenuScreen
 		m.puzzleManager.backgroundList = new Texture2D[] { new Texture2D (1, 1), new Texture2D (1, 1), new Texture2D (1, 1), new Texture2D (1, 1), new Texture2D (1, 1) };
 		m.warManager = Add<ZenvirixWarManager> ("WarManager", root);
 		WarScene.Assets (m.warManager);
-		// Online jobs (issue 13): the ad unit ids set in the inspector.
+		// The ad unit ids set in the inspector.
 		m.admobManager.adUnitIdPlayScreen = "PlayScreenBanner";
 		m.admobManager.adUnitIdLoadingScreen = "LoadingScreenBanner";
 		m.admobManager.adUnitIdInterstitialScreen = "FinishGameInterstitial";
@@ -167,7 +167,7 @@ public static class MenuScreen
 		Button ("InboxButton", g, t, "OnClickInbox");
 		Button ("AvatarButton", g, t, "OnAvatarClick");
 		Button ("StatusText", g, t, "HideStatusText").gameObject.AddComponent<tk2dTextMesh> ();
-		Button ("FacebookButton", g, t, "SignInFacebook");   // Online jobs (issue 13): the title's Facebook login
+		Button ("FacebookButton", g, t, "SignInFacebook");   // the title's Facebook login
 		t.staticNavigators = new[] { t.startButton };
 		return t;
 	}
@@ -201,7 +201,7 @@ public static class MenuScreen
 		stage.avatarIcon = Obj ("Avatar", g);
 		Button ("AvatarButton", g, stage, "OnAvatarClick");
 		stage.starAnimation = Add<OpenStarAnimation> ("OpenStarAnimation", Prefabs);
-		// Job 4 (map): the star burst and its fireworks when the next level opens.
+		// The map: the star burst and its fireworks when the next level opens.
 		stage.starAnimation.gameObject.AddComponent<ParticleSystem> ();
 		stage.starAnimation.animationFirework = Add<FireworkAnimation> ("Firework", Prefabs);
 		stage.starAnimation.animationFirework.gameObject.AddComponent<tk2dSpriteAnimator> ();
@@ -284,7 +284,7 @@ public static class MenuScreen
 		general.generalList.prefabItem = row;
 		Button ("HelpButton", general.gameObject, general, "HelpButtonClick");
 
-		// Shops (issue 12): the slot bars take taps, each row has its detail button, hero and defender rows read "Upgrade".
+		// Shops: the slot bars take taps, each row has its detail button, hero and defender rows read "Upgrade".
 		hero.menuPanel.canClick = hero.menuPanel.useCollider2D = item.menuPanel.canClick = item.menuPanel.useCollider2D = true;
 		foreach (tk2dUILayout r in new[] { hero.itemList.prefabItem, item.itemList.prefabItem, defender.defenderList.prefabItem, general.generalList.prefabItem }) {
 			AbstractDataPanel panel = r.GetComponent<AbstractDataPanel> ();
@@ -352,7 +352,7 @@ public static class MenuScreen
 		foreach (string g in new[] { "MainGoal", "MiniGoal1", "MiniGoal2", "MiniGoal3" })
 			Add<GoalPanel> (g, goals);
 		LeaderBoardPanel board = Add<LeaderBoardPanel> ("LeaderBoard", m);
-		Button ("GPGLeaderboard", m, board, "ShowAllScore");   // Online jobs (issue 13): the Google Play leaderboard of the level
+		Button ("GPGLeaderboard", m, board, "ShowAllScore");   // the Google Play leaderboard of the level
 		Button ("CheckboxButton", Add<tk2dUIToggleControl> ("EveryplayCheckbox", m).gameObject, mission, "CheckboxTrigger");
 		GameObject every = Obj ("EveryplayPanel", m);
 		Button ("ReplayButton", every, mission, "ShowReplayEveryplay");
@@ -382,14 +382,14 @@ public static class MenuScreen
 		Button ("RetryButton", Obj ("ConnectionFailed", connection.gameObject), connection, "OnRetryClick");
 
 		BuyListAlert buyList = A<BuyListAlert> ("BuyListAlert");
-		// Shops (issue 12): one row per pack of a kind in buydata.xml (3 coin packs, 3 gem packs), each with its buy button.
+		// Shops: one row per pack of a kind in buydata.xml (3 coin packs, 3 gem packs), each with its buy button.
 		for (int i = 1; i <= 3; i++) {
 			BuyList pack = Add<BuyList> ("BuyList" + i, buyList.gameObject);
 			Button ("BuyButton", pack.gameObject, pack, "OnBuyClick");
 		}
 
 		SelectSlotAlert slot = A<SelectSlotAlert> ("SelectSlotAlert");
-		// Shops (issue 12): the slot picker's panels take taps.
+		// Shops: the slot picker's panels take taps.
 		foreach (AbstractSlotPanel p in new AbstractSlotPanel[] { Add<ItemMenuPanel> ("SlotItemPanel", slot.gameObject), Add<TileMenuPanel> ("SlotTilePanel", slot.gameObject), Add<AttackerMenuPanel> ("SlotAttackerPanel", slot.gameObject) })
 			p.canClick = p.useCollider2D = true;
 		slot.templateIconTile = mission.templateIconTile;

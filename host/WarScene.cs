@@ -35,7 +35,7 @@ public static class WarScene
 		check.warMarking = marking;
 		check.itemPanel = items;
 		marking.selectedCamera = check.GetComponent<Camera> ();
-		// Job 7: the check camera sees the whole field, touch (640 + 20 * x, 360) is the field's x; the menu switch for the items.
+		// The check camera sees the whole field, touch (640 + 20 * x, 360) is the field's x; the menu switch for the items.
 		check.GetComponent<Camera> ().orthographicSize = 18f;
 		check.transform.position = new Vector3 (0f, 2f, -10f);
 		check.GetComponent<BoxCollider2D> ().size = new Vector2 (72f, 40f);
@@ -47,7 +47,7 @@ public static class WarScene
 		AttackerDefender mage = Defender<AttackerDefender> ("MageDefender", fore);
 		MecanicDefender mechanic = Add<MecanicDefender> ("MecanicDefender", fore);
 		mechanic.effectHit = Effect ("EffectHitMecanic");
-		// Job 7: the defenders stand by the hero castle; the mechanic's tool swings, fades and goes back to the pool.
+		// The defenders stand by the hero castle; the mechanic's tool swings, fades and goes back to the pool.
 		archer.transform.position = new Vector3 (-28f, 3f, 0f);
 		mage.transform.position = new Vector3 (-27f, 3f, 0f);
 		mechanic.transform.position = new Vector3 (-30f, 0f, 0f);
@@ -65,7 +65,7 @@ public static class WarScene
 	{
 		T d = Add<T> (name, parent);
 		d.gameObject.AddComponent<CircleCollider2D> ();
-		d.gameObject.AddComponent<Rigidbody2D> ();   // Job 7: the range circle meets bodies only if one side has a rigidbody
+		d.gameObject.AddComponent<Rigidbody2D> ();   // the range circle meets bodies only if one side has a rigidbody
 		d.gameObject.AddComponent<tk2dSpriteAnimator> ();
 		d.effectHit = Effect ("EffectHit" + name);
 		d.currentItemData = Item<Range> ("Arrow" + name);
@@ -88,13 +88,13 @@ public static class WarScene
 		foreach (Match m in Regex.Matches (Data (DataFiles.Building), "<TeltariaObject id=\"(\\d+)\"[^>]*avatar=\"(\\w+)\"")) {
 			SpriteController castle = Sprite (m.Groups[2].Value, "Building");
 			bool hero = m.Groups[2].Value.StartsWith ("Hero");
-			castle.transform.localPosition = new Vector3 (hero ? -32f : 32f, 15f, 0f);   // Job 7: see Sprite
+			castle.transform.localPosition = new Vector3 (hero ? -32f : 32f, 15f, 0f);   // see Sprite
 			if (hero)
 				war.heroCastlePrefab = castle;
 			else
 				castles.Add (castle);
 		}
-		// Two-player battle (issue 13): online the enemy castle is model 4 of the scene's five castle models.
+		// Two-player battle: online the enemy castle is model 4 of the scene's five castle models.
 		while (castles.Count < 5) {
 			castles.Add (Sprite ("EnemyCastle" + (castles.Count + 1), "Building"));
 			castles[castles.Count - 1].transform.localPosition = castles[0].transform.localPosition;
@@ -106,7 +106,7 @@ public static class WarScene
 			string n = t.ToString ();
 			if (t == Char_ItemType.None)
 				continue;
-			// Job 7: the item bar's gale, ice blast and lightning strike the touched spot; its big blast falls there.
+			// The item bar's gale, ice blast and lightning strike the touched spot; its big blast falls there.
 			if (t == Char_ItemType.Push || t == Char_ItemType.Punch || t == Char_ItemType.Slash)
 				skills.Add (Item<Melee> (n, 4f));
 			else if (t == Char_ItemType.Wind || t == Char_ItemType.IceBlast || t == Char_ItemType.Lighting)
@@ -120,7 +120,7 @@ public static class WarScene
 		war.skillEffectCollections = skills.ToArray ();
 		war.effectHitPrefab = Effect ("EffectHit");
 		war.effectSummonSlot = Effect ("EffectSummonSlot");
-		// Job 7: the units' skill and hit effects (LifespanSkill returns them to the pool), shown at a child of the unit.
+		// The units' skill and hit effects (LifespanSkill returns them to the pool), shown at a child of the unit.
 		war.effectHitPrefab.AddComponent<LifespanSkill> ();
 		foreach (SpriteController[] units in new[] { war.listHero, war.listMonsters })
 			foreach (SpriteController unit in units) {
@@ -177,7 +177,7 @@ public static class WarScene
 		GameObject ground = Obj ("EnemyAndGroundCheck", colliders);
 		ground.AddComponent<EnemyAndGroundCheckController> ();
 		BoxCollider2D groundBox = ground.AddComponent<BoxCollider2D> ();
-		// Job 7: bodies on layer "Body" (what units and items look for), feet on "Ground" (where thrown items land).
+		// Bodies on layer "Body" (what units and items look for), feet on "Ground" (where thrown items land).
 		body.layer = LayerMask.NameToLayer ("Body");
 		ground.tag = "Ground";
 		ground.layer = LayerMask.NameToLayer ("Ground");
@@ -193,7 +193,7 @@ public static class WarScene
 		return s;
 	}
 
-	// Job 7: a skill item. Melee and thrown ones strike where their target stands and hit every body within half their width;
+	// A skill item. Melee and thrown ones strike where their target stands and hit every body within half their width;
 	// thrown ones fall from a little above until they meet feet; shots fly to their target.
 	static T Item<T> (string name, float width = 1f) where T : AbstractItems
 	{

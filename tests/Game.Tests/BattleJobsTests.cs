@@ -2,7 +2,7 @@ using System.Text.RegularExpressions;
 
 namespace Game.Tests;
 
-/// Job 9: the two-player battle in Google Play Games' real-time room, whose stand-in opponent sends back as its own
+/// The two-player battle in Google Play Games' real-time room, whose stand-in opponent sends back as its own
 /// whatever the player sends. 2-Player opens with the general "Castle" (7): level 3's reward.
 public class BattleJobsTests : IClassFixture<BattleJobsTests.CastleSave>
 {

@@ -2,7 +2,7 @@ using System.Text.RegularExpressions;
 
 namespace Game.Tests;
 
-/// The menu screen's jobs: settings and help (Job 16), tutorials (Job 24), Naitopedia (Job 15).
+/// The menu screen's jobs: settings and help, tutorials, Naitopedia.
 public class MenuJobsTests : IClassFixture<BattleJobsTests.CastleSave>
 {
 	internal const string Settings = "click HUDCamera/SlotBottom/SettingButton\nwait 2\n";
@@ -109,7 +109,7 @@ public class MenuJobsTests : IClassFixture<BattleJobsTests.CastleSave>
 	}
 }
 
-/// Jobs that hang on the wall clock: the daily reward (Job 3) and hearts (Job 20). A later day or hour is the
+/// Jobs that hang on the wall clock: the daily reward and hearts. A later day or hour is the
 /// device clock moving on: each start runs in its own time zone (TZ), read by the game's DateTime.Now. TZ is set
 /// for the host processes, so these tests run alone.
 [CollectionDefinition ("Clock", DisableParallelization = true)]

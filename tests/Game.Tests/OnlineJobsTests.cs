@@ -2,8 +2,7 @@ using System.Text.RegularExpressions;
 
 namespace Game.Tests;
 
-/// The online jobs (issue 13): vouchers (Job 17), Facebook (18), Google Play (19), ads (22), Everyplay (23),
-/// announcements (24) and the data update; the game server is the one the host starts.
+/// The online jobs: vouchers, Facebook, Google Play, ads, Everyplay, announcements and the data update; the game server is the one the host starts.
 public class OnlineJobsTests
 {
 	internal const string Alert = "click HUDCamera/AlertMessage/";
@@ -152,7 +151,7 @@ public class OnlineJobsTests
 	}
 }
 
-/// Facebook (Job 18): each start signs in the player its settings name (GAME_PLAYER_NAME, GAME_PLAYER_ID, GAME_FRIENDS),
+/// Facebook: each start signs in the player its settings name (GAME_PLAYER_NAME, GAME_PLAYER_ID, GAME_FRIENDS),
 /// and a day later is the device clock moving on (TZ, as in MenuJobsClockTests); these are set for the host process, so the
 /// tests of this collection run alone.
 [CollectionDefinition ("Players", DisableParallelization = true)]

@@ -1,6 +1,6 @@
 namespace Game.Tests;
 
-/// Job 1 and 2: the loading screen, the first-run story, the title and quitting.
+/// The loading screen, the first-run story, the title and quitting.
 public class StartTests
 {
 	[Fact]

@@ -2,7 +2,7 @@ using System.Text.RegularExpressions;
 
 namespace Game.Tests;
 
-/// Job 7: a war level. A new player wins puzzle levels 1 and 2, redeems the server's welcome voucher (levels 1 and 2 do not
+/// A war level. A new player wins puzzle levels 1 and 2, redeems the server's welcome voucher (levels 1 and 2 do not
 /// always pay the 200 coins of a Gale), buys a Gale in the item shop and puts it on the item bar, sets the Swordman on cloud
 /// tiles in the hero room and plays level 3, the first war level.
 public class WarJobsTests
