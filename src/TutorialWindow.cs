@@ -69,7 +69,7 @@ public class TutorialWindow : MonoBehaviour {
 
         // Cari tutorial yang belum show
         while(index<data.Count){
-            if (ignoreData || !ZenvirixNaitoManager.Instance.dataManager.CanShowTutorial(data[index].Id)) {
+            if (ignoreData || !ZenvirixNaitoManager.Instance.dataManager.HasShownTutorial(data[index].Id)) {
                 isShow = true;
 
                 ZenvirixNaitoManager.Instance.eventManager.AudioScript.playSound(PlayFx.FX_Poof);

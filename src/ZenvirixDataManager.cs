@@ -391,7 +391,7 @@ public class ZenvirixDataManager : AbstractZenvirixManager
         }
     }
 
-    public bool CanShowTutorial(String key)
+    public bool HasShownTutorial(String key)
     {
         if(naitoData.TutorialShow.ContainsKey(key)){
             return naitoData.TutorialShow[key];
