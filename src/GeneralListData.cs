@@ -40,7 +40,7 @@ public class GeneralListData : AbstractListData{
 			itemStride = 3.05f;
 			// Pool size is the visible length over the stride plus one, so a partly shown row at
 			// each edge still has an object; e.g. length 10 / 3.05 rounds up to 4, plus 1 gives 5.
-			maxVisibleItems = (int)(Mathf.CeilToInt (scrollableArea.VisibleAreaLength / itemStride) + 1);
+			maxVisibleItems = Mathf.CeilToInt (scrollableArea.VisibleAreaLength / itemStride) + 1;
 
 			//added from ListDataContinueMode
 			float currentPos = 0;

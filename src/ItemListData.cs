@@ -35,7 +35,7 @@ public class ItemListData : AbstractListData {
 			init = true;
 			itemStride = 3.05f;
 			// Pool size is visible length over stride, rounded up, plus one for partly shown rows.
-			maxVisibleItems = (int)(Mathf.CeilToInt (scrollableArea.VisibleAreaLength / itemStride) + 1);
+			maxVisibleItems = Mathf.CeilToInt (scrollableArea.VisibleAreaLength / itemStride) + 1;
 
 			//added from ListDataContinueMode
 			float currentPos = 0;
