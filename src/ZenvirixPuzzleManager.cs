@@ -439,8 +439,8 @@ public class ZenvirixPuzzleManager : AbstractZenvirixManager
 			{
 				// Battle routines start here, not when the level is enabled, so they run only
 				// after "GO!". Only defenders that are active get their schedules started.
-				StartCoroutine(ZenvirixNaitoManager.Instance.warManager.WarRoutines());
-				StartCoroutine(ZenvirixNaitoManager.Instance.warManager.WarRoutinesDay());
+				ZenvirixNaitoManager.Instance.warManager.StartCoroutine("WarRoutines");
+				ZenvirixNaitoManager.Instance.warManager.StartCoroutine("WarRoutinesDay");
 
 				if(ZenvirixNaitoManager.Instance.warManager.arrowDefender.gameObject.activeSelf){
 					ZenvirixNaitoManager.Instance.warManager.arrowDefender.RunSchedule();

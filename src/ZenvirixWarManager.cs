@@ -387,8 +387,8 @@ public class ZenvirixWarManager : AbstractZenvirixManager
 
     protected override void OnDisableManager()
     {
-        StopCoroutine(WarRoutines());
-        StopCoroutine(WarRoutinesDay());
+        StopCoroutine("WarRoutines");
+        StopCoroutine("WarRoutinesDay");
     }
 
     /// <summary>
@@ -578,8 +578,8 @@ public class ZenvirixWarManager : AbstractZenvirixManager
         CreateHeroCastle();
         enemyCastle.ResetCastle();
 
-        StartCoroutine(ZenvirixNaitoManager.Instance.warManager.WarRoutines());
-        StartCoroutine(ZenvirixNaitoManager.Instance.warManager.WarRoutinesDay());
+        ZenvirixNaitoManager.Instance.warManager.StartCoroutine("WarRoutines");
+        ZenvirixNaitoManager.Instance.warManager.StartCoroutine("WarRoutinesDay");
 
         //start defender
         if (ZenvirixNaitoManager.Instance.warManager.arrowDefender.gameObject.activeSelf)

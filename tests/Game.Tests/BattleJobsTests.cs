@@ -60,6 +60,23 @@ public class BattleJobsTests : IClassFixture<BattleJobsTests.CastleSave>
 		this.save = save;
 	}
 
+	// A war left by Quit right after "GO!" keeps its day clock running until a puzzle level disables the war manager. The next
+	// war, left alone until it is lost (about 50 s), then counts the day from where the first one left it: night comes after
+	// some 80 s, not before the castle falls. The save has two hearts: 11 s of the device clock give the third back.
+	[Fact]
+	public void AWarLeftByQuitStopsItsDayClockWhenAPuzzleLevelStarts ()
+	{
+		const string Quit = "key Escape\nwait 2\nclick NaitoMenu/ScrollableArea/Content/PauseMenuPanel/SLOT_PAUSE_QuitPause/Avatar\nwait 1\n"
+			+ Alert + "ConfirmAlert(Clone)/YesButton\nwait 10\n";
+		using var player = new Player (save.Copy ());
+		string left = player.Do ("wait 5\nclick R_TitleScreen/StartButton\nwait 8\n" + HostRunner.OpenLevel (3, offerWait: 3) + "wait 1\n" + Quit
+			+ HostRunner.OpenLevel (1, offerWait: 3) + Quit);
+		Thread.Sleep (11000);
+		string next = player.Do ("wait 1\n" + HostRunner.OpenLevel (3, offerWait: 3) + "wait 70\nshow");
+		Assert.Contains ("StatusIcon: YOU LOSE!", next);
+		Assert.DoesNotContain ("nightFx", left + next);
+	}
+
 	// The lobby from the title: a bet of 40, Ready, the countdown, the war's goal closed.
 	static string Lobby (string chat = "")
 	{
