@@ -59,7 +59,7 @@ public class SettingCollections {
 
 			// The values array must list the key first and follow the order of the column names,
 			// because SaveData drops values[0] on update and binds the id last.
-			SaveData(getCurrentDefender(cDefender.Id) != null, "CurrentDataDefender", new string[]{
+			SaveData(getCurrentDefender(cDefender.Id, connection) != null, "CurrentDataDefender", new string[]{
 				"id", "isLocked", "currentLevel"
 			}, new object[]{
 				cDefender.Id,
@@ -69,7 +69,7 @@ public class SettingCollections {
 		} else if (pValue is CurrentDataGeneral) {
 			CurrentDataGeneral cGeneral = pValue as CurrentDataGeneral;
 			
-			SaveData(getCurrentGeneral(cGeneral.Id) != null, "CurrentDataGeneral", new string[]{
+			SaveData(getCurrentGeneral(cGeneral.Id, connection) != null, "CurrentDataGeneral", new string[]{
 				"id", "isLocked", "currentLevel"
 			}, new object[]{
 				cGeneral.Id,
@@ -79,7 +79,7 @@ public class SettingCollections {
 		} else if (pValue is CurrentDataHero) {
 			CurrentDataHero cHero = pValue as CurrentDataHero;
 			
-			SaveData(getCurrentHero(cHero.Id) != null, "CurrentDataHero", new string[]{
+			SaveData(getCurrentHero(cHero.Id, connection) != null, "CurrentDataHero", new string[]{
 				"id", "isLocked", "currentLevel", "enableHero"
 			}, new object[]{
 				cHero.Id,
@@ -90,7 +90,7 @@ public class SettingCollections {
 		} else if (pValue is CurrentDataItem) {
 			CurrentDataItem cItem = pValue as CurrentDataItem;
 			
-			SaveData(getCurrentItem(cItem.Id) != null, "CurrentDataItem", new string[]{
+			SaveData(getCurrentItem(cItem.Id, connection) != null, "CurrentDataItem", new string[]{
 				"id", "isLocked", "quantity"
 			}, new object[]{
 				cItem.Id,
@@ -102,7 +102,7 @@ public class SettingCollections {
 			CurrentDataLevel cLevel = pValue as CurrentDataLevel;
 
 			// Levels are keyed by id plus group type, so the same id can exist once per type.
-			CurrentDataLevel dbLevel = getCurrentLevel(cLevel.Id, cLevel.GroupType);
+			CurrentDataLevel dbLevel = getCurrentLevel(cLevel.Id, cLevel.GroupType, connection);
 			bool isUpdate = (dbLevel != null);
 			// The copy starts as not opened and not completed. On insert it keeps those false
 			// values; on update they come from the stored row.
@@ -176,14 +176,14 @@ public class SettingCollections {
 					ZenvirixTools.GetName(insertLevel.GroupType)
 				};
 
-				DBAccess.ConnectionConfig.ExecuteNonQuery(query, p);
+				(connection ?? DBAccess.ConnectionConfig).ExecuteNonQuery(query, p);
 			}
 
 
 		} else if (pValue is CurrentDataMonster) {
 			CurrentDataMonster cMonster = pValue as CurrentDataMonster;
 			
-			SaveData(getCurrentMonster(cMonster.Id) != null, "CurrentDataMonster", new string[]{
+			SaveData(getCurrentMonster(cMonster.Id, connection) != null, "CurrentDataMonster", new string[]{
 				"id", "isLocked", "kill", "firstSeen"
 			}, new object[]{
 				cMonster.Id,
@@ -194,7 +194,7 @@ public class SettingCollections {
 		} else if (pValue is CurrentDataMonsterBuilding) {
 			CurrentDataMonsterBuilding cMonsterBuilding = pValue as CurrentDataMonsterBuilding;
 			
-			SaveData(getCurrentMonsterBuilding(cMonsterBuilding.Id) != null, "CurrentDataMonsterBuilding", new string[]{
+			SaveData(getCurrentMonsterBuilding(cMonsterBuilding.Id, connection) != null, "CurrentDataMonsterBuilding", new string[]{
 				"id", "isLocked", "kill", "firstSeen"
 			}, new object[]{
 				cMonsterBuilding.Id,
@@ -205,7 +205,7 @@ public class SettingCollections {
 		} else if (pValue is CurrentDataTransactions) {
 			CurrentDataTransactions cTrx = pValue as CurrentDataTransactions;
 			
-			SaveData(getCurrentDataTransactions(cTrx.Id) != null, "CurrentDataTransactions", new string[]{
+			SaveData(getCurrentDataTransactions(cTrx.Id, connection) != null, "CurrentDataTransactions", new string[]{
 				"id", "isLocked", "currency", "isUsed", "totalValue", "trxDate"
 			}, new object[]{
 				cTrx.Id,
@@ -291,8 +291,8 @@ public class SettingCollections {
 	/// <summary>
 	/// Returns the first row whose id matches under LIKE, or null when none match.
 	/// </summary>
-	public CurrentDataItem getCurrentItem(string id) {
-		List<CurrentDataItem> result = ListCurrentItem(id);
+	public CurrentDataItem getCurrentItem(string id, SqliteDatabase connection = null) {
+		List<CurrentDataItem> result = ListCurrentItem(id, connection);
 		if (result != null && result.Count > 0) {
 			return result[0];
 		}
@@ -300,16 +300,16 @@ public class SettingCollections {
 		return null;
 	}
 
-	public CurrentDataHero getCurrentHero(string id) {
-		List<CurrentDataHero> result = ListCurrentHero(id);
+	public CurrentDataHero getCurrentHero(string id, SqliteDatabase connection = null) {
+		List<CurrentDataHero> result = ListCurrentHero(id, connection);
 		if (result != null && result.Count > 0) {
 			return result[0];
 		}
 		
 		return null;
 	}
-	public CurrentDataDefender getCurrentDefender(string id) {
-		List<CurrentDataDefender> result = ListCurrentDefender(id);
+	public CurrentDataDefender getCurrentDefender(string id, SqliteDatabase connection = null) {
+		List<CurrentDataDefender> result = ListCurrentDefender(id, connection);
 		if (result != null && result.Count > 0) {
 			return result[0];
 		}
@@ -317,25 +317,16 @@ public class SettingCollections {
 		return null;
 	}
 
-	public CurrentDataGeneral getCurrentGeneral(string id) {
-		List<CurrentDataGeneral> result = ListCurrentGeneral(id);
+	public CurrentDataGeneral getCurrentGeneral(string id, SqliteDatabase connection = null) {
+		List<CurrentDataGeneral> result = ListCurrentGeneral(id, connection);
 		if (result != null && result.Count > 0) {
 			return result[0];
 		}
 		
 		return null;
 	}
-	public CurrentDataLevel getCurrentLevel(string id, Level_Type type) {
-		List<CurrentDataLevel> result = ListCurrentLevel(id, type);
-		if (result != null && result.Count > 0) {
-			return result[0];
-		}
-		
-		return null;
-	}
-	
-	public CurrentDataMonster getCurrentMonster(string id) {
-		List<CurrentDataMonster> result = ListCurrentMonster(id);
+	public CurrentDataLevel getCurrentLevel(string id, Level_Type type, SqliteDatabase connection = null) {
+		List<CurrentDataLevel> result = ListCurrentLevel(id, type, connection);
 		if (result != null && result.Count > 0) {
 			return result[0];
 		}
@@ -343,8 +334,8 @@ public class SettingCollections {
 		return null;
 	}
 	
-	public CurrentDataMonsterBuilding getCurrentMonsterBuilding(string id) {
-		List<CurrentDataMonsterBuilding> result = ListCurrentMonsterBuilding(id);
+	public CurrentDataMonster getCurrentMonster(string id, SqliteDatabase connection = null) {
+		List<CurrentDataMonster> result = ListCurrentMonster(id, connection);
 		if (result != null && result.Count > 0) {
 			return result[0];
 		}
@@ -352,8 +343,17 @@ public class SettingCollections {
 		return null;
 	}
 	
-	public CurrentDataTransactions getCurrentDataTransactions(string id) {
-		List<CurrentDataTransactions> result = ListCurrentDataTransactions(id);
+	public CurrentDataMonsterBuilding getCurrentMonsterBuilding(string id, SqliteDatabase connection = null) {
+		List<CurrentDataMonsterBuilding> result = ListCurrentMonsterBuilding(id, connection);
+		if (result != null && result.Count > 0) {
+			return result[0];
+		}
+		
+		return null;
+	}
+	
+	public CurrentDataTransactions getCurrentDataTransactions(string id, SqliteDatabase connection = null) {
+		List<CurrentDataTransactions> result = ListCurrentDataTransactions(id, connection);
 		if (result != null && result.Count > 0) {
 			return result[0];
 		}
