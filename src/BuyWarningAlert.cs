@@ -133,7 +133,7 @@ public class BuyWarningAlert : AbstractAlertMessage
 						}
 						else
 						{
-							price.text = ((HeroBuyData)(object)pData).UpgradePrice.ToString();
+							price.text = ((DefenderBuyData)pData).UpgradePrice.ToString();
 						}
 						value.gameObject.SetActive (false);
 						avatarIcon.scale = new Vector3 (8.0f, 8.0f, 0.1f);
