@@ -142,22 +142,22 @@ public class ZenvirixNaitoManager : MonoBehaviour {
 	public void SetupAdmobManager() {
 		if (admobManager != null) {
             admobManager.EnableMe ();
+            DontDestroyOnLoad (admobManager.gameObject);
         }
-        DontDestroyOnLoad (admobManager.gameObject);
     }
     
 	public void SetupDataManager() {
 		if (dataManager != null) {
             dataManager.EnableMe ();
+            DontDestroyOnLoad (dataManager.gameObject);
         }
-        DontDestroyOnLoad (dataManager.gameObject);
     }
     
 	public void SetupEventManager() {
 		if (eventManager != null) {
             eventManager.EnableMe ();
+            DontDestroyOnLoad (eventManager.gameObject);
         }
-        DontDestroyOnLoad (eventManager.gameObject);
     }
     
     public void SetupPaymentManager()
@@ -172,15 +172,15 @@ public class ZenvirixNaitoManager : MonoBehaviour {
 	public void SetupPuzzleManager() {
 		if (puzzleManager != null) {
             puzzleManager.EnableMe ();
+            DontDestroyOnLoad (puzzleManager.gameObject);
         }
-        DontDestroyOnLoad (puzzleManager.gameObject);
     }
     
 	public void SetupWarManager() {
 		if (warManager != null) {
             warManager.EnableMe ();
+            DontDestroyOnLoad (warManager.gameObject);
         }
-        DontDestroyOnLoad (warManager.gameObject);
     }
 	
 	private void Update() {
