@@ -70,12 +70,11 @@ public class GeneralSettingAlert : AbstractAlertMessage {
 
 	private void OnSoundSettingsClick () {
 		ZenvirixNaitoManager.Instance.eventManager.AudioScript.playSound(PlayFx.CLICK);
-		// The FX branch is the reverse of the music branch: an on toggle sends FX_OFF.
 		ZenvirixNaitoManager.Instance.dataManager.SoundEffectActive = soundToggle.IsOn;
 		if(soundToggle.IsOn)
-			myMaster.slaveClick (soundButtonType.FX_OFF);
-		else
 			myMaster.slaveClick (soundButtonType.FX_ON);
+		else
+			myMaster.slaveClick (soundButtonType.FX_OFF);
 	}
 	
 	private void OnNotificationSettingsClick () {

@@ -106,13 +106,11 @@ public class PauseMenuPanel : AbstractSlotPanel {
         // this.
         SlotPauseMenu slot = this.listSlotMenu[1].GetComponent<SlotPauseMenu>();
         if (ZenvirixNaitoManager.Instance.dataManager.SoundEffectActive) {
-            // The FX_OFF button is pressed when effects turn on, the reverse of the music toggle
-            // below.
-            this.myMaster.slaveClick(soundButtonType.FX_OFF);
+            this.myMaster.slaveClick(soundButtonType.FX_ON);
             slot.Enable();
         }
         else {
-            this.myMaster.slaveClick(soundButtonType.FX_ON);
+            this.myMaster.slaveClick(soundButtonType.FX_OFF);
             slot.Disable();
         }
     }
